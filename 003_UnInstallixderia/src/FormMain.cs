@@ -1,0 +1,198 @@
+using Microsoft.Win32;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+
+
+
+namespace UnInstallixderia
+{
+    public partial class FormMain : Form
+    {
+        string dllname = "ixderia";
+        string appNamePath = "";
+        
+        string cadCommand = "ixderia"; //메뉴명령어        
+        string AppDir = "";
+        string DocDir = "";
+        string PrgDir = "";
+        string PrgDir2 = "";
+        string PrgDir3 = "";
+        string PrgDirFile = "";
+        string Variables = "";
+        string CurVer = "";
+        string ffCurVer = "";
+        string Profiles = "";
+        public string email = "";
+        public string passwd = "";
+        public string mac = "";
+
+        List<string> MsgTxt = new List<string>();
+        RegisterTool rt = new RegisterTool();
+
+
+        string nowdt = "";
+        public FormMain()
+        {
+            InitializeComponent();
+        }
+
+        private void FormMain_Load(object sender, EventArgs e)
+        {
+
+            // Removal starts as soon as the form loads; the button runs the same steps again.
+            button1_Click(sender, e);
+        }
+
+
+        /// <summary>
+        /// 설치(완전제거)
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void button1_Click(object sender, EventArgs e)
+        {
+            cb1.Checked = false;
+            try
+            {
+                //레지스트리설치확인
+                PrgDirFile = rt.RegReadUser(dllname, "PrgDirFile");
+                DocDir = PrgDirFile;
+                PrgDir = rt.RegReadUser(dllname, "PrgDir");
+                PrgDir2 = rt.RegReadUser(dllname, "PrgDir2");
+                PrgDir3 = rt.RegReadUser(dllname, "PrgDir3");
+                // This value is the registry path of the CAD profile that holds TRUSTEDPATHS. It
+                // must be read before the add-on key is deleted.
+                string keyname = rt.RegReadUser(dllname, "TRUSTEDPATHS");
+                Variables = rt.RegReadUser(keyname, "TRUSTEDPATHS");
+
+                string key1 = ";;;[" + dllname + "_START]";
+                string key4 = "(command \"" + cadCommand + "\"  \"\") ";
+                string key5 = ";;;[" + dllname + "_END]";
+                // The form with the leading ";" goes first so the separator leaves with the
+                // folder. The bare form then catches the entry when it heads the list.
+                Variables = Variables.Replace(";" + PrgDir3, "");
+                rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
+                Variables = Variables.Replace(PrgDir3, "");
+                rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
+                // The trusted path cleanup above has already run even when this returns.
+                if (PrgDir.Length < 1 || PrgDir2.Length < 1)
+                {
+                    MessageBox.Show("제거할자료 없음!");
+                    return;
+                }
+
+                if (System.IO.File.Exists(DocDir))
+                {
+                    string[] lines = System.IO.File.ReadAllLines(DocDir, Encoding.Default);
+                    bool fd1 = CheckDoc(lines, key1);
+                    bool fd2 = CheckDoc(lines, dllname);
+                    bool fd3 = CheckDoc(lines, key4);
+                    bool fd4 = CheckDoc(lines, key5);
+
+                    // key1, key4 and key5 each contain dllname, so fd2 alone decides this test.
+                    if (fd1 == false && fd2 == false && fd3 == false && fd4 == false)
+                    {
+                        MessageBox.Show("제거할자료 없음!");
+                        return;
+                    }
+
+                    // All four filters are dllname, so every line mentioning it goes, including
+                    // the start and end markers and the command line.
+                    DelDoc(lines, "", dllname, dllname, dllname, dllname);
+                }
+                else
+                {
+                    MessageBox.Show(DocDir + "\n" + "파일없음!");
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("설치실패\n" + ex.Message.ToString());
+            }
+        }
+        public bool DelDoc(string[] lines, string keyName, string r1, string r2, string r3, string r4)
+        {
+            bool fd = false;
+
+            try
+            {
+                string res = "";
+                int cnt1 = 0;
+                foreach (string line in lines)
+                {
+                    if (res == "")
+                    {
+                        res = line;
+                    }
+                    else
+                    {
+                        if (!line.Contains(r1) && !line.Contains(r2) && !line.Contains(r3) && !line.Contains(r4))
+                        {
+                            res = res + "\n" + line;
+                        }
+                    }
+                    cnt1++;
+                }
+
+
+                // The timestamp goes after the full file name, e.g. name.lsp + yyyyMMddHHmmss +
+                // ".bak".
+                string filename11 = DocDir + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
+                // The backup is taken before the rewrite. If the copy throws, for example because
+                // the target exists, the script is left as it was.
+                System.IO.File.Copy(DocDir, filename11);
+                System.IO.File.WriteAllText(DocDir, res);
+
+
+                // This deletes the add-on's own settings, so every value read from them must be
+                // read before this point.
+                rt.RegDeleteUser(dllname, "");
+
+                //파일삭제                                
+                string keyfile = AppDir + "lic.txt";
+                if (System.IO.File.Exists(keyfile))
+                {
+                    System.IO.File.Delete(keyfile);
+                }
+
+                Variables = rt.RegReadUser(@"Autodesk\AutoCAD\" + CurVer + @"\" + ffCurVer + @"\Profiles\" + Profiles + @"\Variables", "TRUSTEDPATHS");
+                Variables = Variables.Replace(";" + AppDir, "");
+                Variables = Variables.Replace(";;", ";");
+                rt.WriteUserReg(@"Autodesk\AutoCAD\" + CurVer + @"\" + ffCurVer + @"\Profiles\" + Profiles + @"\Variables", "TRUSTEDPATHS", Variables);
+
+                MessageBox.Show("SASAC오토플롯 정상제거성공!\n종료합니다.");
+                Close();
+
+            }
+            catch (Exception ex)
+            {
+                fd = false;
+                MessageBox.Show(ex.Message.ToString());
+            }
+            return fd;
+        }
+        /// <summary>
+        /// Uses a case-sensitive substring match. An empty array gives false.
+        /// </summary>
+        public bool CheckDoc(string[] lines, string keyName)
+        {
+            bool fd = false;
+            foreach (string line in lines)
+            {
+                if (line.Contains(keyName))
+                {
+                    fd = true;
+                    break;
+                }
+            }
+            return fd;
+        }
+
+      
+
+
+    }
+}
