@@ -67,6 +67,11 @@ namespace UnInstallixderia
                 // must be read before the add-on key is deleted.
                 string keyname = rt.RegReadUser(dllname, "TRUSTEDPATHS");
                 Variables = rt.RegReadUser(keyname, "TRUSTEDPATHS");
+                if (PrgDir.Length < 1 || PrgDir2.Length < 1)
+                {
+                    MessageBox.Show("제거할자료 없음!");
+                    return;
+                }
 
                 string key1 = ";;;[" + dllname + "_START]";
                 string key4 = "(command \"" + cadCommand + "\"  \"\") ";
@@ -77,12 +82,6 @@ namespace UnInstallixderia
                 rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
                 Variables = Variables.Replace(PrgDir3, "");
                 rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
-                // The trusted path cleanup above has already run even when this returns.
-                if (PrgDir.Length < 1 || PrgDir2.Length < 1)
-                {
-                    MessageBox.Show("제거할자료 없음!");
-                    return;
-                }
 
                 if (System.IO.File.Exists(DocDir))
                 {
