@@ -326,36 +326,6 @@ namespace ixderia
         }
 
         //=============================================================================
-        // 기능 : 지정 시간동안 정지
-        //=============================================================================
-        /// <summary>
-        /// 지정한 만틈 딜레이를 취합니다.
-        /// </summary>
-        /// <param name="MS"></param>
-        public static void DelaySystem(int MS)
-        {
-            DateTime ThisMoment = DateTime.Now;
-
-            TimeSpan duration = new TimeSpan(0, 0, 0, 0, MS);
-
-            DateTime AfterWards = ThisMoment.Add(duration);
-
-
-
-            // Busy-waits while pumping the message loop, so UI events, including re-entrant ones,
-            // run during the delay and one CPU core stays busy.
-            while (AfterWards >= ThisMoment)
-            {
-
-                System.Windows.Forms.Application.DoEvents();
-
-                ThisMoment = DateTime.Now;
-
-            }
-
-        }
-
-        //=============================================================================
         // 기능 : 피트를 밀리미터로 변환
         //=============================================================================
         public static double MmTo(double length)

@@ -25,14 +25,18 @@ namespace UpdateIxderia
         string downfiles = "";
         string downver = "0";
         string FileList = "";
-        string GV_UPGRADE_URL = "https://updates.example/";
+        string GV_UPGRADE_URL = System.Configuration.ConfigurationManager.AppSettings["GV_UPGRADE_URL"];
 
         public FormUpdate()
         {
             InitializeComponent();
         }
+        private bool loaded = false;
         private void Form1_Load(object sender, EventArgs e)
         {
+            // Mono raises Load again when a window property set during Load recreates the window.
+            if (loaded) return;
+            loaded = true;
             bool bo =  isduplicate_exe("sasacpm");
             bool bg = isduplicate_exe("UpdateIxderia");
             if (bo || bg)
@@ -69,8 +73,8 @@ namespace UpdateIxderia
         }
         private async void FirstCheck()
         {
-            WindowState = FormWindowState.Minimized;
             ShowInTaskbar = false;
+            WindowState = FormWindowState.Minimized;
             Opacity = 0;
 
             try
@@ -385,13 +389,13 @@ namespace UpdateIxderia
             {
                 //Check the response of the connecting webpage.
                 WebClient webcli = new WebClient();
-                if (webcli.DownloadString("http://www.msftncsi.com/ncsi.txt") != "Microsoft NCSI")
+                if (webcli.DownloadString(System.Configuration.ConfigurationManager.AppSettings["NcsiUrl"]) != "Microsoft NCSI")
                 {
                     return false;
                 }  
                 //Check the address.
-                System.Net.IPHostEntry chek = System.Net.Dns.GetHostEntry("dns.msftncsi.com");
-                if (chek.AddressList.Count() < 0 || chek.AddressList[0].ToString() != "131.107.255.255")
+                System.Net.IPHostEntry chek = System.Net.Dns.GetHostEntry(System.Configuration.ConfigurationManager.AppSettings["NcsiHost"]);
+                if (chek.AddressList.Count() < 0 || chek.AddressList[0].ToString() != System.Configuration.ConfigurationManager.AppSettings["NcsiAddress"])
                 {
                     return false;
                 }

@@ -1,0 +1,43 @@
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
+namespace Tests
+{
+    static class Repo
+    {
+        // The checkout's root folder, found upwards from the test assembly.
+        public static string Root
+        {
+            get
+            {
+                string dir = System.AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(dir, "ixderia.slnx"))) dir = Path.GetDirectoryName(dir);
+                return dir;
+            }
+        }
+
+        public static string TempDir() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public static Process Start(string file, string args, string workDir)
+        {
+            var info = new ProcessStartInfo(file, args) { UseShellExecute = false, WorkingDirectory = workDir, RedirectStandardOutput = true, RedirectStandardError = true };
+            var p = Process.Start(info);
+            p.OutputDataReceived += (s, e) => { };
+            p.ErrorDataReceived += (s, e) => { };
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            return p;
+        }
+    }
+}
