@@ -6,11 +6,9 @@ using System.Windows.Forms;
 using Google.Cloud.Firestore;
 using System.Reflection;
 using Firebase.Auth;
-using Google.Cloud.Firestore.V1;
 
 using CAD_Setup.Module;
 using System.Text.RegularExpressions;
-using Firebase.Storage;
 
 namespace CAD_Setup
 {
@@ -194,6 +192,8 @@ namespace CAD_Setup
                 {
                     if (FSMain.Fuserid.Length > 10)
                     {
+                        await save_user();
+                        await save_user_check();
                         Proc_sign_Auth();
                     }
                 }

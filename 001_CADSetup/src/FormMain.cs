@@ -120,7 +120,7 @@ namespace CAD_Setup
             }
 
             // A missing PLOT entry defaults to "API", which selects Ver 2.
-            if (Util.read_ini("PLOT", "PLOT", "API", 132, AppDir + "Configinput.ini").Equals("API"))
+            if (Util.read_ini("PLOT", "PLOT", "API", 132, AppDir + "Configinput.ini").ToString().Equals("API"))
             {
                 rb2.Checked = true;
                 rb1.Checked = false;
@@ -216,7 +216,7 @@ namespace CAD_Setup
         {
 
 
-            string adrr = rt.RegReadUsera("ixderia", "PrgDirFile");
+            string adrr = rt.RegReadUser("ixderia", "PrgDirFile");
             if (adrr.Length > 5)
             {
                 // Example: "C:\Program Files\Autodesk\AutoCAD 2024\Support\acad2024.lsp" splits
@@ -247,7 +247,7 @@ namespace CAD_Setup
         /// </summary>
         private async void save_cad_ver()
         {
-            string adrr = rt.RegReadUsera("ixderia", "PrgDirFile");
+            string adrr = rt.RegReadUser("ixderia", "PrgDirFile");
             if (adrr.Length > 5)
             {
                 string[] addr = adrr.Split(new string[] { "\\" }, StringSplitOptions.None);
@@ -709,7 +709,7 @@ namespace CAD_Setup
 
 
                 //라이센스제거
-                Util.Add_Text2(FSMain.exepathbin + @"lic.txt", "0");
+                UtilWF.Add_Text2(FSMain.exepathbin + @"lic.txt", "0");
 
                 MessageBox.Show("SASAC오토플롯 제거성공!\n종료합니다.");
 

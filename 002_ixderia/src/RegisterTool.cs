@@ -89,7 +89,9 @@ namespace ixderia
         /// </summary>
         public void WriteUserReg(string foldername, string keyName, string keyvalue)
         {
-            string fullPath = $@"SOFTWARE\{foldername}";
+            // Callers write both "ixderia" and "ixderia\\": one key, which Mono's registry only
+            // sees without the trailing separator.
+            string fullPath = $@"SOFTWARE\{foldername}".TrimEnd('\\');
             
             RegistryKey regKey = Registry.CurrentUser.CreateSubKey($@"{fullPath}");
             if (regKey != null)

@@ -26,30 +26,6 @@ namespace ixderia
         const double _feet = 3.2808;
         const double _cubicFootToCubicMeter = 0.02831684659199999;
 
-        [DllImport("kernel32")]//ini파일 쓰기 기능에 사용
-        private static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
-
-        [DllImport("kernel32")]//ini 파일 읽기 기능에 사용
-        private static extern int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal, int size, string filePath);
-
-        public static void add_ini(string section, string key, string val, string filePath)
-        {
-            // The native result is ignored, so a failed write, for example to a read-only path,
-            // goes unnoticed.
-            WritePrivateProfileString(section, key, val, filePath);
-        }
-
-        public static StringBuilder read_ini(string section, string key, string def, int size, string filePath)
-        {
-            // The buffer capacity is at least 1 so a zero or negative size does not make the
-            // constructor throw; values longer than size-1 characters come back truncated.
-            StringBuilder sb = new StringBuilder(Math.Max(size, 1));
-            // The return value (characters copied) is ignored; when the key is missing, def is
-            // returned in the buffer.
-            GetPrivateProfileString(section, key, def, sb, size, filePath);
-            return sb;
-        }
-
         public static double Eps
         {
             get { return _eps; }
@@ -311,18 +287,6 @@ namespace ixderia
         public static double MmToFoot(double length)
         {
             return length / _footToMm;
-        }
-
-        //=============================================================================
-        // 기능 : string 0값을 0
-        //=============================================================================
-        public static string StrToZero(string str)
-        {
-            // Empty text becomes "0" so later number parsing gets a value; null throws on Length.
-            string iStr = "0";
-            if (str.Length > 0) iStr = str;
-
-            return iStr;
         }
 
         //=============================================================================

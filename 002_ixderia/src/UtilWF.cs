@@ -1,9 +1,7 @@
-using Autodesk.AutoCAD.EditorInput;
 using System;
 using System.Windows.Forms;
 using System.Drawing.Text;
 using System.IO;
-using Autodesk.AutoCAD.ApplicationServices;
 
 namespace ixderia
 {
