@@ -6,28 +6,46 @@ using System.Windows.Forms;
 
 namespace Tests
 {
-    // Closes the message boxes that the code under test opens, so that no test waits on one.
+    // Answers the windows that the code under test opens, so that no test waits on one.
     static class Dialogs
     {
-        // Runs the action on this thread and returns the text of every message box it showed.
-        public static List<string> CloseBoxes(Action action)
+        // Runs the action on this thread; each window it opens is handed once to answer, which
+        // closes it or lets it stay.
+        public static void Answer(Action action, Action<Form> answer)
         {
-            var texts = new List<string>();
+            var seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             var timer = new Timer { Interval = 20 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (f.GetType().Name != "MessageBoxForm") continue;
-                    var field = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    texts.Add((string)field.GetValue(f));
-                    f.Close();
+                    if (!seen.Add(f)) continue;
+                    answer(f);
                 }
             };
             timer.Start();
             try { action(); }
             finally { timer.Stop(); timer.Dispose(); }
+        }
+
+        public static bool IsMessageBox(Form f) => f.GetType().Name == "MessageBoxForm";
+
+        public static string Text(Form box) =>
+            (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+
+        // Runs the action and returns the text of every message box it showed, each closed at once.
+        public static List<string> CloseBoxes(Action action)
+        {
+            var texts = new List<string>();
+            Answer(action, f => { if (IsMessageBox(f)) { texts.Add(Text(f)); f.Close(); } });
             return texts;
         }
+
+        // A private member of a form: a control, or a handler run with empty event arguments.
+        public static T Get<T>(object form, string field) =>
+            (T)form.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
+
+        public static void Click(object form, string handler) =>
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
     }
 }

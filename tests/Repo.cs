@@ -7,16 +7,8 @@ namespace Tests
 {
     static class Repo
     {
-        // The checkout's root folder, found upwards from the test assembly.
-        public static string Root
-        {
-            get
-            {
-                string dir = System.AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(dir, "ixderia.slnx"))) dir = Path.GetDirectoryName(dir);
-                return dir;
-            }
-        }
+        // The checkout's root folder (tests/run.sh sets it).
+        public static string Root => System.Environment.GetEnvironmentVariable("IXDERIA_ROOT");
 
         public static string TempDir() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
 

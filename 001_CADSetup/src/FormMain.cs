@@ -864,7 +864,8 @@ namespace CAD_Setup
 
         private void FormMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            Application.Exit();
+            // Under Mono, Application.Exit raises FormClosing again: end the program once.
+            if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();
         }
 
         private void rb1_Click(object sender, EventArgs e)
