@@ -19,6 +19,7 @@ namespace Tests
         protected SetupWorld()
         {
             Environment.CurrentDirectory = Dir;
+            FSMain.ExePath = Application.StartupPath + @"\";  // as in a new process; the main window moves it
             File.Copy(Path.Combine(Repo.Root, "001_CADSetup/opt.ini"), Bin + "opt.ini", true);
             File.Delete(Bin + "Configinput.ini");
             File.Delete(Bin + "lic.txt");
