@@ -1,0 +1,153 @@
+// Stand-in for AutoCAD (not rebuilt here): the application, its documents and system variables.
+// Alerts and messages go to the host's output; commands sent to the command line are queued for
+// the host, which runs a plug-in command next and only echoes AutoCAD's own.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
+
+namespace Autodesk.AutoCAD.ApplicationServices
+{
+    /// <summary>What the host program gives the stand-in: its input and output and the command queue.</summary>
+    public static class HostSession
+    {
+        public static TextReader Input { get; set; } = Console.In;
+        public static TextWriter Output { get; set; } = Console.Out;
+
+        /// <summary>Whether the last message left its line open (AutoCAD's messages start with "\n").</summary>
+        public static bool LineOpen { get; internal set; }
+
+        /// <summary>Command strings sent to the command line, for the host to run after the current command.</summary>
+        public static Queue<string> Commands { get; } = new Queue<string>();
+
+        /// <summary>Each object of the drawing by its handle, as one line of the drawing file format.</summary>
+        public static Dictionary<string, string> Describe(Database db) =>
+            db.Objects.Where(o => !o.IsErased && !(o is SymbolTable)).ToDictionary(o => o.Handle.ToString(), DrawingFile.Line);
+
+        /// <summary>The next line of input; null at its end.</summary>
+        internal static string ReadLine() => Input.ReadLine();
+    }
+
+    public static class Application
+    {
+        static readonly Dictionary<string, object> variables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "CMDINPUTHISTORYMAX", (short)20 }, { "ORTHOMODE", (short)0 }, { "OSMODE", (short)4133 }, { "FILEDIA", (short)1 },
+            { "CMDECHO", (short)1 }, { "DIMSCALE", 1.0 }, { "TEXTSIZE", 2.5 }, { "LTSCALE", 1.0 }, { "PICKFIRST", (short)1 },
+        };
+
+        public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
+
+        public static void ShowAlertDialog(string message) => HostSession.Output.WriteLine("** ALERT: " + message);
+
+        public static object GetSystemVariable(string name)
+        {
+            Database db = DocumentManager.MdiActiveDocument?.Database;
+            if (name.Equals("CLAYER", StringComparison.OrdinalIgnoreCase) && db != null) return ((SymbolTableRecord)db.Clayer.obj).Name;
+            if (!variables.TryGetValue(name, out object value)) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput);
+            return value;
+        }
+
+        public static void SetSystemVariable(string name, object value)
+        {
+            Database db = DocumentManager.MdiActiveDocument?.Database;
+            if (name.Equals("CLAYER", StringComparison.OrdinalIgnoreCase) && db != null) db.Clayer = ((LayerTable)db.LayerTableId.obj)[(string)value];
+            else variables[name] = value;
+        }
+    }
+
+    public class DocumentCollection : IEnumerable
+    {
+        readonly List<Document> documents = new List<Document>();
+        Document active;
+
+        public Document MdiActiveDocument
+        {
+            get => active;
+            set
+            {
+                if (!documents.Contains(value)) documents.Add(value);
+                active = value;
+            }
+        }
+
+        public int Count => documents.Count;
+        public IEnumerator GetEnumerator() => documents.GetEnumerator();
+
+        /// <summary>Opens a drawing file (the stand-in's format) as a new document; the host makes it active.</summary>
+        public Document Open(string fileName, bool forReadOnly) => Open(fileName);
+
+        internal Document Open(string fileName)
+        {
+            var doc = new Document(DrawingFile.Read(fileName), fileName);
+            documents.Add(doc);
+            active = doc;
+            return doc;
+        }
+
+        /// <summary>A new document on a new default drawing, made active.</summary>
+        public Document Add(string templateFileName)
+        {
+            var doc = new Document(new Database(true, false), "Drawing" + (documents.Count + 1) + ".dwg");
+            documents.Add(doc);
+            active = doc;
+            return doc;
+        }
+    }
+
+    public static class DocumentCollectionExtension
+    {
+        public static Document Open(this DocumentCollection docs, string fileName, bool forReadOnly) => docs.Open(fileName, forReadOnly);
+        public static Document Add(this DocumentCollection docs, string templateFileName) => docs.Add(templateFileName);
+    }
+
+    public class Document
+    {
+        public Document(Database database, string name)
+        {
+            Database = database;
+            Name = name;
+            Editor = new Editor(this);
+        }
+
+        public Database Database { get; }
+        public Editor Editor { get; }
+        public string Name { get; }
+
+        public IDisposable LockDocument() => new Lock();
+
+        /// <summary>Queues the text for the command line; each word (ended by a space) is one input.</summary>
+        public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)
+        {
+            HostSession.Output.WriteLine("Command: " + command.TrimEnd());
+            foreach (string part in command.Split(new[] { ' ', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)) HostSession.Commands.Enqueue(part);
+        }
+
+        class Lock : IDisposable
+        {
+            public void Dispose() { }
+        }
+    }
+}
+
+namespace Autodesk.AutoCAD.ApplicationServices.Core
+{
+    public static class Application
+    {
+        public static DocumentCollection DocumentManager => ApplicationServices.Application.DocumentManager;
+        public static void ShowAlertDialog(string message) => ApplicationServices.Application.ShowAlertDialog(message);
+        public static object GetSystemVariable(string name) => ApplicationServices.Application.GetSystemVariable(name);
+        public static void SetSystemVariable(string name, object value) => ApplicationServices.Application.SetSystemVariable(name, value);
+    }
+}
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public static class HostApplicationServices
+    {
+        public static Database WorkingDatabase => ApplicationServices.Application.DocumentManager.MdiActiveDocument?.Database;
+    }
+}

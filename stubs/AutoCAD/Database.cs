@@ -1,0 +1,459 @@
+// Stand-in for AutoCAD (not rebuilt here): the drawing database the plug-in works on, held in
+// memory. Objects have handles and ObjectIds; a transaction keeps its changes on Commit and puts
+// every object it opened back as it was on Abort, or on Dispose without Commit.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Autodesk.AutoCAD.Colors;
+using Autodesk.AutoCAD.Geometry;
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public enum OpenMode { ForRead, ForWrite, ForNotify }
+
+    public struct Handle
+    {
+        public Handle(long value) { Value = value; }
+        public long Value { get; }
+        public override string ToString() => Value.ToString("X");
+    }
+
+    public struct ObjectId
+    {
+        internal readonly DBObject obj;
+
+        internal ObjectId(DBObject obj) { this.obj = obj; }
+
+        public static ObjectId Null => new ObjectId(null);
+        public bool IsNull => obj == null;
+        public bool IsValid => obj != null;
+        public bool IsErased => obj != null && obj.IsErased;
+        public Handle Handle => obj == null ? new Handle(0) : obj.Handle;
+        public Database Database => obj?.Database;
+        public static bool operator ==(ObjectId a, ObjectId b) => ReferenceEquals(a.obj, b.obj);
+        public static bool operator !=(ObjectId a, ObjectId b) => !(a == b);
+        public override bool Equals(object o) => o is ObjectId id && id == this;
+        public override int GetHashCode() => obj == null ? 0 : obj.GetHashCode();
+        public override string ToString() => "(" + Handle + ")";
+    }
+
+    public class DBObject : IDisposable
+    {
+        internal ObjectId id;
+        internal Database db;
+        internal ObjectId owner;
+        bool erased;
+
+        public ObjectId ObjectId => id;
+        public Handle Handle { get; internal set; }
+        public Database Database => db;
+        public ObjectId OwnerId => owner;
+        public bool IsErased => erased;
+        public bool IsWriteEnabled => true;
+
+        public void Erase() => Erase(true);
+
+        public void Erase(bool erasing)
+        {
+            db?.TransactionManager.Touch(this);
+            erased = erasing;
+        }
+
+        public void UpgradeOpen() { }
+        public void DowngradeOpen() { }
+        public void Dispose() { }
+
+        /// <summary>A copy of the object's state: its fields, with lists copied.</summary>
+        internal object Snapshot()
+        {
+            object copy = MemberwiseClone();
+            foreach (FieldInfo f in Fields(GetType()))
+                if (f.GetValue(copy) is IList list && list.GetType().IsGenericType)
+                    f.SetValue(copy, Activator.CreateInstance(list.GetType(), list));
+            return copy;
+        }
+
+        internal void Restore(object snapshot)
+        {
+            foreach (FieldInfo f in Fields(GetType())) f.SetValue(this, f.GetValue(snapshot));
+        }
+
+        static IEnumerable<FieldInfo> Fields(Type t)
+        {
+            for (; t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    yield return f;
+        }
+
+        /// <summary>The object as a drawing file's line and as the host reports it.</summary>
+        internal virtual string Kind => GetType().Name.ToUpperInvariant();
+
+        internal virtual void Save(DrawingFields f) { }
+
+        internal virtual void Load(DrawingFields f) { }
+    }
+
+    public class DBObjectCollection : IEnumerable
+    {
+        readonly List<DBObject> items = new List<DBObject>();
+        public int Count => items.Count;
+        public DBObject this[int i] => items[i];
+        public void Add(DBObject o) => items.Add(o);
+        public void Remove(DBObject o) => items.Remove(o);
+        public void Clear() => items.Clear();
+        public bool Contains(DBObject o) => items.Contains(o);
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+        public void Dispose() { }
+    }
+
+    public class ObjectIdCollection : IEnumerable
+    {
+        readonly List<ObjectId> items = new List<ObjectId>();
+        public ObjectIdCollection() { }
+        public ObjectIdCollection(ObjectId[] ids) { items.AddRange(ids); }
+        public int Count => items.Count;
+        public ObjectId this[int i] => items[i];
+        public void Add(ObjectId id) => items.Add(id);
+        public bool Contains(ObjectId id) => items.Contains(id);
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class TransactionManager
+    {
+        readonly Database db;
+        internal readonly List<Transaction> open = new List<Transaction>();
+
+        internal TransactionManager(Database db) { this.db = db; }
+
+        public Transaction StartTransaction()
+        {
+            var t = new Transaction(db, this);
+            open.Add(t);
+            return t;
+        }
+
+        public Transaction StartOpenCloseTransaction() => StartTransaction();
+
+        public Transaction TopTransaction => open.LastOrDefault();
+
+        public DBObject GetObject(ObjectId id, OpenMode mode) => TopTransaction.GetObject(id, mode);
+
+        /// <summary>Records the object's state in the open transaction before it changes.</summary>
+        internal void Touch(DBObject o) => TopTransaction?.Touch(o);
+
+        internal void Created(DBObject o) => TopTransaction?.Created(o);
+    }
+
+    public class Transaction : IDisposable
+    {
+        readonly Database db;
+        readonly TransactionManager manager;
+        readonly Dictionary<DBObject, object> before = new Dictionary<DBObject, object>();
+        readonly List<DBObject> created = new List<DBObject>();
+        bool done;
+
+        internal Transaction(Database db, TransactionManager manager)
+        {
+            this.db = db;
+            this.manager = manager;
+        }
+
+        public TransactionManager TransactionManager => manager;
+
+        public DBObject GetObject(ObjectId id, OpenMode mode) => GetObject(id, mode, false);
+
+        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased)
+        {
+            if (id.IsNull) throw new Runtime.Exception(Runtime.ErrorStatus.NullObjectId);
+            if (id.IsErased && !openErased) throw new Runtime.Exception(Runtime.ErrorStatus.WasErased);
+            Touch(id.obj);
+            return id.obj;
+        }
+
+        internal void Touch(DBObject o)
+        {
+            if (!done && !before.ContainsKey(o) && !created.Contains(o)) before[o] = o.Snapshot();
+        }
+
+        internal void Created(DBObject o)
+        {
+            if (!done && !created.Contains(o)) created.Add(o);
+        }
+
+        public void AddNewlyCreatedDBObject(DBObject o, bool add) => Created(o);
+
+        public void Commit()
+        {
+            done = true;
+            manager.open.Remove(this);
+            Transaction outer = manager.TopTransaction;
+            if (outer == null) return;
+            foreach (var b in before) if (!outer.before.ContainsKey(b.Key) && !outer.created.Contains(b.Key)) outer.before[b.Key] = b.Value;
+            foreach (DBObject o in created) outer.Created(o);
+        }
+
+        public void Abort()
+        {
+            if (done) return;
+            done = true;
+            manager.open.Remove(this);
+            foreach (var b in before) b.Key.Restore(b.Value);
+            foreach (DBObject o in created) db.Unregister(o);
+        }
+
+        public void Dispose() => Abort();
+    }
+
+    public class Database : IDisposable
+    {
+        readonly List<DBObject> objects = new List<DBObject>();
+        long nextHandle = 0x10;
+
+        public Database(bool buildDefaultDrawing, bool noDocument)
+        {
+            TransactionManager = new TransactionManager(this);
+            LayerTableId = Register(new LayerTable());
+            BlockTableId = Register(new BlockTable());
+            TextStyleTableId = Register(new TextStyleTable());
+            DimStyleTableId = Register(new DimStyleTable());
+            LinetypeTableId = Register(new LinetypeTable());
+            RegAppTableId = Register(new RegAppTable());
+            if (!buildDefaultDrawing) return;
+            var layers = (LayerTable)LayerTableId.obj;
+            LayerZero = layers.Add(new LayerTableRecord { Name = "0" });
+            Clayer = LayerZero;
+            var linetypes = (LinetypeTable)LinetypeTableId.obj;
+            foreach (string name in new[] { "ByBlock", "ByLayer", "Continuous" }) linetypes.Add(new LinetypeTableRecord { Name = name });
+            Textstyle = ((TextStyleTable)TextStyleTableId.obj).Add(new TextStyleTableRecord { Name = "Standard", FileName = "txt" });
+            Dimstyle = ((DimStyleTable)DimStyleTableId.obj).Add(new DimStyleTableRecord { Name = "Standard" });
+            ((RegAppTable)RegAppTableId.obj).Add(new RegAppTableRecord { Name = "ACAD" });
+            var blocks = (BlockTable)BlockTableId.obj;
+            CurrentSpaceId = blocks.Add(new BlockTableRecord { Name = BlockTableRecord.ModelSpace });
+            blocks.Add(new BlockTableRecord { Name = BlockTableRecord.PaperSpace });
+        }
+
+        public TransactionManager TransactionManager { get; }
+        public ObjectId LayerTableId { get; internal set; }
+        public ObjectId BlockTableId { get; internal set; }
+        public ObjectId TextStyleTableId { get; internal set; }
+        public ObjectId DimStyleTableId { get; internal set; }
+        public ObjectId LinetypeTableId { get; internal set; }
+        public ObjectId RegAppTableId { get; internal set; }
+        public ObjectId LayerZero { get; internal set; }
+        public ObjectId Clayer { get; set; }
+        public ObjectId Textstyle { get; set; }
+        public ObjectId Dimstyle { get; set; }
+        public ObjectId CurrentSpaceId { get; internal set; }
+        public string Filename { get; internal set; } = "";
+
+        public ObjectId GetObjectId(bool createIfNotFound, Handle handle, int reserved) =>
+            new ObjectId(objects.FirstOrDefault(o => o.Handle.Value == handle.Value));
+
+        internal IEnumerable<DBObject> Objects => objects;
+
+        internal ObjectId Register(DBObject o)
+        {
+            if (o.db == this) return o.id;
+            o.db = this;
+            if (o.Handle.Value == 0) o.Handle = new Handle(nextHandle++);
+            else nextHandle = Math.Max(nextHandle, o.Handle.Value + 1);
+            o.id = new ObjectId(o);
+            objects.Add(o);
+            TransactionManager.Created(o);
+            return o.id;
+        }
+
+        internal void Unregister(DBObject o)
+        {
+            objects.Remove(o);
+            o.db = null;
+        }
+
+        /// <summary>The symbol table record of that name, or null.</summary>
+        internal T Record<T>(ObjectId table, string name) where T : SymbolTableRecord =>
+            ((SymbolTable)table.obj).Records.OfType<T>().FirstOrDefault(r => string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        public void Dispose() { }
+    }
+
+    public abstract class SymbolTable : DBObject, IEnumerable<ObjectId>
+    {
+        internal List<ObjectId> records = new List<ObjectId>();
+
+        internal IEnumerable<SymbolTableRecord> Records => records.Where(r => !r.IsErased).Select(r => (SymbolTableRecord)r.obj);
+
+        public bool Has(string name) => Records.Any(r => string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        public bool Has(ObjectId id) => records.Contains(id) && !id.IsErased;
+
+        public ObjectId this[string name]
+        {
+            get
+            {
+                SymbolTableRecord r = Records.FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
+                if (r == null) throw new Runtime.Exception(Runtime.ErrorStatus.KeyNotFound);
+                return r.ObjectId;
+            }
+        }
+
+        public ObjectId Add(SymbolTableRecord record)
+        {
+            if (Has(record.Name)) throw new Runtime.Exception(Runtime.ErrorStatus.DuplicateRecordName);
+            db.TransactionManager.Touch(this);
+            ObjectId rid = db.Register(record);
+            record.owner = id;
+            records.Add(rid);
+            return rid;
+        }
+
+        public IEnumerator<ObjectId> GetEnumerator() => Records.Select(r => r.ObjectId).ToList().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class LayerTable : SymbolTable { }
+    public class BlockTable : SymbolTable { }
+    public class TextStyleTable : SymbolTable { }
+    public class DimStyleTable : SymbolTable { }
+    public class LinetypeTable : SymbolTable { }
+    public class RegAppTable : SymbolTable { }
+
+    public abstract class SymbolTableRecord : DBObject
+    {
+        string name = "";
+
+        public string Name
+        {
+            get => name;
+            set { db?.TransactionManager.Touch(this); name = value; }
+        }
+
+        internal override void Save(DrawingFields f) => f.Set("name", Name);
+
+        internal override void Load(DrawingFields f) => name = f.Get("name");
+    }
+
+    public class LayerTableRecord : SymbolTableRecord
+    {
+        Color color = Color.FromColorIndex(ColorMethod.ByAci, 7);
+        bool isOff, isFrozen, isLocked;
+        string linetype = "Continuous";
+
+        public Color Color { get => color; set { db?.TransactionManager.Touch(this); color = value; } }
+        public bool IsOff { get => isOff; set { db?.TransactionManager.Touch(this); isOff = value; } }
+        public bool IsFrozen { get => isFrozen; set { db?.TransactionManager.Touch(this); isFrozen = value; } }
+        public bool IsLocked { get => isLocked; set { db?.TransactionManager.Touch(this); isLocked = value; } }
+        public bool IsPlottable { get; set; } = true;
+
+        public ObjectId LinetypeObjectId
+        {
+            get => db.Record<LinetypeTableRecord>(db.LinetypeTableId, linetype)?.ObjectId ?? ObjectId.Null;
+            set { db?.TransactionManager.Touch(this); linetype = ((SymbolTableRecord)value.obj).Name; }
+        }
+
+        internal override string Kind => "LAYER";
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("color", color.ColorIndex.ToString());
+            f.Set("linetype", linetype);
+            f.Set("off", isOff ? "1" : "0");
+            f.Set("frozen", isFrozen ? "1" : "0");
+            f.Set("locked", isLocked ? "1" : "0");
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            color = Color.FromColorIndex(ColorMethod.ByAci, short.Parse(f.Get("color", "7")));
+            linetype = f.Get("linetype", "Continuous");
+            isOff = f.Get("off", "0") == "1";
+            isFrozen = f.Get("frozen", "0") == "1";
+            isLocked = f.Get("locked", "0") == "1";
+        }
+    }
+
+    public class LinetypeTableRecord : SymbolTableRecord
+    {
+        internal override string Kind => "LTYPE";
+    }
+
+    public class RegAppTableRecord : SymbolTableRecord
+    {
+        internal override string Kind => "APPID";
+    }
+
+    public class TextStyleTableRecord : SymbolTableRecord
+    {
+        public string FileName { get; set; } = "txt";
+        public string BigFontFileName { get; set; } = "";
+        public double TextSize { get; set; }
+        public double XScale { get; set; } = 1;
+
+        internal override string Kind => "STYLE";
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("font", FileName);
+            f.Set("bigfont", BigFontFileName);
+            f.Set("height", Point3d.Num(TextSize));
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            FileName = f.Get("font", "txt");
+            BigFontFileName = f.Get("bigfont", "");
+            TextSize = f.Num("height", 0);
+        }
+    }
+
+    public class DimStyleTableRecord : SymbolTableRecord
+    {
+        internal override string Kind => "DIMSTYLE";
+    }
+
+    public class BlockTableRecord : SymbolTableRecord, IEnumerable<ObjectId>
+    {
+        public const string ModelSpace = "*Model_Space";
+        public const string PaperSpace = "*Paper_Space";
+
+        internal List<ObjectId> entities = new List<ObjectId>();
+
+        public Point3d Origin { get; set; }
+        public bool IsLayout => Name.StartsWith("*Model_Space", StringComparison.OrdinalIgnoreCase) || Name.StartsWith("*Paper_Space", StringComparison.OrdinalIgnoreCase);
+        public bool IsAnonymous => Name.StartsWith("*") && !IsLayout;
+
+        public ObjectId AppendEntity(Entity entity)
+        {
+            db.TransactionManager.Touch(this);
+            if (!entity.layerSet) entity.Layer = ((SymbolTableRecord)db.Clayer.obj).Name;
+            ObjectId eid = db.Register(entity);
+            entity.owner = id;
+            entities.Add(eid);
+            return eid;
+        }
+
+        internal IEnumerable<Entity> Entities => entities.Where(e => !e.IsErased && e.obj.db == db).Select(e => (Entity)e.obj);
+
+        public IEnumerator<ObjectId> GetEnumerator() => Entities.Select(e => e.ObjectId).ToList().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        internal override string Kind => "BLOCK";
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("base", Origin.Text);
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            Origin = f.Point("base");
+        }
+    }
+}

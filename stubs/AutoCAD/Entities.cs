@@ -1,0 +1,709 @@
+// Stand-in for AutoCAD (not rebuilt here): the entities a drawing holds, each with its own
+// geometry and properties, and the geometry computed for real (lengths, areas, extents, moves).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.AutoCAD.Colors;
+using Autodesk.AutoCAD.Geometry;
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public abstract class Entity : DBObject
+    {
+        string layer = "0";
+        internal bool layerSet;
+        Color color = Color.FromColorIndex(ColorMethod.ByLayer, 256);
+        string linetype = "ByLayer";
+        bool visible = true;
+
+        public string Layer { get => layer; set { layer = value; layerSet = true; } }
+
+        public ObjectId LayerId
+        {
+            get => db?.Record<LayerTableRecord>(db.LayerTableId, layer)?.ObjectId ?? ObjectId.Null;
+            set => Layer = ((SymbolTableRecord)value.obj).Name;
+        }
+
+        public Color Color { get => color; set => color = value; }
+        public short ColorIndex { get => color.ColorIndex; set => color = Color.FromColorIndex(ColorMethod.ByAci, value); }
+        public string Linetype { get => linetype; set => linetype = value; }
+
+        public ObjectId LinetypeId
+        {
+            get => db?.Record<LinetypeTableRecord>(db.LinetypeTableId, linetype)?.ObjectId ?? ObjectId.Null;
+            set => linetype = ((SymbolTableRecord)value.obj).Name;
+        }
+
+        public bool Visible { get => visible; set => visible = value; }
+        public ObjectId BlockId => owner;
+        public string BlockName => owner.IsNull ? "" : ((BlockTableRecord)owner.obj).Name;
+
+        public void SetDatabaseDefaults() => SetDatabaseDefaults(HostApplicationServices.WorkingDatabase);
+
+        public void SetDatabaseDefaults(Database database)
+        {
+            layer = ((SymbolTableRecord)database.Clayer.obj).Name;
+            layerSet = true;
+            color = Color.FromColorIndex(ColorMethod.ByLayer, 256);
+            linetype = "ByLayer";
+        }
+
+        /// <summary>The points that span the entity, for its extents.</summary>
+        internal abstract IEnumerable<Point3d> Points { get; }
+
+        public virtual Extents3d GeometricExtents
+        {
+            get
+            {
+                var pts = Points.ToList();
+                var e = new Extents3d(pts[0], pts[0]);
+                foreach (Point3d p in pts) e.AddPoint(p);
+                return e;
+            }
+        }
+
+        public abstract void TransformBy(Matrix3d m);
+
+        public virtual void Explode(DBObjectCollection entitySet) => throw new Runtime.Exception(Runtime.ErrorStatus.NotApplicable);
+
+        /// <summary>A copy that belongs to no database.</summary>
+        public object Clone()
+        {
+            var e = (Entity)Snapshot();
+            e.db = null;
+            e.id = ObjectId.Null;
+            e.owner = ObjectId.Null;
+            e.Handle = new Handle(0);
+            return e;
+        }
+
+        internal override void Save(DrawingFields f)
+        {
+            f.Set("layer", layer);
+            f.Set("color", color.ToString());
+            f.Set("linetype", linetype);
+            if (!visible) f.Set("visible", "0");
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            layer = f.Get("layer", "0");
+            layerSet = true;
+            string c = f.Get("color", "BYLAYER");
+            color = Color.FromColorIndex(ColorMethod.ByAci, c == "BYLAYER" ? (short)256 : c == "BYBLOCK" ? (short)0 : short.Parse(c));
+            linetype = f.Get("linetype", "ByLayer");
+            visible = f.Get("visible", "1") == "1";
+        }
+    }
+
+    public abstract class Curve : Entity
+    {
+        public virtual Point3d StartPoint { get; set; }
+        public virtual Point3d EndPoint { get; set; }
+        public virtual bool Closed { get; set; }
+    }
+
+    public class Line : Curve
+    {
+        Point3d start, end;
+
+        public Line() { }
+        public Line(Point3d start, Point3d end) { this.start = start; this.end = end; }
+
+        public override Point3d StartPoint { get => start; set => start = value; }
+        public override Point3d EndPoint { get => end; set => end = value; }
+        public double Length => start.DistanceTo(end);
+        public Vector3d Delta => end - start;
+
+        public double Angle
+        {
+            get
+            {
+                double a = Math.Atan2(end.Y - start.Y, end.X - start.X);
+                return a < 0 ? a + 2 * Math.PI : a;
+            }
+        }
+
+        internal override IEnumerable<Point3d> Points => new[] { start, end };
+
+        public override void TransformBy(Matrix3d m)
+        {
+            start = m.Apply(start);
+            end = m.Apply(end);
+        }
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("start", start.Text);
+            f.Set("end", end.Text);
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            start = f.Point("start");
+            end = f.Point("end");
+        }
+    }
+
+    public class Circle : Curve
+    {
+        Point3d center;
+        double radius;
+
+        public Circle() { }
+        public Circle(Point3d center, Vector3d normal, double radius) { this.center = center; this.radius = radius; }
+
+        public Point3d Center { get => center; set => center = value; }
+        public double Radius { get => radius; set => radius = value; }
+        public double Diameter => 2 * radius;
+        public double Area => Math.PI * radius * radius;
+        public double Circumference => 2 * Math.PI * radius;
+        public Vector3d Normal => Vector3d.ZAxis;
+        public override Point3d StartPoint { get => center + new Vector3d(radius, 0, 0); set { } }
+        public override Point3d EndPoint { get => StartPoint; set { } }
+        public override bool Closed { get => true; set { } }
+
+        internal override IEnumerable<Point3d> Points => new[] { center - new Vector3d(radius, radius, 0), center + new Vector3d(radius, radius, 0) };
+
+        public override void TransformBy(Matrix3d m)
+        {
+            center = m.Apply(center);
+            radius *= m.ScaleFactor;
+        }
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("center", center.Text);
+            f.Set("radius", Point3d.Num(radius));
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            center = f.Point("center");
+            radius = f.Num("radius", 0);
+        }
+    }
+
+    public class Arc : Curve
+    {
+        Point3d center;
+        double radius, startAngle, endAngle;
+
+        public Arc() { }
+        public Arc(Point3d center, double radius, double startAngle, double endAngle)
+        {
+            this.center = center;
+            this.radius = radius;
+            this.startAngle = startAngle;
+            this.endAngle = endAngle;
+        }
+
+        public Arc(Point3d center, Vector3d normal, double radius, double startAngle, double endAngle) : this(center, radius, startAngle, endAngle) { }
+
+        public Point3d Center { get => center; set => center = value; }
+        public double Radius { get => radius; set => radius = value; }
+        public double StartAngle { get => startAngle; set => startAngle = value; }
+        public double EndAngle { get => endAngle; set => endAngle = value; }
+        public Vector3d Normal => Vector3d.ZAxis;
+
+        public double TotalAngle
+        {
+            get
+            {
+                double a = endAngle - startAngle;
+                while (a <= 0) a += 2 * Math.PI;
+                return a;
+            }
+        }
+
+        public double Length => radius * TotalAngle;
+        Point3d At(double a) => center + new Vector3d(radius * Math.Cos(a), radius * Math.Sin(a), 0);
+        public override Point3d StartPoint { get => At(startAngle); set { } }
+        public override Point3d EndPoint { get => At(endAngle); set { } }
+
+        internal override IEnumerable<Point3d> Points => Enumerable.Range(0, 65).Select(i => At(startAngle + TotalAngle * i / 64));
+
+        public override void TransformBy(Matrix3d m)
+        {
+            Point3d s = m.Apply(StartPoint), c = m.Apply(center);
+            double turn = Math.Atan2(s.Y - c.Y, s.X - c.X) - startAngle;
+            center = c;
+            radius *= m.ScaleFactor;
+            startAngle += turn;
+            endAngle += turn;
+        }
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("center", center.Text);
+            f.Set("radius", Point3d.Num(radius));
+            f.Set("start", Point3d.Num(startAngle));
+            f.Set("end", Point3d.Num(endAngle));
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            center = f.Point("center");
+            radius = f.Num("radius", 0);
+            startAngle = f.Num("start", 0);
+            endAngle = f.Num("end", 0);
+        }
+    }
+
+    public class Polyline : Curve
+    {
+        // Each vertex: x, y, bulge, start width, end width.
+        List<double[]> vertices = new List<double[]>();
+        bool closed;
+        double elevation;
+
+        public Polyline() { }
+        public Polyline(int vertices) { }
+
+        public int NumberOfVertices => vertices.Count;
+        public override bool Closed { get => closed; set => closed = value; }
+        public double Elevation { get => elevation; set => elevation = value; }
+        public double ConstantWidth { get => vertices.Count > 0 ? vertices[0][3] : 0; set => vertices = vertices.Select(v => new[] { v[0], v[1], v[2], value, value }).ToList(); }
+
+        public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth) =>
+            vertices.Insert(index, new[] { pt.X, pt.Y, bulge, startWidth, endWidth });
+
+        public void RemoveVertexAt(int index) => vertices.RemoveAt(index);
+        public Point2d GetPoint2dAt(int index) => new Point2d(vertices[index][0], vertices[index][1]);
+        public Point3d GetPoint3dAt(int index) => new Point3d(vertices[index][0], vertices[index][1], elevation);
+        public double GetBulgeAt(int index) => vertices[index][2];
+
+        public void SetPointAt(int index, Point2d pt)
+        {
+            double[] v = vertices[index];
+            vertices[index] = new[] { pt.X, pt.Y, v[2], v[3], v[4] };
+        }
+
+        public void SetBulgeAt(int index, double bulge)
+        {
+            double[] v = vertices[index];
+            vertices[index] = new[] { v[0], v[1], bulge, v[3], v[4] };
+        }
+
+        public override Point3d StartPoint { get => GetPoint3dAt(0); set { } }
+        public override Point3d EndPoint { get => closed ? GetPoint3dAt(0) : GetPoint3dAt(vertices.Count - 1); set { } }
+
+        IEnumerable<int> Segments => Enumerable.Range(0, closed ? vertices.Count : Math.Max(0, vertices.Count - 1));
+
+        /// <summary>The length of the segment from vertex i: a chord, or an arc by its bulge.</summary>
+        double SegmentLength(int i)
+        {
+            Point2d a = GetPoint2dAt(i), b = GetPoint2dAt((i + 1) % vertices.Count);
+            double chord = a.GetDistanceTo(b), bulge = vertices[i][2];
+            if (bulge == 0) return chord;
+            double angle = 4 * Math.Atan(Math.Abs(bulge));
+            return chord / (2 * Math.Sin(angle / 2)) * angle;
+        }
+
+        public double Length => Segments.Sum(SegmentLength);
+
+        public double Area
+        {
+            get
+            {
+                double area = 0;
+                for (int i = 0; i < vertices.Count; i++)
+                {
+                    Point2d a = GetPoint2dAt(i), b = GetPoint2dAt((i + 1) % vertices.Count);
+                    area += a.X * b.Y - b.X * a.Y;
+                }
+                area /= 2;
+                foreach (int i in Segments)
+                {
+                    double bulge = vertices[i][2];
+                    if (bulge == 0) continue;
+                    double chord = GetPoint2dAt(i).GetDistanceTo(GetPoint2dAt((i + 1) % vertices.Count));
+                    double angle = 4 * Math.Atan(bulge), r = chord / (2 * Math.Sin(Math.Abs(angle) / 2));
+                    area += Math.Sign(bulge) * r * r * (Math.Abs(angle) - Math.Sin(Math.Abs(angle))) / 2;
+                }
+                return Math.Abs(area);
+            }
+        }
+
+        internal override IEnumerable<Point3d> Points => Enumerable.Range(0, vertices.Count).Select(GetPoint3dAt);
+
+        public override void TransformBy(Matrix3d m)
+        {
+            vertices = vertices.Select(v =>
+            {
+                Point3d p = m.Apply(new Point3d(v[0], v[1], elevation));
+                return new[] { p.X, p.Y, v[2], v[3], v[4] };
+            }).ToList();
+            elevation = m.Apply(new Point3d(0, 0, elevation)).Z;
+        }
+
+        internal override string Kind => "LWPOLYLINE";
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("closed", closed ? "1" : "0");
+            f.Set("elevation", Point3d.Num(elevation));
+            f.Set("vertices", string.Join(" ", vertices.Select(v => string.Join(",", v.Select(Point3d.Num)))));
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            closed = f.Get("closed", "0") == "1";
+            elevation = f.Num("elevation", 0);
+            vertices = f.Get("vertices", "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(v => v.Split(',').Select(DrawingFields.Parse).Concat(new double[] { 0, 0, 0 }).Take(5).ToArray()).ToList();
+        }
+    }
+
+    public enum TextHorizontalMode { TextLeft = 0, TextCenter = 1, TextRight = 2, TextAlign = 3, TextMid = 4, TextFit = 5 }
+    public enum TextVerticalMode { TextBase = 0, TextBottom = 1, TextVerticalMid = 2, TextTop = 3 }
+    public enum AttachmentPoint { TopLeft = 1, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight, BaseLeft = 20, BaseCenter, BaseRight }
+
+    public class DBText : Entity
+    {
+        Point3d position, alignment;
+        string text = "", style = "Standard";
+        double height = 2.5, rotation, widthFactor = 1;
+        TextHorizontalMode hmode;
+        TextVerticalMode vmode;
+
+        public Point3d Position { get => position; set => position = value; }
+        public Point3d AlignmentPoint { get => alignment; set => alignment = value; }
+        public string TextString { get => text; set => text = value; }
+        public double Height { get => height; set => height = value; }
+        public double Rotation { get => rotation; set => rotation = value; }
+        public double WidthFactor { get => widthFactor; set => widthFactor = value; }
+        public TextHorizontalMode HorizontalMode { get => hmode; set => hmode = value; }
+        public TextVerticalMode VerticalMode { get => vmode; set => vmode = value; }
+        public string TextStyleName => style;
+
+        public ObjectId TextStyleId
+        {
+            get => db?.Record<TextStyleTableRecord>(db.TextStyleTableId, style)?.ObjectId ?? ObjectId.Null;
+            set => style = ((SymbolTableRecord)value.obj).Name;
+        }
+
+        public void AdjustAlignment(Database db) { }
+
+        /// <summary>Left to right from the insertion point, one height high.</summary>
+        internal override IEnumerable<Point3d> Points
+        {
+            get
+            {
+                Point3d origin = hmode == TextHorizontalMode.TextLeft ? position : alignment;
+                double width = text.Length * height * widthFactor;
+                double shift = hmode == TextHorizontalMode.TextRight ? width : hmode == TextHorizontalMode.TextLeft ? 0 : width / 2;
+                var along = new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0);
+                var up = new Vector3d(-Math.Sin(rotation), Math.Cos(rotation), 0);
+                Point3d start = origin - along * shift;
+                return new[] { start, start + along * width, start + up * height, start + along * width + up * height };
+            }
+        }
+
+        public override void TransformBy(Matrix3d m)
+        {
+            Point3d p = m.Apply(position), dir = m.Apply(position + new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0));
+            rotation = Math.Atan2(dir.Y - p.Y, dir.X - p.X);
+            height *= m.ScaleFactor;
+            position = p;
+            alignment = m.Apply(alignment);
+        }
+
+        internal override string Kind => "TEXT";
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("position", position.Text);
+            if (hmode != TextHorizontalMode.TextLeft || vmode != TextVerticalMode.TextBase)
+            {
+                f.Set("align", alignment.Text);
+                f.Set("hmode", hmode.ToString());
+                f.Set("vmode", vmode.ToString());
+            }
+            f.Set("height", Point3d.Num(height));
+            f.Set("rotation", Point3d.Num(rotation));
+            f.Set("style", style);
+            f.Set("text", text);
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            position = f.Point("position");
+            alignment = f.Has("align") ? f.Point("align") : position;
+            hmode = (TextHorizontalMode)Enum.Parse(typeof(TextHorizontalMode), f.Get("hmode", "TextLeft"));
+            vmode = (TextVerticalMode)Enum.Parse(typeof(TextVerticalMode), f.Get("vmode", "TextBase"));
+            height = f.Num("height", 2.5);
+            rotation = f.Num("rotation", 0);
+            style = f.Get("style", "Standard");
+            text = f.Get("text", "");
+        }
+    }
+
+    public class MText : Entity
+    {
+        Point3d location;
+        string contents = "", style = "Standard";
+        double height = 2.5, width, rotation;
+        AttachmentPoint attachment = AttachmentPoint.TopLeft;
+
+        public Point3d Location { get => location; set => location = value; }
+        public string Contents { get => contents; set => contents = value; }
+        public string Text => contents.Replace("\\P", "\n");
+        public double TextHeight { get => height; set => height = value; }
+        public double Width { get => width; set => width = value; }
+        public double Rotation { get => rotation; set => rotation = value; }
+        public AttachmentPoint Attachment { get => attachment; set => attachment = value; }
+
+        public ObjectId TextStyleId
+        {
+            get => db?.Record<TextStyleTableRecord>(db.TextStyleTableId, style)?.ObjectId ?? ObjectId.Null;
+            set => style = ((SymbolTableRecord)value.obj).Name;
+        }
+
+        internal override IEnumerable<Point3d> Points
+        {
+            get
+            {
+                string[] lines = Text.Split('\n');
+                double w = Math.Max(width, lines.Max(l => l.Length) * height), h = lines.Length * height * 1.5;
+                return new[] { location, location + new Vector3d(w, -h, 0) };
+            }
+        }
+
+        public override void TransformBy(Matrix3d m)
+        {
+            location = m.Apply(location);
+            height *= m.ScaleFactor;
+        }
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("location", location.Text);
+            f.Set("height", Point3d.Num(height));
+            f.Set("width", Point3d.Num(width));
+            f.Set("rotation", Point3d.Num(rotation));
+            f.Set("attachment", attachment.ToString());
+            f.Set("style", style);
+            f.Set("text", contents);
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            location = f.Point("location");
+            height = f.Num("height", 2.5);
+            width = f.Num("width", 0);
+            rotation = f.Num("rotation", 0);
+            attachment = (AttachmentPoint)Enum.Parse(typeof(AttachmentPoint), f.Get("attachment", "TopLeft"));
+            style = f.Get("style", "Standard");
+            contents = f.Get("text", "");
+        }
+    }
+
+    public class BlockReference : Entity
+    {
+        Point3d position;
+        string block = "";
+        Scale3d scale = new Scale3d(1);
+        double rotation;
+
+        public BlockReference(Point3d position, ObjectId blockTableRecord)
+        {
+            this.position = position;
+            if (!blockTableRecord.IsNull) block = ((BlockTableRecord)blockTableRecord.obj).Name;
+        }
+
+        public Point3d Position { get => position; set => position = value; }
+        public double Rotation { get => rotation; set => rotation = value; }
+        public Scale3d ScaleFactors { get => scale; set => scale = value; }
+        public string Name => block;
+        public ObjectId BlockTableRecord => db?.Record<BlockTableRecord>(db.BlockTableId, block)?.ObjectId ?? ObjectId.Null;
+
+        /// <summary>From the block's coordinates to the drawing's.</summary>
+        public Matrix3d BlockTransform
+        {
+            get
+            {
+                Point3d origin = db?.Record<BlockTableRecord>(db.BlockTableId, block)?.Origin ?? Point3d.Origin;
+                return Matrix3d.Displacement(position - Point3d.Origin) * Matrix3d.Rotation(rotation, Vector3d.ZAxis, Point3d.Origin)
+                    * Matrix3d.Scaling(scale.X, Point3d.Origin) * Matrix3d.Displacement(Point3d.Origin - origin);
+            }
+        }
+
+        /// <summary>Copies of the block's entities, placed where this reference shows them.</summary>
+        public override void Explode(DBObjectCollection entitySet)
+        {
+            BlockTableRecord btr = db.Record<BlockTableRecord>(db.BlockTableId, block);
+            foreach (Entity e in btr.Entities)
+            {
+                var copy = (Entity)e.Clone();
+                copy.TransformBy(BlockTransform);
+                entitySet.Add(copy);
+            }
+        }
+
+        internal override IEnumerable<Point3d> Points
+        {
+            get
+            {
+                BlockTableRecord btr = db?.Record<BlockTableRecord>(db.BlockTableId, block);
+                if (btr == null || !btr.Entities.Any()) return new[] { position };
+                var set = new DBObjectCollection();
+                Explode(set);
+                return set.Cast<Entity>().SelectMany(e => e.Points);
+            }
+        }
+
+        public override void TransformBy(Matrix3d m)
+        {
+            Point3d p = m.Apply(position), dir = m.Apply(position + new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0));
+            rotation = Math.Atan2(dir.Y - p.Y, dir.X - p.X);
+            double f = m.ScaleFactor;
+            scale = new Scale3d(scale.X * f, scale.Y * f, scale.Z * f);
+            position = p;
+        }
+
+        internal override string Kind => "INSERT";
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("block", block);
+            f.Set("position", position.Text);
+            f.Set("scale", new Point3d(scale.X, scale.Y, scale.Z).Text);
+            f.Set("rotation", Point3d.Num(rotation));
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            block = f.Get("block", "");
+            position = f.Point("position");
+            Point3d s = f.Has("scale") ? f.Point("scale") : new Point3d(1, 1, 1);
+            scale = new Scale3d(s.X, s.Y, s.Z);
+            rotation = f.Num("rotation", 0);
+        }
+    }
+
+    public abstract class Dimension : Entity
+    {
+        string text = "", style = "Standard";
+        Point3d textPosition;
+        bool defaultPosition = true;
+        double dimscale = 1;
+
+        public string DimensionText { get => text; set => text = value; }
+        public double Dimscale { get => dimscale; set => dimscale = value; }
+        public string DimensionStyleName { get => style; set => style = value; }
+
+        public ObjectId DimensionStyle
+        {
+            get => db?.Record<DimStyleTableRecord>(db.DimStyleTableId, style)?.ObjectId ?? ObjectId.Null;
+            set => style = ((SymbolTableRecord)value.obj).Name;
+        }
+
+        public Point3d TextPosition { get => defaultPosition ? DefaultTextPosition : textPosition; set { textPosition = value; defaultPosition = false; } }
+        public bool UsingDefaultTextPosition { get => defaultPosition; set => defaultPosition = value; }
+        public abstract double Measurement { get; }
+        internal abstract Point3d DefaultTextPosition { get; }
+
+        internal override string Kind => "DIMENSION";
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("style", style);
+            f.Set("text", text);
+            f.Set("dimscale", Point3d.Num(dimscale));
+            if (!defaultPosition) f.Set("textpos", textPosition.Text);
+            f.Set("measurement", Point3d.Num(Measurement));
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            style = f.Get("style", "Standard");
+            text = f.Get("text", "");
+            dimscale = f.Num("dimscale", 1);
+            defaultPosition = !f.Has("textpos");
+            if (!defaultPosition) textPosition = f.Point("textpos");
+        }
+    }
+
+    public class RotatedDimension : Dimension
+    {
+        Point3d x1, x2, dimLine;
+        double rotation;
+
+        public RotatedDimension() { }
+
+        public RotatedDimension(double rotation, Point3d xLine1Point, Point3d xLine2Point, Point3d dimLinePoint, string dimText, ObjectId dimStyle)
+        {
+            this.rotation = rotation;
+            x1 = xLine1Point;
+            x2 = xLine2Point;
+            dimLine = dimLinePoint;
+            DimensionText = dimText;
+            if (!dimStyle.IsNull) DimensionStyleName = ((SymbolTableRecord)dimStyle.obj).Name;
+        }
+
+        public double Rotation { get => rotation; set => rotation = value; }
+        public Point3d XLine1Point { get => x1; set => x1 = value; }
+        public Point3d XLine2Point { get => x2; set => x2 = value; }
+        public Point3d DimLinePoint { get => dimLine; set => dimLine = value; }
+
+        /// <summary>The distance between the two points along the dimension's direction.</summary>
+        public override double Measurement => Math.Abs((x2 - x1).DotProduct(new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0)));
+
+        internal override Point3d DefaultTextPosition
+        {
+            get
+            {
+                var dir = new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0);
+                Point3d mid = x1 + (x2 - x1) * 0.5;
+                return dimLine + dir * (mid - dimLine).DotProduct(dir);
+            }
+        }
+
+        internal override IEnumerable<Point3d> Points => new[] { x1, x2, dimLine };
+
+        public override void TransformBy(Matrix3d m)
+        {
+            Point3d p = m.Apply(x1), dir = m.Apply(x1 + new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0));
+            rotation = Math.Atan2(dir.Y - p.Y, dir.X - p.X);
+            x1 = p;
+            x2 = m.Apply(x2);
+            dimLine = m.Apply(dimLine);
+        }
+
+        internal override void Save(DrawingFields f)
+        {
+            f.Set("dimtype", "rotated");
+            f.Set("rotation", Point3d.Num(rotation));
+            f.Set("xline1", x1.Text);
+            f.Set("xline2", x2.Text);
+            f.Set("dimline", dimLine.Text);
+            base.Save(f);
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            rotation = f.Num("rotation", 0);
+            x1 = f.Point("xline1");
+            x2 = f.Point("xline2");
+            dimLine = f.Point("dimline");
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System.IO;
+using System.Linq;
+using AcadHost;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.Colors;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Xunit;
+
+namespace Tests
+{
+    public class PluginTests
+    {
+        // A drawing with the layers 0, WALL (current), TEXT and DIM and a line on each.
+        static Database Drawing()
+        {
+            var db = new Database(true, false);
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var layers = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite);
+                var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
+                foreach (string name in new[] { "WALL", "TEXT", "DIM" })
+                    layers.Add(new LayerTableRecord { Name = name, Color = Color.FromColorIndex(ColorMethod.ByAci, 3) });
+                foreach (string name in new[] { "0", "WALL", "TEXT", "DIM" })
+                    space.AppendEntity(new Line(new Point3d(0, 0, 0), new Point3d(10, 0, 0)) { Layer = name });
+                db.Clayer = layers["WALL"];
+                tr.Commit();
+            }
+            return db;
+        }
+
+        // Runs the host's loop on the input, as the host program does, and gives its output.
+        static string Run(Database db, string input)
+        {
+            var output = new StringWriter();
+            HostSession.Input = new StringReader(input);
+            HostSession.Output = output;
+            Application.DocumentManager.MdiActiveDocument = new Document(db, "test.dwg");
+            var host = new Host(typeof(ixderia.Commands2).Assembly);
+            host.Loop();
+            return output.ToString();
+        }
+
+        static string[] Locked(Database db)
+        {
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+                return ((LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead)).Cast<ObjectId>()
+                    .Select(id => (LayerTableRecord)tr.GetObject(id, OpenMode.ForRead)).Where(l => l.IsLocked).Select(l => l.Name).ToArray();
+        }
+
+        [Fact]
+        public void LL_locks_every_layer_but_the_current_one_and_0()
+        {
+            Database db = Drawing();
+
+            string output = Run(db, "LL\n");
+
+            Assert.Equal(new[] { "TEXT", "DIM" }, Locked(db));
+            Assert.Contains("changed: LAYER\thandle=", output);
+        }
+
+        [Fact]
+        public void UL_unlocks_them_again()
+        {
+            Database db = Drawing();
+
+            Run(db, "LL\nUL\n");
+
+            Assert.Empty(Locked(db));
+        }
+
+        [Fact]
+        public void Lu11_prints_its_message()
+        {
+            Assert.Equal("Command: lu11\nHello World NEO  lineunit  quavanex!!!\n", Run(Drawing(), "lu11\n").Replace("\r", ""));
+        }
+
+        [Fact]
+        public void An_unknown_command_is_reported_and_the_host_goes_on()
+        {
+            string output = Run(Drawing(), "nosuch\nlu11\n");
+
+            Assert.StartsWith("Unknown command \"NOSUCH\".  Press F1 for help.", output);
+            Assert.Contains("Hello World", output);
+        }
+    }
+}
