@@ -30,7 +30,7 @@ namespace ixderia
     /// <summary>
     /// Mutable 2D point with public fields, independent of the AutoCAD geometry types.
     /// </summary>
-    public class Point
+    public struct Point
     {
         public double X;
         public double Y;

@@ -12,12 +12,14 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
-using Microsoft.WindowsAPICodePack.Shell;
 using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace ixderia
 {
-    class UtilP
+    /// <summary>UtilP is Util under its former name; its callers reach the same members.</summary>
+    class UtilP : Util { }
+
+    partial class Util
     {
         public const Double _eps = 1.0e-9;
         private const double _inchToMm = 25.4;

@@ -146,8 +146,18 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    public static class HostApplicationServices
+    public class HostApplicationServices
     {
         public static Database WorkingDatabase => ApplicationServices.Application.DocumentManager.MdiActiveDocument?.Database;
+
+        public static HostApplicationServices Current { get; } = new HostApplicationServices();
+
+        /// <summary>The full path of a file: the drawing's own file, or the file itself where it exists.</summary>
+        public string FindFile(string fileName, Database database, FindFileHint hint)
+        {
+            if (database != null && database.Filename.Length > 0 && System.IO.Path.GetFileName(database.Filename) == System.IO.Path.GetFileName(fileName)) return database.Filename;
+            if (System.IO.File.Exists(fileName)) return System.IO.Path.GetFullPath(fileName);
+            throw new Runtime.Exception(Runtime.ErrorStatus.FileNotFound);
+        }
     }
 }

@@ -13,6 +13,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
 {
     public enum OpenMode { ForRead, ForWrite, ForNotify }
 
+    public enum FileOpenMode { OpenForReadAndWriteNoShare = 1, OpenForReadAndReadShare, OpenForReadAndWriteShare, OpenForReadAndAllShare }
+
+    public enum FindFileHint { Default, FontFile, CompiledShapeFile, TrueTypeFontFile, EmbeddedImageFile, XRefDrawing, PatternFile }
+
+    public enum DwgVersion { Current, AC1015, AC1021, AC1024, AC1027, AC1032 }
+
     public struct Handle
     {
         public Handle(long value) { Value = value; }
@@ -60,6 +66,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             db?.TransactionManager.Touch(this);
             erased = erasing;
         }
+
+        /// <summary>The extents of an entity; null for other objects, as for a block definition.</summary>
+        public virtual Extents3d? Bounds => null;
 
         public void UpgradeOpen() { }
         public void DowngradeOpen() { }
@@ -252,6 +261,65 @@ namespace Autodesk.AutoCAD.DatabaseServices
             new ObjectId(objects.FirstOrDefault(o => o.Handle.Value == handle.Value));
 
         internal IEnumerable<DBObject> Objects => objects;
+
+        /// <summary>Reads a drawing file (the stand-in's text format) into this empty database.</summary>
+        public void ReadDwgFile(string fileName, FileOpenMode mode, bool allowCPConversion, string password)
+        {
+            Database read = DrawingFile.Read(fileName);
+            objects.Clear();
+            foreach (DBObject o in read.objects) o.db = this;
+            objects.AddRange(read.objects);
+            nextHandle = read.nextHandle;
+            LayerTableId = read.LayerTableId; BlockTableId = read.BlockTableId; TextStyleTableId = read.TextStyleTableId;
+            DimStyleTableId = read.DimStyleTableId; LinetypeTableId = read.LinetypeTableId; RegAppTableId = read.RegAppTableId;
+            LayerZero = read.LayerZero; Clayer = read.Clayer; Textstyle = read.Textstyle; Dimstyle = read.Dimstyle;
+            CurrentSpaceId = read.CurrentSpaceId; Filename = read.Filename;
+        }
+
+        public void SaveAs(string fileName, DwgVersion version)
+        {
+            DrawingFile.Write(this, fileName);
+            Filename = fileName;
+        }
+
+        /// <summary>
+        /// Makes the source's model space a block of this drawing (replacing a block of that name),
+        /// with the layers, linetypes and text styles it uses and the source's own blocks.
+        /// </summary>
+        public ObjectId Insert(string blockName, Database source, bool preserveSourceDatabase)
+        {
+            foreach (var t in new[] { Tuple.Create(source.LayerTableId, LayerTableId), Tuple.Create(source.LinetypeTableId, LinetypeTableId),
+                Tuple.Create(source.TextStyleTableId, TextStyleTableId), Tuple.Create(source.DimStyleTableId, DimStyleTableId) })
+                foreach (SymbolTableRecord r in ((SymbolTable)t.Item1.obj).Records)
+                    if (!((SymbolTable)t.Item2.obj).Has(r.Name)) ((SymbolTable)t.Item2.obj).Add(Copy(r));
+            var blocks = (BlockTable)BlockTableId.obj;
+            foreach (BlockTableRecord b in ((SymbolTable)source.BlockTableId.obj).Records.Cast<BlockTableRecord>())
+            {
+                bool model = b.Name.Equals(BlockTableRecord.ModelSpace, StringComparison.OrdinalIgnoreCase);
+                if (!model && (b.IsLayout || blocks.Has(b.Name))) continue;
+                string name = model ? blockName : b.Name;
+                BlockTableRecord target;
+                if (blocks.Has(name))
+                {
+                    target = (BlockTableRecord)blocks[name].obj;
+                    TransactionManager.Touch(target);
+                    target.entities.Clear();
+                }
+                else target = (BlockTableRecord)blocks.Add(new BlockTableRecord { Name = name, Origin = b.Origin }).obj;
+                foreach (Entity e in b.Entities) target.AppendEntity((Entity)e.Clone());
+            }
+            return blocks[blockName];
+        }
+
+        static SymbolTableRecord Copy(SymbolTableRecord r)
+        {
+            var c = (SymbolTableRecord)r.Snapshot();
+            c.db = null;
+            c.id = ObjectId.Null;
+            c.owner = ObjectId.Null;
+            c.Handle = new Handle(0);
+            return c;
+        }
 
         internal ObjectId Register(DBObject o)
         {

@@ -391,6 +391,34 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptSelectionResult SelectCrossingWindow(Point3d p1, Point3d p2) => Select(InWindow(p1, p2, true), null);
         public PromptSelectionResult SelectCrossingWindow(Point3d p1, Point3d p2, SelectionFilter filter) => Select(InWindow(p1, p2, true), filter);
 
+        public PromptSelectionResult SelectWindowPolygon(Point3dCollection polygon) => SelectWindowPolygon(polygon, null);
+        public PromptSelectionResult SelectWindowPolygon(Point3dCollection polygon, SelectionFilter filter) => Select(InPolygon(polygon, false), filter);
+        public PromptSelectionResult SelectCrossingPolygon(Point3dCollection polygon) => SelectCrossingPolygon(polygon, null);
+        public PromptSelectionResult SelectCrossingPolygon(Point3dCollection polygon, SelectionFilter filter) => Select(InPolygon(polygon, true), filter);
+
+        /// <summary>Inside: all corners of the entity's extents lie in the polygon; crossing: any corner does, or the polygon's first corner lies in the extents.</summary>
+        IEnumerable<Entity> InPolygon(Point3dCollection polygon, bool crossing)
+        {
+            foreach (Entity e in SpaceEntities())
+            {
+                Extents3d x = e.GeometricExtents;
+                var corners = new[] { x.MinPoint, x.MaxPoint, new Point3d(x.MinPoint.X, x.MaxPoint.Y, 0), new Point3d(x.MaxPoint.X, x.MinPoint.Y, 0) };
+                bool all = corners.All(c => Inside(polygon, c)), any = corners.Any(c => Inside(polygon, c));
+                bool holds = polygon.Any(p => p.X >= x.MinPoint.X && p.X <= x.MaxPoint.X && p.Y >= x.MinPoint.Y && p.Y <= x.MaxPoint.Y);
+                if (crossing ? any || holds : all) yield return e;
+            }
+        }
+
+        static bool Inside(Point3dCollection polygon, Point3d p)
+        {
+            bool inside = false;
+            for (int i = 0, j = polygon.Count - 1; i < polygon.Count; j = i++)
+                if ((polygon[i].Y > p.Y) != (polygon[j].Y > p.Y) &&
+                    p.X <= (polygon[j].X - polygon[i].X) * (p.Y - polygon[i].Y) / (polygon[j].Y - polygon[i].Y) + polygon[i].X)
+                    inside = !inside;
+            return inside;
+        }
+
         /// <summary>Inside: the entity's extents lie in the window; crossing: they overlap it.</summary>
         IEnumerable<Entity> InWindow(Point3d a, Point3d b, bool crossing)
         {

@@ -25,7 +25,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public Color Color { get => color; set => color = value; }
-        public short ColorIndex { get => color.ColorIndex; set => color = Color.FromColorIndex(ColorMethod.ByAci, value); }
+        public int ColorIndex { get => color.ColorIndex; set => color = Color.FromColorIndex(ColorMethod.ByAci, (short)value); }
         public string Linetype { get => linetype; set => linetype = value; }
 
         public ObjectId LinetypeId
@@ -62,7 +62,35 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
+        public override Extents3d? Bounds => GeometricExtents;
+
         public abstract void TransformBy(Matrix3d m);
+
+        /// <summary>
+        /// The points where this entity meets the other, each taken as its straight segments and
+        /// circles; the Intersect option says which of the two may be extended (lines only).
+        /// </summary>
+        public void IntersectWith(Entity entityPointer, Intersect intersectType, Point3dCollection points, IntPtr thisGraphicSystemMarker, IntPtr otherGraphicSystemMarker)
+        {
+            bool extendThis = intersectType == Intersect.ExtendThis || intersectType == Intersect.ExtendBoth;
+            bool extendOther = intersectType == Intersect.ExtendArgument || intersectType == Intersect.ExtendBoth;
+            foreach (var a in Segments)
+                foreach (var b in entityPointer.Segments)
+                {
+                    Point3d? p = Geometry2d.LineLine(a.Item1, a.Item2, b.Item1, b.Item2, extendThis && this is Line, extendOther && entityPointer is Line);
+                    if (p.HasValue && !points.Any(q => q.IsEqualTo(p.Value))) points.Add(p.Value);
+                }
+        }
+
+        /// <summary>The entity as straight segments, for intersections.</summary>
+        internal virtual IEnumerable<Tuple<Point3d, Point3d>> Segments
+        {
+            get
+            {
+                var pts = Points.ToList();
+                for (int i = 0; i + 1 < pts.Count; i++) yield return Tuple.Create(pts[i], pts[i + 1]);
+            }
+        }
 
         public virtual void Explode(DBObjectCollection entitySet) => throw new Runtime.Exception(Runtime.ErrorStatus.NotApplicable);
 
@@ -93,6 +121,24 @@ namespace Autodesk.AutoCAD.DatabaseServices
             color = Color.FromColorIndex(ColorMethod.ByAci, c == "BYLAYER" ? (short)256 : c == "BYBLOCK" ? (short)0 : short.Parse(c));
             linetype = f.Get("linetype", "ByLayer");
             visible = f.Get("visible", "1") == "1";
+        }
+    }
+
+    public enum Intersect { OnBothOperands, ExtendThis, ExtendArgument, ExtendBoth }
+
+    internal static class Geometry2d
+    {
+        /// <summary>Where segment a1-a2 meets segment b1-b2 in plan; a segment may be taken as its whole line.</summary>
+        public static Point3d? LineLine(Point3d a1, Point3d a2, Point3d b1, Point3d b2, bool extendA, bool extendB)
+        {
+            double d = (a2.X - a1.X) * (b2.Y - b1.Y) - (a2.Y - a1.Y) * (b2.X - b1.X);
+            if (Math.Abs(d) < 1e-12) return null;
+            double t = ((b1.X - a1.X) * (b2.Y - b1.Y) - (b1.Y - a1.Y) * (b2.X - b1.X)) / d;
+            double u = ((b1.X - a1.X) * (a2.Y - a1.Y) - (b1.Y - a1.Y) * (a2.X - a1.X)) / d;
+            const double eps = 1e-9;
+            if (!extendA && (t < -eps || t > 1 + eps)) return null;
+            if (!extendB && (u < -eps || u > 1 + eps)) return null;
+            return new Point3d(a1.X + t * (a2.X - a1.X), a1.Y + t * (a2.Y - a1.Y), a1.Z + t * (a2.Z - a1.Z));
         }
     }
 
@@ -269,6 +315,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public int NumberOfVertices => vertices.Count;
         public override bool Closed { get => closed; set => closed = value; }
         public double Elevation { get => elevation; set => elevation = value; }
+        public double Thickness { get; set; }
         public double ConstantWidth { get => vertices.Count > 0 ? vertices[0][3] : 0; set => vertices = vertices.Select(v => new[] { v[0], v[1], v[2], value, value }).ToList(); }
 
         public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth) =>

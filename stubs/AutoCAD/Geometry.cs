@@ -62,6 +62,12 @@ namespace Autodesk.AutoCAD.Geometry
         internal string Text => Num(X) + "," + Num(Y) + "," + Num(Z);
     }
 
+    public class Point3dCollection : System.Collections.Generic.List<Point3d>
+    {
+        public Point3dCollection() { }
+        public Point3dCollection(Point3d[] points) : base(points) { }
+    }
+
     public struct Point2d
     {
         public Point2d(double x, double y) { X = x; Y = y; }
