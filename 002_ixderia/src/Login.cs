@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ixderia.List;
 using System.IO;
 using System.Globalization;
-using Autodesk.AutoCAD.LayerManager;
 
 namespace ixderia
 {

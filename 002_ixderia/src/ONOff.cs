@@ -10,8 +10,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Runtime;
 
 using Autodesk.AutoCAD.Colors;
-using Autodesk.AutoCAD.DatabaseServices.Filters;
-using Autodesk.AutoCAD.LayerManager;
 
 namespace ixderia
 {

@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ixderia.WorkSpace;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.DatabaseServices.Filters;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
 using ixderia;
-using ixderia.AP;
-using ixderia.ADMIN;
 using System.Data;
-using ixderia.CIVIL;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace ixderia

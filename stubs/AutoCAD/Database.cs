@@ -17,6 +17,35 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public enum FindFileHint { Default, FontFile, CompiledShapeFile, TrueTypeFontFile, EmbeddedImageFile, XRefDrawing, PatternFile }
 
+    public enum DxfCode { Start = 0, Text = 1, BlockName = 2, LayerName = 8, Color = 62, Operator = -4, ExtendedDataAsciiString = 1000, ExtendedDataRegAppName = 1001 }
+
+    public struct TypedValue
+    {
+        public TypedValue(int typeCode, object value) { TypeCode = (short)typeCode; Value = value; }
+        public short TypeCode { get; }
+        public object Value { get; }
+    }
+
+    /// <summary>A list of typed values, as xdata is kept.</summary>
+    public class ResultBuffer : IEnumerable, IDisposable
+    {
+        internal readonly List<TypedValue> values = new List<TypedValue>();
+        public ResultBuffer() { }
+        public ResultBuffer(params TypedValue[] values) { this.values.AddRange(values); }
+        public void Add(TypedValue value) => values.Add(value);
+        public TypedValue[] AsArray() => values.ToArray();
+        public IEnumerator GetEnumerator() => values.GetEnumerator();
+        public void Dispose() { }
+    }
+
+    /// <summary>The class of a database object: its DXF name and its AcDb class name.</summary>
+    public class RXClass
+    {
+        internal RXClass(string dxfName, string name) { DxfName = dxfName; Name = name; }
+        public string DxfName { get; }
+        public string Name { get; }
+    }
+
     public enum DwgVersion { Current, AC1015, AC1021, AC1024, AC1027, AC1032 }
 
     public struct Handle
@@ -37,6 +66,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsValid => obj != null;
         public bool IsErased => obj != null && obj.IsErased;
         public Handle Handle => obj == null ? new Handle(0) : obj.Handle;
+        public RXClass ObjectClass => new RXClass(obj.Kind, "AcDb" + (obj is DBText ? "Text" : obj is BlockReference ? "BlockReference" : obj.GetType().Name));
         public Database Database => obj?.Database;
         public static bool operator ==(ObjectId a, ObjectId b) => ReferenceEquals(a.obj, b.obj);
         public static bool operator !=(ObjectId a, ObjectId b) => !(a == b);

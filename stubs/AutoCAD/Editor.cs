@@ -184,15 +184,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public KeywordCollection Keywords { get; } = new KeywordCollection();
     }
 
-    public enum DxfCode { Start = 0, Text = 1, BlockName = 2, LayerName = 8, Color = 62, Operator = -4 }
-
-    public struct TypedValue
-    {
-        public TypedValue(int typeCode, object value) { TypeCode = (short)typeCode; Value = value; }
-        public short TypeCode { get; }
-        public object Value { get; }
-    }
-
     /// <summary>DXF 0 entity type (comma lists, wildcards), 8 layer, 2 block name, 62 colour.</summary>
     public class SelectionFilter
     {

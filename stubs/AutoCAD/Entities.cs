@@ -35,6 +35,45 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public bool Visible { get => visible; set => visible = value; }
+        public LineWeight LineWeight { get; set; } = LineWeight.ByLayer;
+
+        // Xdata: each application's values, headed by its 1001 name.
+        List<TypedValue> xdata = new List<TypedValue>();
+
+        /// <summary>Setting xdata replaces the groups of the applications it names.</summary>
+        public ResultBuffer XData
+        {
+            get => xdata.Count == 0 ? null : new ResultBuffer(xdata.ToArray());
+            set
+            {
+                var apps = value.values.Where(v => v.TypeCode == 1001).Select(v => (string)v.Value).ToList();
+                xdata = Groups().Where(g => !apps.Contains((string)g[0].Value)).SelectMany(g => g).Concat(value.values).ToList();
+            }
+        }
+
+        public ResultBuffer GetXDataForApplication(string applicationName)
+        {
+            List<TypedValue> group = Groups().FirstOrDefault(g => string.Equals((string)g[0].Value, applicationName, StringComparison.OrdinalIgnoreCase));
+            return group == null ? null : new ResultBuffer(group.ToArray());
+        }
+
+        IEnumerable<List<TypedValue>> Groups()
+        {
+            List<TypedValue> group = null;
+            foreach (TypedValue v in xdata)
+            {
+                if (v.TypeCode == 1001)
+                {
+                    if (group != null) yield return group;
+                    group = new List<TypedValue>();
+                }
+                group?.Add(v);
+            }
+            if (group != null) yield return group;
+        }
+
+        List<HyperLink> hyperlinks = new List<HyperLink>();
+        public HyperLinkCollection Hyperlinks => new HyperLinkCollection(hyperlinks);
         public ObjectId BlockId => owner;
         public string BlockName => owner.IsNull ? "" : ((BlockTableRecord)owner.obj).Name;
 
@@ -122,6 +161,33 @@ namespace Autodesk.AutoCAD.DatabaseServices
             linetype = f.Get("linetype", "ByLayer");
             visible = f.Get("visible", "1") == "1";
         }
+    }
+
+    public enum LineWeight
+    {
+        ByLineWeightDefault = -3, ByBlock = -2, ByLayer = -1, LineWeight000 = 0, LineWeight005 = 5, LineWeight009 = 9, LineWeight013 = 13,
+        LineWeight015 = 15, LineWeight018 = 18, LineWeight020 = 20, LineWeight025 = 25, LineWeight030 = 30, LineWeight035 = 35, LineWeight040 = 40,
+        LineWeight050 = 50, LineWeight053 = 53, LineWeight060 = 60, LineWeight070 = 70, LineWeight080 = 80, LineWeight090 = 90, LineWeight100 = 100,
+        LineWeight106 = 106, LineWeight120 = 120, LineWeight140 = 140, LineWeight158 = 158, LineWeight200 = 200, LineWeight211 = 211
+    }
+
+    public class HyperLink
+    {
+        public string Name { get; set; } = "";
+        public string Description { get; set; } = "";
+        public string SubLocation { get; set; } = "";
+    }
+
+    /// <summary>An entity's hyperlinks; adding one adds it to the entity.</summary>
+    public class HyperLinkCollection : System.Collections.IEnumerable
+    {
+        readonly List<HyperLink> links;
+        internal HyperLinkCollection(List<HyperLink> links) { this.links = links; }
+        public int Count => links.Count;
+        public HyperLink this[int index] => links[index];
+        public void Add(HyperLink link) => links.Add(link);
+        public void Clear() => links.Clear();
+        public System.Collections.IEnumerator GetEnumerator() => links.GetEnumerator();
     }
 
     public enum Intersect { OnBothOperands, ExtendThis, ExtendArgument, ExtendBoth }
@@ -506,6 +572,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point3d Location { get => location; set => location = value; }
         public string Contents { get => contents; set => contents = value; }
         public string Text => contents.Replace("\\P", "\n");
+        public string TextStyleName => style;
+        /// <summary>The height of the text's box: its lines one and a half text heights apart.</summary>
+        public double Height => Text.Split('\n').Length * height * 1.5;
         public double TextHeight { get => height; set => height = value; }
         public double Width { get => width; set => width = value; }
         public double Rotation { get => rotation; set => rotation = value; }

@@ -1,0 +1,30 @@
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+
+namespace ixderia
+{
+    // Util's members for the plug-in's commands that no file held (see UtilP.cs for the others).
+    partial class Util
+    {
+        //=============================================================================
+        // 기능 : 파일명으로 쓸 수 없는 문자 치환
+        //=============================================================================
+        /// <summary>
+        /// The text as a file name: each character Windows does not allow in one becomes "_",
+        /// and the ends are trimmed. Example: "A1: 평면도?" gives "A1_ 평면도_".
+        /// </summary>
+        public static string replace_sr(string str)
+        {
+            foreach (char c in "\\/:*?\"<>|") str = str.Replace(c, '_');
+            return str.Trim();
+        }
+
+        //=============================================================================
+        // 기능 : 두 직선(무한)의 교점
+        //=============================================================================
+        public static Point3d GetIntersectionPoint3d(Point3d a1, Point3d a2, Point3d b1, Point3d b2)
+        {
+            return InterSectionPoint(new Line(a1, a2), new Line(b1, b2));
+        }
+    }
+}
