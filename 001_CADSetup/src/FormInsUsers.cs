@@ -88,7 +88,7 @@ namespace CAD_Setup
             }
             else
             {
-                Util.Delay(1000);
+                Util.DelaySystem(1000);
                 
             }
         }

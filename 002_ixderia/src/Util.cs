@@ -81,7 +81,7 @@ namespace ixderia
         /// 지정한 만틈 딜레이를 취합니다.
         /// </summary>
         /// <param name="MS"></param>
-        public static void Delay(int MS)
+        public static void DelaySystem(int MS)
         {
             DateTime ThisMoment = DateTime.Now;
 

@@ -63,12 +63,12 @@ namespace UpdateIxderia
         {
             if(IsDown)
             {
-                Util.Delay(1000);
+                Util.DelaySystem(1000);
                 Lanunch_Exe();
             }
             else
             {
-                Util.Delay(5000);
+                Util.DelaySystem(5000);
             }
         }
         private async void FirstCheck()
@@ -194,7 +194,7 @@ namespace UpdateIxderia
                 for (int i = 0; i < suname.Length; i++)
                 {
                     var btask = await Task.WhenAny(btnUpdate_Do(suname[i]));
-                    Util.Delay(300);
+                    Util.DelaySystem(300);
 
                     if (btask.Result) ok++;
                     if (ok.Equals(suname.Length))

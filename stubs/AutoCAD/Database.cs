@@ -287,6 +287,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId CurrentSpaceId { get; internal set; }
         public string Filename { get; internal set; } = "";
 
+        public long Handseed => nextHandle;
+
+        public bool TryGetObjectId(Handle handle, out ObjectId id)
+        {
+            id = new ObjectId(objects.FirstOrDefault(o => o.Handle.Value == handle.Value));
+            return !id.IsNull;
+        }
+
         public ObjectId GetObjectId(bool createIfNotFound, Handle handle, int reserved) =>
             new ObjectId(objects.FirstOrDefault(o => o.Handle.Value == handle.Value));
 

@@ -56,6 +56,15 @@ namespace Autodesk.AutoCAD.EditorInput
         public SelectionSet Value { get; }
     }
 
+    /// <summary>What CommandAsync gives: awaiting it finishes at once, as the echoed command does.</summary>
+    public class CommandResult : System.Runtime.CompilerServices.INotifyCompletion
+    {
+        public CommandResult GetAwaiter() => this;
+        public bool IsCompleted => true;
+        public void GetResult() { }
+        public void OnCompleted(Action continuation) => continuation();
+    }
+
     public class SelectedObject
     {
         internal SelectedObject(ObjectId id) { ObjectId = id; }
@@ -234,6 +243,24 @@ namespace Autodesk.AutoCAD.EditorInput
             HostSession.Output.Write(text);
             if (text.Length > 0) HostSession.LineOpen = !text.EndsWith("\n");
         }
+
+        /// <summary>AutoCAD's own commands are only echoed; a plug-in command's name is queued for the host.</summary>
+        public void Command(params object[] parameter)
+        {
+            string line = string.Join(" ", parameter.Select(Word));
+            if (HostSession.LineOpen) HostSession.Output.WriteLine();
+            HostSession.LineOpen = false;
+            HostSession.Output.WriteLine("Command: " + line);
+            if (parameter.Length > 0) HostSession.Commands.Enqueue(Word(parameter[0]));
+        }
+
+        public CommandResult CommandAsync(params object[] parameter)
+        {
+            Command(parameter);
+            return new CommandResult();
+        }
+
+        static string Word(object o) => o is Point3d p ? p.Text : o is SelectionSet s ? "(" + s.Count + " objects)" : Convert.ToString(o, CultureInfo.InvariantCulture);
 
         public void Regen() { }
         public void UpdateScreen() { }
