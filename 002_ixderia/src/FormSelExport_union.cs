@@ -215,7 +215,7 @@ namespace ixderia
             panel1.SuspendLayout();
             this.SuspendLayout();
 
-            btnCancel.Location = new Point(420, 408);
+            btnCancel.Location = new System.Drawing.Point(420, 408);
             btnCancel.Name = "btnCancel";
             btnCancel.Size = new Size(75, 23);
             btnCancel.TabIndex = 47;
@@ -223,7 +223,7 @@ namespace ixderia
             btnCancel.UseVisualStyleBackColor = true;
             btnCancel.Click += new EventHandler(btnCancel_Click);
 
-            btnOk.Location = new Point(310, 408);
+            btnOk.Location = new System.Drawing.Point(310, 408);
             btnOk.Name = "btnOk";
             btnOk.Size = new Size(75, 23);
             btnOk.TabIndex = 46;
@@ -233,7 +233,7 @@ namespace ixderia
 
             tc.Controls.Add(tabPage1);
             tc.Dock = DockStyle.Top;
-            tc.Location = new Point(0, 69);
+            tc.Location = new System.Drawing.Point(0, 69);
             tc.Name = "tc";
             tc.SelectedIndex = 0;
             tc.Size = new Size(545, 327);
@@ -241,7 +241,7 @@ namespace ixderia
             tc.SelectedIndexChanged += new EventHandler(tc_SelectedIndexChanged);
 
             tabPage1.Controls.Add(panel1);
-            tabPage1.Location = new Point(4, 22);
+            tabPage1.Location = new System.Drawing.Point(4, 22);
             tabPage1.Name = "tabPage1";
             tabPage1.Padding = new Padding(3);
             tabPage1.Size = new Size(537, 301);
@@ -255,35 +255,35 @@ namespace ixderia
             panel1.Controls.Add(eFolder);
             panel1.Controls.Add(label4);
             panel1.Dock = DockStyle.Fill;
-            panel1.Location = new Point(3, 3);
+            panel1.Location = new System.Drawing.Point(3, 3);
             panel1.Name = "panel1";
             panel1.Size = new Size(531, 295);
             panel1.TabIndex = 0;
 
             richTextBox1.Dock = DockStyle.Bottom;
-            richTextBox1.ForeColor = Color.FromArgb(0, 0, 192);
-            richTextBox1.Location = new Point(0, 213);
+            richTextBox1.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
+            richTextBox1.Location = new System.Drawing.Point(0, 213);
             richTextBox1.Margin = new Padding(3, 2, 3, 2);
             richTextBox1.Name = "richTextBox1";
             richTextBox1.Size = new Size(531, 82);
             richTextBox1.TabIndex = 108;
             richTextBox1.Text = "23ㄱ34534]";
 
-            eFile.Location = new Point(155, 129);
+            eFile.Location = new System.Drawing.Point(155, 129);
             eFile.Name = "eFile";
             eFile.Size = new Size(255, 21);
             eFile.TabIndex = 107;
             eFile.Visible = false;
 
             label6.AutoSize = true;
-            label6.Location = new Point(27, 134);
+            label6.Location = new System.Drawing.Point(27, 134);
             label6.Name = "label6";
             label6.Size = new Size(81, 12);
             label6.TabIndex = 106;
             label6.Text = "결합할 파일명";
             label6.Visible = false;
 
-            btnFile.Location = new Point(419, 63);
+            btnFile.Location = new System.Drawing.Point(419, 63);
             btnFile.Name = "btnFile";
             btnFile.Size = new Size(76, 23);
             btnFile.TabIndex = 86;
@@ -291,26 +291,26 @@ namespace ixderia
             btnFile.UseVisualStyleBackColor = true;
             btnFile.Click += new EventHandler(btnFile_Click);
 
-            eFolder.Location = new Point(155, 64);
+            eFolder.Location = new System.Drawing.Point(155, 64);
             eFolder.Name = "eFolder";
             eFolder.Size = new Size(258, 21);
             eFolder.TabIndex = 85;
             eFolder.Text = "C:\\1";
 
             label4.AutoSize = true;
-            label4.Location = new Point(27, 65);
+            label4.Location = new System.Drawing.Point(27, 65);
             label4.Name = "label4";
             label4.Size = new Size(65, 12);
             label4.TabIndex = 84;
             label4.Text = "결합할폴더";
 
             panel_TOP.Dock = DockStyle.Top;
-            panel_TOP.Location = new Point(0, 0);
+            panel_TOP.Location = new System.Drawing.Point(0, 0);
             panel_TOP.Name = "panel_TOP";
             panel_TOP.Size = new Size(545, 69);
             panel_TOP.TabIndex = 84;
 
-            button1.Location = new Point(200, 408);
+            button1.Location = new System.Drawing.Point(200, 408);
             button1.Name = "button1";
             button1.Size = new Size(75, 23);
             button1.TabIndex = 85;

@@ -20,6 +20,26 @@ namespace ixderia
         }
 
         //=============================================================================
+        // 기능 : 블록 삽입 (각도: 라디안), 정의가 없으면 DWGPath의 <블록명>.dwg 에서 읽는다
+        //=============================================================================
+        public static BlockReference InsertBlock_do(Point3d pt, string name, double ang)
+        {
+            ObjectId id = InsertBlock(pt, dbconn.DWGPath + name + ".dwg", name, ConRadToDeg(ang), 0, 0);
+            using (Transaction tr = id.Database.TransactionManager.StartTransaction())
+            {
+                return (BlockReference)tr.GetObject(id, OpenMode.ForRead);
+            }
+        }
+
+        //=============================================================================
+        // 기능 : 폴더 생성 (없을 때만)
+        //=============================================================================
+        public static void CreateDirM(string folder)
+        {
+            System.IO.Directory.CreateDirectory(folder);
+        }
+
+        //=============================================================================
         // 기능 : 두 직선(무한)의 교점
         //=============================================================================
         public static Point3d GetIntersectionPoint3d(Point3d a1, Point3d a2, Point3d b1, Point3d b2)

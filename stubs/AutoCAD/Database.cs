@@ -46,6 +46,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public string Name { get; }
     }
 
+    public enum DuplicateRecordCloning { NotApplicable, Ignore, Replace, XrefMangleName, MangleName }
+
     public enum DwgVersion { Current, AC1015, AC1021, AC1024, AC1027, AC1032 }
 
     public struct Handle
@@ -322,31 +324,51 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         /// <summary>
         /// Makes the source's model space a block of this drawing (replacing a block of that name),
-        /// with the layers, linetypes and text styles it uses and the source's own blocks.
+        /// with the definitions it uses.
         /// </summary>
         public ObjectId Insert(string blockName, Database source, bool preserveSourceDatabase)
         {
-            foreach (var t in new[] { Tuple.Create(source.LayerTableId, LayerTableId), Tuple.Create(source.LinetypeTableId, LinetypeTableId),
-                Tuple.Create(source.TextStyleTableId, TextStyleTableId), Tuple.Create(source.DimStyleTableId, DimStyleTableId) })
+            source.CopyDefinitionsTo(this);
+            var blocks = (BlockTable)BlockTableId.obj;
+            BlockTableRecord target;
+            if (blocks.Has(blockName))
+            {
+                target = (BlockTableRecord)blocks[blockName].obj;
+                TransactionManager.Touch(target);
+                target.entities.Clear();
+            }
+            else target = (BlockTableRecord)blocks.Add(new BlockTableRecord { Name = blockName }).obj;
+            foreach (Entity e in ((BlockTableRecord)source.CurrentSpaceId.obj).Entities) target.AppendEntity((Entity)e.Clone());
+            return target.ObjectId;
+        }
+
+        /// <summary>Copies the objects, with the definitions they use, into the target's model space.</summary>
+        public void Wblock(Database outputDatabase, ObjectIdCollection outObjIds, Point3d basePoint, DuplicateRecordCloning cloning)
+        {
+            CopyDefinitionsTo(outputDatabase);
+            var space = (BlockTableRecord)outputDatabase.CurrentSpaceId.obj;
+            foreach (ObjectId id in outObjIds)
+            {
+                var e = (Entity)((Entity)id.obj).Clone();
+                e.TransformBy(Matrix3d.Displacement(Point3d.Origin - basePoint));
+                space.AppendEntity(e);
+            }
+        }
+
+        /// <summary>Copies the layers, linetypes, text and dimension styles and blocks the target lacks.</summary>
+        void CopyDefinitionsTo(Database target)
+        {
+            foreach (var t in new[] { Tuple.Create(LayerTableId, target.LayerTableId), Tuple.Create(LinetypeTableId, target.LinetypeTableId),
+                Tuple.Create(TextStyleTableId, target.TextStyleTableId), Tuple.Create(DimStyleTableId, target.DimStyleTableId) })
                 foreach (SymbolTableRecord r in ((SymbolTable)t.Item1.obj).Records)
                     if (!((SymbolTable)t.Item2.obj).Has(r.Name)) ((SymbolTable)t.Item2.obj).Add(Copy(r));
-            var blocks = (BlockTable)BlockTableId.obj;
-            foreach (BlockTableRecord b in ((SymbolTable)source.BlockTableId.obj).Records.Cast<BlockTableRecord>())
+            var blocks = (BlockTable)target.BlockTableId.obj;
+            foreach (BlockTableRecord b in ((SymbolTable)BlockTableId.obj).Records.Cast<BlockTableRecord>())
             {
-                bool model = b.Name.Equals(BlockTableRecord.ModelSpace, StringComparison.OrdinalIgnoreCase);
-                if (!model && (b.IsLayout || blocks.Has(b.Name))) continue;
-                string name = model ? blockName : b.Name;
-                BlockTableRecord target;
-                if (blocks.Has(name))
-                {
-                    target = (BlockTableRecord)blocks[name].obj;
-                    TransactionManager.Touch(target);
-                    target.entities.Clear();
-                }
-                else target = (BlockTableRecord)blocks.Add(new BlockTableRecord { Name = name, Origin = b.Origin }).obj;
-                foreach (Entity e in b.Entities) target.AppendEntity((Entity)e.Clone());
+                if (b.IsLayout || blocks.Has(b.Name)) continue;
+                var copy = (BlockTableRecord)blocks.Add(new BlockTableRecord { Name = b.Name, Origin = b.Origin }).obj;
+                foreach (Entity e in b.Entities) copy.AppendEntity((Entity)e.Clone());
             }
-            return blocks[blockName];
         }
 
         static SymbolTableRecord Copy(SymbolTableRecord r)

@@ -634,24 +634,30 @@ namespace Autodesk.AutoCAD.DatabaseServices
         Scale3d scale = new Scale3d(1);
         double rotation;
 
+        ObjectId blockId;
+
         public BlockReference(Point3d position, ObjectId blockTableRecord)
         {
             this.position = position;
+            blockId = blockTableRecord;
             if (!blockTableRecord.IsNull) block = ((BlockTableRecord)blockTableRecord.obj).Name;
         }
+
+        /// <summary>The block's definition, also before the reference joins a drawing.</summary>
+        BlockTableRecord Definition => db?.Record<BlockTableRecord>(db.BlockTableId, block) ?? (blockId.IsNull ? null : (BlockTableRecord)blockId.obj);
 
         public Point3d Position { get => position; set => position = value; }
         public double Rotation { get => rotation; set => rotation = value; }
         public Scale3d ScaleFactors { get => scale; set => scale = value; }
         public string Name => block;
-        public ObjectId BlockTableRecord => db?.Record<BlockTableRecord>(db.BlockTableId, block)?.ObjectId ?? ObjectId.Null;
+        public ObjectId BlockTableRecord => Definition?.ObjectId ?? ObjectId.Null;
 
         /// <summary>From the block's coordinates to the drawing's.</summary>
         public Matrix3d BlockTransform
         {
             get
             {
-                Point3d origin = db?.Record<BlockTableRecord>(db.BlockTableId, block)?.Origin ?? Point3d.Origin;
+                Point3d origin = Definition?.Origin ?? Point3d.Origin;
                 return Matrix3d.Displacement(position - Point3d.Origin) * Matrix3d.Rotation(rotation, Vector3d.ZAxis, Point3d.Origin)
                     * Matrix3d.Scaling(scale.X, Point3d.Origin) * Matrix3d.Displacement(Point3d.Origin - origin);
             }
@@ -660,8 +666,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>Copies of the block's entities, placed where this reference shows them.</summary>
         public override void Explode(DBObjectCollection entitySet)
         {
-            BlockTableRecord btr = db.Record<BlockTableRecord>(db.BlockTableId, block);
-            foreach (Entity e in btr.Entities)
+            foreach (Entity e in Definition.Entities)
             {
                 var copy = (Entity)e.Clone();
                 copy.TransformBy(BlockTransform);
@@ -673,7 +678,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             get
             {
-                BlockTableRecord btr = db?.Record<BlockTableRecord>(db.BlockTableId, block);
+                BlockTableRecord btr = Definition;
                 if (btr == null || !btr.Entities.Any()) return new[] { position };
                 var set = new DBObjectCollection();
                 Explode(set);
