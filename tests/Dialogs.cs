@@ -9,19 +9,16 @@ namespace Tests
     // Answers the windows that the code under test opens, so that no test waits on one.
     static class Dialogs
     {
-        // Runs the action on this thread; each window it opens is handed once to answer, which
-        // closes it or lets it stay.
-        public static void Answer(Action action, Action<Form> answer)
+        // Runs the action on this thread; each window it opens is handed to answer until answer
+        // says it has dealt with it (by closing it or letting it stay).
+        public static void Answer(Action action, Func<Form, bool> answer)
         {
-            var seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            var done = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             var timer = new Timer { Interval = 20 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!seen.Add(f)) continue;
-                    answer(f);
-                }
+                    if (!done.Contains(f) && answer(f)) done.Add(f);
             };
             timer.Start();
             try { action(); }
@@ -37,7 +34,11 @@ namespace Tests
         public static List<string> CloseBoxes(Action action)
         {
             var texts = new List<string>();
-            Answer(action, f => { if (IsMessageBox(f)) { texts.Add(Text(f)); f.Close(); } });
+            Answer(action, f =>
+            {
+                if (IsMessageBox(f)) { texts.Add(Text(f)); f.Close(); }
+                return true;
+            });
             return texts;
         }
 

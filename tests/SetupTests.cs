@@ -47,10 +47,13 @@ namespace Tests
                 if (Dialogs.IsMessageBox(f)) { texts.Add(Dialogs.Text(f)); f.Close(); }
                 else if (f is FormMain m)
                 {
+                    // The main window is closed once its Load, which shows uptxt.txt, is over.
+                    if (texts.Count == 0) return false;
                     title = m.Text;
                     api = Dialogs.Get<RadioButton>(m, "rb2").Checked;
                     m.BeginInvoke(new Action(m.Close));
                 }
+                return true;
             });
 
             Assert.Equal(File.ReadAllText(Path.Combine(Repo.Root, "001_CADSetup/uptxt.txt")), texts.Single());
@@ -70,7 +73,7 @@ namespace Tests
             SaveLogin("lead@mail.example", "wrong!");
             var opened = new System.Collections.Generic.List<Form>();
 
-            Dialogs.Answer(RunProgram, f => { opened.Add(f); f.Close(); });
+            Dialogs.Answer(RunProgram, f => { opened.Add(f); f.Close(); return true; });
 
             Assert.IsType<FormInsUsers>(opened.Single());
         }
