@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 
@@ -6,6 +7,17 @@ namespace ixderia
     // Util's members for the plug-in's commands that no file held (see UtilP.cs for the others).
     partial class Util
     {
+        // The switched-off layers that the layer-on dialog (FormOption "LEN") offers.
+        internal static List<string> layer_list = new List<string>();
+
+        //=============================================================================
+        // 기능 : OFF 된 레이어 목록을 대화상자에 넘긴다
+        //=============================================================================
+        public static void Setlayer_List(List<string> layers)
+        {
+            layer_list = layers;
+        }
+
         //=============================================================================
         // 기능 : 파일명으로 쓸 수 없는 문자 치환
         //=============================================================================
