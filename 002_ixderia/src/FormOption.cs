@@ -10,11 +10,8 @@ namespace ixderia
     /// APY (area in m² and/or pyeong, decimals and suffixes). ReturnValue1 is "paramtype=values":
     /// "LEN=A;B;", "COLOR=1;5;", "TCS=Standard", "CT=old;new", "APY=1;2;m²;1;2;평".
     /// </summary>
-    public class FormOption : Form
+    public class FormOption : OkCancelForm
     {
-        public string paramtype { get; set; } = "";
-        public string ReturnValue1 { get; set; } = "";
-
         CheckedListBox list = new CheckedListBox { Left = 12, Top = 12, Width = 260, Height = 200, CheckOnClick = true };
         TextBox text1 = new TextBox { Left = 120, Top = 12, Width = 150 };
         TextBox text2 = new TextBox { Left = 120, Top = 40, Width = 150 };
@@ -24,19 +21,9 @@ namespace ixderia
         CheckBox py = new CheckBox { Left = 12, Top = 40, Width = 100, Text = "평", Checked = true };
         NumericUpDown decPy = new NumericUpDown { Left = 120, Top = 40, Width = 50, Maximum = 6, Value = 2 };
         TextBox sufPy = new TextBox { Left = 180, Top = 40, Width = 90, Text = "평" };
-        Button btnOk = new Button { Left = 116, Top = 222, Text = "확인" };
-        Button btnCancel = new Button { Left = 197, Top = 222, Text = "취소" };
 
-        public FormOption()
+        public FormOption() : base("Option", 284, 256)
         {
-            Text = "Option";
-            ClientSize = new System.Drawing.Size(284, 256);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            AcceptButton = btnOk;
-            CancelButton = btnCancel;
-            btnOk.Click += btnOk_Click;
-            btnCancel.Click += (s, e) => { DialogResult = DialogResult.Cancel; Close(); };
-            Controls.AddRange(new Control[] { btnOk, btnCancel });
             Load += FormOption_Load;
         }
 
@@ -67,7 +54,7 @@ namespace ixderia
         }
 
         /// <summary>The reply for the choices made.</summary>
-        public void btnOk_Click(object sender, EventArgs e)
+        public override void btnOk_Click(object sender, EventArgs e)
         {
             string value;
             switch (paramtype)
@@ -86,9 +73,7 @@ namespace ixderia
                     value = text1.Text;
                     break;
             }
-            ReturnValue1 = paramtype + "=" + value;
-            DialogResult = DialogResult.OK;
-            Close();
+            Reply(paramtype + "=" + value);
         }
     }
 }
