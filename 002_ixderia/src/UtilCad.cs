@@ -44,6 +44,19 @@ namespace ixderia
         }
 
         //=============================================================================
+        // 기능 : 레이어의 색상번호
+        //=============================================================================
+        public static short GetLayer_Attr_color(string layerName)
+        {
+            Database db = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                LayerTable lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead);
+                return ((LayerTableRecord)tr.GetObject(lt[layerName], OpenMode.ForRead)).Color.ColorIndex;
+            }
+        }
+
+        //=============================================================================
         // 기능 : 폴더 생성 (없을 때만)
         //=============================================================================
         public static void CreateDirM(string folder)

@@ -36,12 +36,28 @@ namespace Autodesk.AutoCAD.ApplicationServices
         static readonly Dictionary<string, object> variables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
         {
             { "CMDINPUTHISTORYMAX", (short)20 }, { "ORTHOMODE", (short)0 }, { "OSMODE", (short)4133 }, { "FILEDIA", (short)1 },
-            { "CMDECHO", (short)1 }, { "DIMSCALE", 1.0 }, { "TEXTSIZE", 2.5 }, { "LTSCALE", 1.0 }, { "PICKFIRST", (short)1 },
+            { "CMDECHO", (short)1 },
+            { "MENUNAME", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "acad-standin", "acad") }, { "DIMSCALE", 1.0 }, { "TEXTSIZE", 2.5 }, { "LTSCALE", 1.0 }, { "PICKFIRST", (short)1 },
         };
 
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
 
         public static void ShowAlertDialog(string message) => HostSession.Output.WriteLine("** ALERT: " + message);
+
+        /// <summary>Loads a partial menu: the main menu's list of partial files gains it.</summary>
+        public static bool LoadPartialMenu(string file)
+        {
+            Customization.CustomizationSection.ChangePartial(file, true);
+            HostSession.Output.WriteLine("Menu loaded: " + file);
+            return true;
+        }
+
+        public static bool UnloadPartialMenu(string file)
+        {
+            Customization.CustomizationSection.ChangePartial(file, false);
+            HostSession.Output.WriteLine("Menu unloaded: " + file);
+            return true;
+        }
 
         public static object GetSystemVariable(string name)
         {

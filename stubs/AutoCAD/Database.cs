@@ -175,7 +175,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return t;
         }
 
-        public Transaction StartOpenCloseTransaction() => StartTransaction();
+        public OpenCloseTransaction StartOpenCloseTransaction()
+        {
+            var t = new OpenCloseTransaction(db, this);
+            open.Add(t);
+            return t;
+        }
 
         public Transaction TopTransaction => open.LastOrDefault();
 
@@ -245,6 +250,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public void Dispose() => Abort();
+    }
+
+    public class OpenCloseTransaction : Transaction
+    {
+        internal OpenCloseTransaction(Database db, TransactionManager manager) : base(db, manager) { }
     }
 
     public class Database : IDisposable
