@@ -28,6 +28,17 @@ namespace ixderia
 
         public virtual void btnOk_Click(object sender, EventArgs e) { }
 
+        int rows;
+
+        /// <summary>A labelled text box on the next row.</summary>
+        protected TextBox AddField(string label, string value)
+        {
+            int top = 12 + 28 * rows++;
+            TextBox box = new TextBox { Left = 130, Top = top, Width = ClientSize.Width - 142, Text = value };
+            Controls.AddRange(new Control[] { new Label { Left = 12, Top = top + 3, Width = 115, Text = label }, box });
+            return box;
+        }
+
         protected void Reply(string value)
         {
             ReturnValue1 = value;

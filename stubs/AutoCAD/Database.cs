@@ -299,7 +299,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId CurrentSpaceId { get; internal set; }
         public string Filename { get; internal set; } = "";
 
-        public long Handseed => nextHandle;
+        public Handle Handseed => new Handle(nextHandle);
 
         public bool TryGetObjectId(Handle handle, out ObjectId id)
         {
