@@ -59,11 +59,22 @@ namespace ixderia
         }
 
         //=============================================================================
-        // 기능 : 암호화 (DESDll, the key is the DesKey setting of the program's config file)
+        // 기능 : 암호화 / 복호화 (DESDll; the key is the DesKey setting in the config file of
+        //        the part itself: CAD_Setup.exe.config, ixderia.dll.config)
         //=============================================================================
         public static string en(string str)
         {
-            return new DESDll().ende("en", ConfigurationManager.AppSettings["DesKey"], str);
+            return new DESDll().ende("en", DesKey(), str);
+        }
+
+        public static string de(string str)
+        {
+            return new DESDll().ende("de", DesKey(), str);
+        }
+
+        static string DesKey()
+        {
+            return ConfigurationManager.OpenExeConfiguration(typeof(Util).Assembly.Location).AppSettings.Settings["DesKey"].Value;
         }
 
 #if !ACAD

@@ -44,6 +44,14 @@ namespace ixderia
         }
 
         //=============================================================================
+        // 기능 : 두 날짜(yyyy-MM-dd)의 차이 일수 (dateA - dateB)
+        //=============================================================================
+        public static int getday_remain(string dateA, string dateB)
+        {
+            return (System.DateTime.Parse(dateA) - System.DateTime.Parse(dateB)).Days;
+        }
+
+        //=============================================================================
         // 기능 : 레이어의 색상번호
         //=============================================================================
         public static short GetLayer_Attr_color(string layerName)
