@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 
@@ -41,6 +44,129 @@ namespace ixderia
             {
                 return (BlockReference)tr.GetObject(id, OpenMode.ForRead);
             }
+        }
+
+        //=============================================================================
+        // 기능 : 숫자 문자를 double로 (빈 문자나 숫자가 아니면 0, 천 단위 쉼표는 무시)
+        //=============================================================================
+        public static double ConvDou(string str)
+        {
+            double value;
+            return double.TryParse(str.Replace(",", ""), NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : 0;
+        }
+
+        //=============================================================================
+        // 기능 : 문자 생성 (빈 색상/스타일/레이어는 기본값, align "RIGHT" 는 오른쪽 정렬),
+        //        commit 이면 tr 을 Commit 한다
+        //=============================================================================
+        public static DBText DrawText2(Document doc, Database db, Transaction tr, double x, double y, string text, double height, int rotation,
+            string color, string style, string layer, string widthFactor, string align, bool commit)
+        {
+            BlockTableRecord space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
+            DBText t = new DBText();
+            t.SetDatabaseDefaults(db);
+            t.Position = new Point3d(x, y, 0);
+            t.TextString = text;
+            t.Height = height;
+            t.Rotation = ConDegToRad(rotation);
+            if (ConvDou(widthFactor) > 0) t.WidthFactor = ConvDou(widthFactor);
+            if (color.Length > 0) t.ColorIndex = Convert.ToInt32(color);
+            TextStyleTable styles = (TextStyleTable)tr.GetObject(db.TextStyleTableId, OpenMode.ForRead);
+            if (style.Length > 0 && styles.Has(style)) t.TextStyleId = styles[style];
+            if (layer.Length > 0) t.Layer = layer;
+            if (align.Equals("RIGHT"))
+            {
+                t.HorizontalMode = TextHorizontalMode.TextRight;
+                t.AlignmentPoint = t.Position;
+            }
+            space.AppendEntity(t);
+            tr.AddNewlyCreatedDBObject(t, true);
+            if (commit) tr.Commit();
+            return t;
+        }
+
+        //=============================================================================
+        // 기능 : 선 생성 / 원 생성 (빈 레이어·선종류는 기본값, 색상 -1 은 ByLayer)
+        //=============================================================================
+        public static Line Draw_LineDo(Point3d from, Point3d to, string layer, string linetype, int colorindex)
+        {
+            return (Line)AppendDo(new Line(from, to), layer, linetype, colorindex);
+        }
+
+        public static Circle Draw_CircleDo(double cx, double cy, double radius, string layer, string linetype, int colorindex)
+        {
+            return (Circle)AppendDo(new Circle(new Point3d(cx, cy, 0), Vector3d.ZAxis, radius), layer, linetype, colorindex);
+        }
+
+        static Entity AppendDo(Entity ent, string layer, string linetype, int colorindex)
+        {
+            Database db = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                BlockTableRecord space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
+                ent.SetDatabaseDefaults(db);
+                if (layer.Length > 0) ent.Layer = layer;
+                if (linetype.Length > 0) ent.Linetype = linetype;
+                if (colorindex >= 0) ent.ColorIndex = colorindex;
+                space.AppendEntity(ent);
+                tr.AddNewlyCreatedDBObject(ent, true);
+                tr.Commit();
+                return ent;
+            }
+        }
+
+        //=============================================================================
+        // 기능 : 두 선의 끝점 사이 최단 / 최장 거리, p1·p2 는 그 두 끝점 (p1 은 a 의 끝점)
+        //=============================================================================
+        public static double GetDistance_Line(Line a, Line b, ref Point3d p1, ref Point3d p2)
+        {
+            return EndDistance(a, b, ref p1, ref p2, false);
+        }
+
+        public static double GetDistance_Line_Max(Line a, Line b, ref Point3d p1, ref Point3d p2)
+        {
+            return EndDistance(a, b, ref p1, ref p2, true);
+        }
+
+        static double EndDistance(Line a, Line b, ref Point3d p1, ref Point3d p2, bool farthest)
+        {
+            double best = farthest ? -1 : double.MaxValue;
+            foreach (Point3d pa in new[] { a.StartPoint, a.EndPoint })
+                foreach (Point3d pb in new[] { b.StartPoint, b.EndPoint })
+                {
+                    double d = pa.DistanceTo(pb);
+                    if (farthest ? d > best : d < best)
+                    {
+                        best = d;
+                        p1 = pa;
+                        p2 = pb;
+                    }
+                }
+            return best;
+        }
+
+        //=============================================================================
+        // 기능 : 선을 두 점 사이에서 끊는다 (br); 두 점은 선 위로 투영, commit 이면 tr 을 Commit
+        //=============================================================================
+        public static void draw_eq_inline(Database db, Transaction tr, Line line, Point3d p1, Point3d p2, bool commit)
+        {
+            Vector3d dir = line.EndPoint - line.StartPoint;
+            double len = dir.Length;
+            double t1 = (p1 - line.StartPoint).DotProduct(dir) / (len * len), t2 = (p2 - line.StartPoint).DotProduct(dir) / (len * len);
+            double from = Math.Max(0, Math.Min(t1, t2)), to = Math.Min(1, Math.Max(t1, t2));
+            BlockTableRecord space = (BlockTableRecord)tr.GetObject(line.BlockId, OpenMode.ForWrite);
+            foreach (double[] part in new[] { new[] { 0, from }, new[] { to, 1 } })
+            {
+                if (part[1] - part[0] <= 1e-9) continue;
+                Line piece = (Line)line.Clone();
+                piece.StartPoint = line.StartPoint + dir * part[0];
+                piece.EndPoint = line.StartPoint + dir * part[1];
+                space.AppendEntity(piece);
+                tr.AddNewlyCreatedDBObject(piece, true);
+            }
+            Line original = (Line)tr.GetObject(line.ObjectId, OpenMode.ForWrite);
+            original.Erase();
+            if (commit) tr.Commit();
         }
 
         //=============================================================================

@@ -572,6 +572,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             ObjectId eid = db.Register(entity);
             entity.owner = id;
             entities.Add(eid);
+            entity.Appended();
             return eid;
         }
 

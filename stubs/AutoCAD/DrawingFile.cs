@@ -4,7 +4,7 @@
 //   LAYER / LTYPE / STYLE / DIMSTYLE / APPID   a table record: handle, name and its properties
 //   BLOCK                                     a block (handle, name, base); the entities after it,
 //                                             up to the next BLOCK, are its own
-//   LINE, CIRCLE, ARC, LWPOLYLINE, TEXT, MTEXT, INSERT, DIMENSION   entities: handle, layer, color
+//   LINE, CIRCLE, ARC, LWPOLYLINE, POLYLINE (3D), TEXT, MTEXT, INSERT, DIMENSION   entities: handle, layer, color
 //                                             (an index, BYLAYER or BYBLOCK), linetype, geometry
 //   CURRENT                                   clayer, textstyle and dimstyle: the current names
 // Points are x,y,z; angles are in radians. The same lines describe what the host reports.
@@ -142,6 +142,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 case "CIRCLE": return new Circle();
                 case "ARC": return new Arc();
                 case "LWPOLYLINE": return new Polyline();
+                case "POLYLINE": return new Polyline3d();
                 case "TEXT": return new DBText();
                 case "MTEXT": return new MText();
                 case "INSERT": return new BlockReference(Point3d.Origin, ObjectId.Null);

@@ -105,6 +105,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public abstract void TransformBy(Matrix3d m);
 
+        /// <summary>Called once the entity has joined a drawing, for the objects it owns.</summary>
+        internal virtual void Appended() { }
+
         /// <summary>
         /// The points where this entity meets the other, each taken as its straight segments and
         /// circles; the Intersect option says which of the two may be extended (lines only).
@@ -194,6 +197,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     internal static class Geometry2d
     {
+        /// <summary>The area of a closed outline in plan (shoelace).</summary>
+        public static double Area(List<Point3d> p)
+        {
+            double a = 0;
+            for (int i = 0; i < p.Count; i++) a += p[i].X * p[(i + 1) % p.Count].Y - p[(i + 1) % p.Count].X * p[i].Y;
+            return Math.Abs(a) / 2;
+        }
+
         /// <summary>Where segment a1-a2 meets segment b1-b2 in plan; a segment may be taken as its whole line.</summary>
         public static Point3d? LineLine(Point3d a1, Point3d a2, Point3d b1, Point3d b2, bool extendA, bool extendB)
         {
@@ -333,6 +344,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public double Length => radius * TotalAngle;
+
+        /// <summary>The area between the arc and its chord.</summary>
+        public double Area => radius * radius * (TotalAngle - Math.Sin(TotalAngle)) / 2;
+
         Point3d At(double a) => center + new Vector3d(radius * Math.Cos(a), radius * Math.Sin(a), 0);
         public override Point3d StartPoint { get => At(startAngle); set { } }
         public override Point3d EndPoint { get => At(endAngle); set { } }
@@ -476,9 +491,110 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
+    public enum Poly3dType { SimplePoly, QuadSplinePoly, CubicSplinePoly }
+    public enum Poly2dType { SimplePoly, FitCurvePoly, QuadSplinePoly, CubicSplinePoly }
+
+    /// <summary>A vertex of a 3D polyline: a database object of its own.</summary>
+    public class PolylineVertex3d : DBObject
+    {
+        public PolylineVertex3d(Point3d position) { Position = position; }
+        public Point3d Position { get; set; }
+    }
+
+    /// <summary>A 3D polyline: its vertices are objects that the polyline owns.</summary>
+    public class Polyline3d : Curve, IEnumerable<ObjectId>
+    {
+        List<PolylineVertex3d> vertices = new List<PolylineVertex3d>();
+        bool closed;
+
+        public Polyline3d() { }
+
+        public Polyline3d(Poly3dType type, Point3dCollection points, bool closed)
+        {
+            vertices = points.Select(p => new PolylineVertex3d(p)).ToList();
+            this.closed = closed;
+        }
+
+        public override bool Closed { get => closed; set => closed = value; }
+
+        public void AppendVertex(PolylineVertex3d vertex)
+        {
+            vertices.Add(vertex);
+            if (db != null) Join(vertex);
+        }
+
+        void Join(PolylineVertex3d v)
+        {
+            db.Register(v);
+            v.owner = id;
+        }
+
+        internal override void Appended()
+        {
+            foreach (PolylineVertex3d v in vertices) Join(v);
+        }
+
+        public IEnumerator<ObjectId> GetEnumerator() => vertices.Select(v => v.ObjectId).ToList().GetEnumerator();
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+
+        /// <summary>The area of the outline in plan.</summary>
+        public double Area => Geometry2d.Area(Points.ToList());
+
+        public override Point3d StartPoint { get => vertices[0].Position; set { } }
+        public override Point3d EndPoint { get => vertices[vertices.Count - 1].Position; set { } }
+        internal override IEnumerable<Point3d> Points => vertices.Select(v => v.Position);
+
+        public override void TransformBy(Matrix3d m)
+        {
+            foreach (PolylineVertex3d v in vertices) v.Position = m.Apply(v.Position);
+        }
+
+        internal override string Kind => "POLYLINE";
+
+        internal override void Save(DrawingFields f)
+        {
+            base.Save(f);
+            f.Set("closed", closed ? "1" : "0");
+            f.Set("vertices", string.Join(" ", vertices.Select(v => v.Position.Text)));
+        }
+
+        internal override void Load(DrawingFields f)
+        {
+            base.Load(f);
+            closed = f.Get("closed", "0") == "1";
+            vertices = f.Get("vertices", "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(t => new PolylineVertex3d(Point3d.Parse(t))).ToList();
+        }
+    }
+
+    /// <summary>An old-style 2D polyline, as drawings from older programs hold.</summary>
+    public class Polyline2d : Curve
+    {
+        List<Point3d> vertices = new List<Point3d>();
+
+        public Polyline2d() { }
+
+        public Polyline2d(Poly2dType type, Point3dCollection vertices, double elevation, bool closed, double startWidth, double endWidth, DoubleCollection bulges)
+        {
+            this.vertices = vertices.ToList();
+            Closed = closed;
+        }
+
+        public double Area => Geometry2d.Area(vertices);
+        internal override IEnumerable<Point3d> Points => vertices;
+
+        public override void TransformBy(Matrix3d m) => vertices = vertices.Select(m.Apply).ToList();
+    }
+
+    public class DoubleCollection : List<double> { }
+
     public enum TextHorizontalMode { TextLeft = 0, TextCenter = 1, TextRight = 2, TextAlign = 3, TextMid = 4, TextFit = 5 }
     public enum TextVerticalMode { TextBase = 0, TextBottom = 1, TextVerticalMid = 2, TextTop = 3 }
-    public enum AttachmentPoint { TopLeft = 1, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight, BaseLeft = 20, BaseCenter, BaseRight }
+    public enum AttachmentPoint
+    {
+        TopLeft = 1, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight,
+        BaseLeft = 20, BaseCenter, BaseRight, BaseAlign = 32, BottomAlign, MiddleAlign, TopAlign, BaseFit = 46, BottomFit, MiddleFit, TopFit,
+        BaseMid = 62, BottomMid, MiddleMid, TopMid
+    }
 
     public class DBText : Entity
     {
@@ -502,6 +618,27 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             get => db?.Record<TextStyleTableRecord>(db.TextStyleTableId, style)?.ObjectId ?? ObjectId.Null;
             set => style = ((SymbolTableRecord)value.obj).Name;
+        }
+
+        /// <summary>The justification as one value: its vertical row and horizontal place.</summary>
+        public AttachmentPoint Justify
+        {
+            get
+            {
+                string v = vmode == TextVerticalMode.TextTop ? "Top" : vmode == TextVerticalMode.TextVerticalMid ? "Middle" : vmode == TextVerticalMode.TextBottom ? "Bottom" : "Base";
+                string h = hmode == TextHorizontalMode.TextCenter ? "Center" : hmode == TextHorizontalMode.TextRight ? "Right" : hmode == TextHorizontalMode.TextMid ? "Mid"
+                    : hmode == TextHorizontalMode.TextAlign ? "Align" : hmode == TextHorizontalMode.TextFit ? "Fit" : "Left";
+                return (AttachmentPoint)Enum.Parse(typeof(AttachmentPoint), v + h);
+            }
+            set
+            {
+                string name = value.ToString();
+                vmode = name.StartsWith("Top") ? TextVerticalMode.TextTop : name.StartsWith("Middle") ? TextVerticalMode.TextVerticalMid
+                    : name.StartsWith("Bottom") ? TextVerticalMode.TextBottom : TextVerticalMode.TextBase;
+                hmode = name.EndsWith("Center") ? TextHorizontalMode.TextCenter : name.EndsWith("Right") ? TextHorizontalMode.TextRight : name.EndsWith("Mid") ? TextHorizontalMode.TextMid
+                    : name.EndsWith("Align") ? TextHorizontalMode.TextAlign : name.EndsWith("Fit") ? TextHorizontalMode.TextFit : TextHorizontalMode.TextLeft;
+                if (hmode != TextHorizontalMode.TextLeft || vmode != TextVerticalMode.TextBase) alignment = position;
+            }
         }
 
         public void AdjustAlignment(Database db) { }
