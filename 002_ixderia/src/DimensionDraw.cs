@@ -10,7 +10,6 @@ using System.Linq;
 using System.Security.AccessControl;
 using System.Windows.Forms;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
-using Table = Autodesk.AutoCAD.DatabaseServices.Table;
 
 namespace ixderia
 {

@@ -30,30 +30,14 @@ namespace ixderia
         /// <summary>Creates the plug-in's layers that are missing; the current layer stays.</summary>
         public void FirstCreateLayers_sub()
         {
-            foreach (string name in layers) CreateLayer(name);
+            foreach (string name in layers) Util.CreateLayer(name);
         }
 
         /// <summary>Creates the layer when missing and makes it current, so new objects go on it.</summary>
         public void FirstCreateLayers_sub_case(string name)
         {
-            ObjectId id = CreateLayer(name);
+            ObjectId id = Util.CreateLayer(name);
             Application.DocumentManager.MdiActiveDocument.Database.Clayer = id;
-        }
-
-        static ObjectId CreateLayer(string name)
-        {
-            Database db = Application.DocumentManager.MdiActiveDocument.Database;
-            using (Transaction tr = db.TransactionManager.StartTransaction())
-            {
-                LayerTable lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead);
-                if (lt.Has(name)) return lt[name];
-                lt.UpgradeOpen();
-                LayerTableRecord ltr = new LayerTableRecord { Name = name };
-                ObjectId id = lt.Add(ltr);
-                tr.AddNewlyCreatedDBObject(ltr, true);
-                tr.Commit();
-                return id;
-            }
         }
 
         /// <summary>The names of the plot devices AutoCAD knows.</summary>

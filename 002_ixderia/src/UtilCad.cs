@@ -170,6 +170,137 @@ namespace ixderia
         }
 
         //=============================================================================
+        // 기능 : 현재 레이어 저장 / 복원 (dbconn.CLAYER)
+        //=============================================================================
+        public static void getCurrentLayer()
+        {
+            dbconn.CLAYER = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("CLAYER").ToString();
+        }
+
+        public static void setCurrentLayer()
+        {
+            if (dbconn.CLAYER.Length > 0) Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable("CLAYER", dbconn.CLAYER);
+        }
+
+        //=============================================================================
+        // 기능 : 직교 모드 켜기 / 끄기
+        //=============================================================================
+        public static void OrthoOn()
+        {
+            Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable("ORTHOMODE", 1);
+        }
+
+        public static void OrthoOff()
+        {
+            Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable("ORTHOMODE", 0);
+        }
+
+        //=============================================================================
+        // 기능 : 두 점의 방향각 (도, 0 이상 360 미만)
+        //=============================================================================
+        public static double GetAngle2(System.Drawing.PointF from, System.Drawing.PointF to)
+        {
+            double deg = RadianToDegree(Math.Atan2(to.Y - from.Y, to.X - from.X));
+            return deg < 0 ? deg + 360 : deg;
+        }
+
+        //=============================================================================
+        // 기능 : 방향각(도)의 주된 축과 부호: "X+" (-45~45), "Y+" (45~135), "X-" (135~225), "Y-"
+        //=============================================================================
+        public static string GetDirection_Dir(double deg)
+        {
+            deg = ((deg % 360) + 360) % 360;
+            if (deg < 45 || deg >= 315) return "X+";
+            if (deg < 135) return "Y+";
+            if (deg < 225) return "X-";
+            return "Y-";
+        }
+
+        //=============================================================================
+        // 기능 : 객체 삭제 (없거나 이미 지워진 객체는 그대로 둔다)
+        //=============================================================================
+        public static void deleteEntityID(ObjectId id)
+        {
+            if (id.IsNull || id.IsErased) return;
+            using (Transaction tr = id.Database.TransactionManager.StartTransaction())
+            {
+                tr.GetObject(id, OpenMode.ForWrite).Erase();
+                tr.Commit();
+            }
+        }
+
+        //=============================================================================
+        // 기능 : 문자 생성 (justify 는 AttachmentPoint 이름, rotation 은 도)
+        //=============================================================================
+        public static ObjectId CreateDBText(Point3d pos, double height, string text, string layer, string style, int colorindex, bool isCommit, string justify, double rotation)
+        {
+            Database db = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                BlockTableRecord space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
+                DBText t = new DBText();
+                t.SetDatabaseDefaults(db);
+                t.Position = pos;
+                t.Height = height;
+                t.TextString = text;
+                t.Rotation = ConDegToRad(rotation);
+                if (layer.Length > 0) t.Layer = layer;
+                if (colorindex > 0) t.ColorIndex = colorindex;
+                TextStyleTable styles = (TextStyleTable)tr.GetObject(db.TextStyleTableId, OpenMode.ForRead);
+                if (styles.Has(style)) t.TextStyleId = styles[style];
+                t.Justify = (AttachmentPoint)Enum.Parse(typeof(AttachmentPoint), justify);
+                ObjectId id = space.AppendEntity(t);
+                tr.AddNewlyCreatedDBObject(t, true);
+                if (isCommit) tr.Commit();
+                return id;
+            }
+        }
+
+        //=============================================================================
+        // 기능 : 레이어 생성 (없을 때만) / 문자스타일
+        //=============================================================================
+        public static ObjectId CreateLayer(string name)
+        {
+            Database db = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                LayerTable lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite);
+                if (lt.Has(name)) return lt[name];
+                LayerTableRecord ltr = new LayerTableRecord { Name = name };
+                ObjectId id = lt.Add(ltr);
+                tr.AddNewlyCreatedDBObject(ltr, true);
+                tr.Commit();
+                return id;
+            }
+        }
+
+        /// <summary>The text style of that name; an unknown name throws.</summary>
+        public static ObjectId GetTextStyle(string name)
+        {
+            Database db = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                return ((TextStyleTable)tr.GetObject(db.TextStyleTableId, OpenMode.ForRead))[name];
+            }
+        }
+
+        /// <summary>Makes the text style current; an unknown name throws.</summary>
+        public static void SetTextStyle(string name)
+        {
+            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database.Textstyle = GetTextStyle(name);
+        }
+
+        //=============================================================================
+        // 기능 : 블록 폭 (isWidth 가 false 면 높이)
+        //=============================================================================
+        public static double GetBlockWidthAndHeight(BlockReference blockReference, bool isWidth)
+        {
+            if (isWidth) return GetBlockWidthAndHeight(blockReference);
+            Extents3d ext = blockReference.GeometricExtents;
+            return ext.MaxPoint.Y - ext.MinPoint.Y;
+        }
+
+        //=============================================================================
         // 기능 : 두 날짜(yyyy-MM-dd)의 차이 일수 (dateA - dateB)
         //=============================================================================
         public static int getday_remain(string dateA, string dateB)

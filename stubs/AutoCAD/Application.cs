@@ -91,6 +91,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
         }
 
         public int Count => documents.Count;
+
+        /// <summary>Runs the callback at once, as in the command context of the active document.</summary>
+        public System.Threading.Tasks.Task ExecuteInCommandContextAsync(Func<object, System.Threading.Tasks.Task> callback, object data) => callback(data);
         public IEnumerator GetEnumerator() => documents.GetEnumerator();
 
         /// <summary>Opens a drawing file (the stand-in's format) as a new document; the host makes it active.</summary>

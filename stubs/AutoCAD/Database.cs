@@ -296,6 +296,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId Clayer { get; set; }
         public ObjectId Textstyle { get; set; }
         public ObjectId Dimstyle { get; set; }
+        public double Dimdli { get; set; } = 3.75;
+
+        /// <summary>Makes the style's values the drawing's current dimension values (the stand-in keeps them on the style).</summary>
+        public void SetDimstyleData(DimStyleTableRecord style) => Dimdli = style.Dimdli;
         public ObjectId CurrentSpaceId { get; internal set; }
         public string Filename { get; internal set; } = "";
 
@@ -551,6 +555,27 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class DimStyleTableRecord : SymbolTableRecord
     {
+        public double Dimscale { get; set; } = 1;
+        public double Dimasz { get; set; } = 2.5;
+        public ObjectId Dimblk { get; set; }
+        public Colors.Color Dimclrt { get; set; } = Colors.Color.FromColorIndex(Colors.ColorMethod.ByBlock, 0);
+        public int Dimdec { get; set; } = 4;
+        public double Dimdle { get; set; }
+        public double Dimdli { get; set; } = 3.75;
+        public char Dimdsep { get; set; } = '.';
+        public double Dimexe { get; set; } = 1.25;
+        public double Dimexo { get; set; } = 0.625;
+        public double Dimgap { get; set; } = 0.625;
+        public int Dimtad { get; set; }
+        public bool Dimtih { get; set; } = true;
+        public bool Dimtix { get; set; }
+        public bool Dimtofl { get; set; }
+        public bool Dimtoh { get; set; } = true;
+        public int Dimtmove { get; set; }
+        public double Dimtxt { get; set; } = 2.5;
+        public bool Dimupt { get; set; }
+        public ObjectId Dimtxsty { get; set; }
+
         internal override string Kind => "DIMSTYLE";
     }
 

@@ -124,6 +124,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public Point3d BasePoint { get; set; }
         public bool UseBasePoint { get; set; }
         public bool UseDashedLine { get; set; }
+        public bool AllowArbitraryInput { get; set; }
     }
 
     public class PromptCornerOptions : PromptPointOptions

@@ -36,6 +36,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public bool Visible { get => visible; set => visible = value; }
         public LineWeight LineWeight { get; set; } = LineWeight.ByLayer;
+        public double LinetypeScale { get; set; } = 1;
 
         // Xdata: each application's values, headed by its 1001 name.
         List<TypedValue> xdata = new List<TypedValue>();
@@ -862,6 +863,25 @@ namespace Autodesk.AutoCAD.DatabaseServices
         double dimscale = 1;
 
         public string DimensionText { get => text; set => text = value; }
+        public double Dimasz { get; set; } = 2.5;
+        public ObjectId Dimblk { get; set; }
+        public Colors.Color Dimclrt { get; set; } = Colors.Color.FromColorIndex(Colors.ColorMethod.ByBlock, 0);
+        public int Dimdec { get; set; } = 4;
+        public double Dimdle { get; set; }
+        public double Dimdli { get; set; } = 3.75;
+        public char Dimdsep { get; set; } = '.';
+        public double Dimexe { get; set; } = 1.25;
+        public double Dimexo { get; set; } = 0.625;
+        public double Dimgap { get; set; } = 0.625;
+        public int Dimtad { get; set; }
+        public bool Dimtih { get; set; } = true;
+        public bool Dimtix { get; set; }
+        public bool Dimtofl { get; set; }
+        public bool Dimtoh { get; set; } = true;
+        public int Dimtmove { get; set; }
+        public double Dimtxt { get; set; } = 2.5;
+        public bool Dimupt { get; set; }
+        public ObjectId Dimtxsty { get; set; }
         public double Dimscale { get => dimscale; set => dimscale = value; }
         public string DimensionStyleName { get => style; set => style = value; }
 

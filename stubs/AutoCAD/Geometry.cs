@@ -71,6 +71,7 @@ namespace Autodesk.AutoCAD.Geometry
     public struct Point2d
     {
         public Point2d(double x, double y) { X = x; Y = y; }
+        public static Point2d Origin => new Point2d(0, 0);
         public double X { get; }
         public double Y { get; }
         public double GetDistanceTo(Point2d p) => Math.Sqrt((p.X - X) * (p.X - X) + (p.Y - Y) * (p.Y - Y));
