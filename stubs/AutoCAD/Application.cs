@@ -25,7 +25,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         /// <summary>Each object of the drawing by its handle, as one line of the drawing file format.</summary>
         public static Dictionary<string, string> Describe(Database db) =>
-            db.Objects.Where(o => !o.IsErased && !(o is SymbolTable)).ToDictionary(o => o.Handle.ToString(), DrawingFile.Line);
+            db.Objects.Where(o => !o.IsErased && !(o is SymbolTable) && !(o is PlotSettings)).ToDictionary(o => o.Handle.ToString(), DrawingFile.Line);
 
         /// <summary>The next line of input; null at its end.</summary>
         internal static string ReadLine() => Input.ReadLine();
@@ -41,6 +41,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
         };
 
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
+
+        /// <summary>The version the stand-in answers for: AutoCAD 2024.</summary>
+        public static Version Version { get; } = new Version(24, 3);
 
         public static void ShowAlertDialog(string message) => HostSession.Output.WriteLine("** ALERT: " + message);
 
@@ -117,6 +120,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
         }
     }
 
+    public class DocumentLock : IDisposable
+    {
+        public void Dispose() { }
+    }
+
     public static class DocumentCollectionExtension
     {
         public static Document Open(this DocumentCollection docs, string fileName, bool forReadOnly) => docs.Open(fileName, forReadOnly);
@@ -136,7 +144,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public Editor Editor { get; }
         public string Name { get; }
 
-        public IDisposable LockDocument() => new Lock();
+        public DocumentLock LockDocument() => new DocumentLock();
+
+        public TransactionManager TransactionManager => Database.TransactionManager;
 
         /// <summary>Queues the text for the command line; each word (ended by a space) is one input.</summary>
         public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)
@@ -145,10 +155,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             foreach (string part in command.Split(new[] { ' ', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)) HostSession.Commands.Enqueue(part);
         }
 
-        class Lock : IDisposable
-        {
-            public void Dispose() { }
-        }
+
     }
 }
 

@@ -34,6 +34,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ResultBuffer(params TypedValue[] values) { this.values.AddRange(values); }
         public void Add(TypedValue value) => values.Add(value);
         public TypedValue[] AsArray() => values.ToArray();
+
+        /// <summary>For native calls: the stand-in's native functions take no result buffer.</summary>
+        public IntPtr UnmanagedObject => IntPtr.Zero;
         public IEnumerator GetEnumerator() => values.GetEnumerator();
         public void Dispose() { }
     }
@@ -517,6 +520,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
+    /// <summary>A view: its centre, size, direction, target and twist (plan views here).</summary>
+    public class ViewTableRecord : SymbolTableRecord
+    {
+        public Point2d CenterPoint { get; set; }
+        public double Width { get; set; }
+        public double Height { get; set; }
+        public Vector3d ViewDirection { get; set; } = Vector3d.ZAxis;
+        public Point3d Target { get; set; }
+        public double ViewTwist { get; set; }
+    }
+
     public class LinetypeTableRecord : SymbolTableRecord
     {
         internal override string Kind => "LTYPE";
@@ -587,6 +601,20 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal List<ObjectId> entities = new List<ObjectId>();
 
         public Point3d Origin { get; set; }
+
+        Layout layout;
+
+        /// <summary>The layout of a layout block (made on first use), else null.</summary>
+        public ObjectId LayoutId
+        {
+            get
+            {
+                if (!IsLayout) return ObjectId.Null;
+                if (layout == null) db.Register(layout = new Layout(this));
+                return layout.ObjectId;
+            }
+        }
+
         public bool IsLayout => Name.StartsWith("*Model_Space", StringComparison.OrdinalIgnoreCase) || Name.StartsWith("*Paper_Space", StringComparison.OrdinalIgnoreCase);
         public bool IsAnonymous => Name.StartsWith("*") && !IsLayout;
 

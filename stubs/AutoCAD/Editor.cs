@@ -263,6 +263,15 @@ namespace Autodesk.AutoCAD.EditorInput
 
         static string Word(object o) => o is Point3d p ? p.Text : o is SelectionSet s ? "(" + s.Count + " objects)" : Convert.ToString(o, CultureInfo.InvariantCulture);
 
+        ViewTableRecord view = new ViewTableRecord { Width = 420, Height = 297, CenterPoint = new Point2d(210, 148.5) };
+
+        /// <summary>A copy of the current view.</summary>
+        public ViewTableRecord GetCurrentView() => Copy(view);
+
+        public void SetCurrentView(ViewTableRecord value) => view = Copy(value);
+
+        static ViewTableRecord Copy(ViewTableRecord v) => new ViewTableRecord { CenterPoint = v.CenterPoint, Width = v.Width, Height = v.Height };
+
         public void Regen() { }
         public void UpdateScreen() { }
         public void ApplyCurDwgLayerTableChanges() { }

@@ -1,6 +1,7 @@
 // Stand-in for AutoCAD (not rebuilt here): the geometry types the plug-in calls, computing for real.
 using System;
 using System.Globalization;
+using System.Linq;
 
 namespace Autodesk.AutoCAD.Geometry
 {
@@ -39,6 +40,7 @@ namespace Autodesk.AutoCAD.Geometry
         public Point3d Add(Vector3d v) => this + v;
         public Vector3d GetVectorTo(Point3d p) => p - this;
         public Point2d Convert2d() => new Point2d(X, Y);
+        public double[] ToArray() => new[] { X, Y, Z };
         public Point3d TransformBy(Matrix3d m) => m.Apply(this);
         public bool IsEqualTo(Point3d p) => DistanceTo(p) < 1e-9;
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
@@ -127,6 +129,40 @@ namespace Autodesk.AutoCAD.Geometry
             return new Matrix3d(r);
         }
 
+        /// <summary>From the plane with that normal (through the origin) to the world: the identity for the Z axis.</summary>
+        public static Matrix3d PlaneToWorld(Vector3d normal)
+        {
+            Vector3d z = normal.GetNormal();
+            // The arbitrary axis rule of the DXF format picks the plane's X axis.
+            Vector3d x = (Math.Abs(z.X) < 1.0 / 64 && Math.Abs(z.Y) < 1.0 / 64 ? Vector3d.YAxis.CrossProduct(z) : Vector3d.ZAxis.CrossProduct(z)).GetNormal();
+            Vector3d y = z.CrossProduct(x);
+            return new Matrix3d(new double[] { x.X, y.X, z.X, 0, x.Y, y.Y, z.Y, 0, x.Z, y.Z, z.Z, 0, 0, 0, 0, 1 });
+        }
+
+        /// <summary>The inverse transformation (Gauss-Jordan).</summary>
+        public Matrix3d Inverse()
+        {
+            double[] a = (double[])M.Clone(), r = Identity.M;
+            for (int c = 0; c < 4; c++)
+            {
+                int p = Enumerable.Range(c, 4 - c).OrderByDescending(i => Math.Abs(a[i * 4 + c])).First();
+                for (int k = 0; k < 4; k++)
+                {
+                    double t = a[c * 4 + k]; a[c * 4 + k] = a[p * 4 + k]; a[p * 4 + k] = t;
+                    t = r[c * 4 + k]; r[c * 4 + k] = r[p * 4 + k]; r[p * 4 + k] = t;
+                }
+                double d = a[c * 4 + c];
+                for (int k = 0; k < 4; k++) { a[c * 4 + k] /= d; r[c * 4 + k] /= d; }
+                for (int i = 0; i < 4; i++)
+                {
+                    if (i == c) continue;
+                    double f = a[i * 4 + c];
+                    for (int k = 0; k < 4; k++) { a[i * 4 + k] -= f * a[c * 4 + k]; r[i * 4 + k] -= f * r[c * 4 + k]; }
+                }
+            }
+            return new Matrix3d(r);
+        }
+
         internal Point3d Apply(Point3d p)
         {
             double[] x = M;
@@ -146,6 +182,16 @@ namespace Autodesk.AutoCAD.Geometry
         {
             MinPoint = new Point3d(Math.Min(MinPoint.X, p.X), Math.Min(MinPoint.Y, p.Y), Math.Min(MinPoint.Z, p.Z));
             MaxPoint = new Point3d(Math.Max(MaxPoint.X, p.X), Math.Max(MaxPoint.Y, p.Y), Math.Max(MaxPoint.Z, p.Z));
+        }
+
+        /// <summary>The extents of the transformed box.</summary>
+        public void TransformBy(Matrix3d m)
+        {
+            Point3d a = MinPoint, b = MaxPoint;
+            var corners = new[] { a, b, new Point3d(a.X, a.Y, b.Z), new Point3d(a.X, b.Y, a.Z), new Point3d(b.X, a.Y, a.Z), new Point3d(a.X, b.Y, b.Z), new Point3d(b.X, a.Y, b.Z), new Point3d(b.X, b.Y, a.Z) }
+                .Select(m.Apply).ToList();
+            MinPoint = MaxPoint = corners[0];
+            foreach (Point3d c in corners) AddPoint(c);
         }
 
         public void AddExtents(Extents3d e)
