@@ -1,6 +1,8 @@
 using System.IO;
 using System.Linq;
+using System;
 using AcadHost;
+using Microsoft.Win32;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -37,6 +39,7 @@ namespace Tests
             HostSession.Output = output;
             Application.DocumentManager.MdiActiveDocument = new Document(db, "test.dwg");
             var host = new Host(typeof(ixderia.Commands2).Assembly);
+            host.Initialize();
             host.Loop();
             return output.ToString();
         }
@@ -73,6 +76,34 @@ namespace Tests
         public void Lu11_prints_its_message()
         {
             Assert.Equal("Command: lu11\nHello World NEO  lineunit  quavanex!!!\n", Run(Drawing(), "lu11\n").Replace("\r", ""));
+        }
+
+        [Fact]
+        public void Ixderia_runs_the_login_check_on_a_prepared_install()
+        {
+            string bin = Repo.TempDir() + "/BinA\\";
+            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia"))
+            {
+                k.SetValue("path", bin);
+                k.SetValue("open", "yes");
+                k.SetValue("updatepath", Repo.TempDir() + "/");
+                k.SetValue("PrgDirFile", @"C:\Program Files\Autodesk\AutoCAD 2024\Support\acad2024.lsp");
+                k.SetValue("installdt", "2020-01-01");
+            }
+            Database db = Drawing();
+
+            string output = Run(db, "ixderia\n");
+
+            Assert.Contains("Hello Autocad Cad alnono!", output);
+            Assert.Equal((short)3, Convert.ToInt16(Application.GetSystemVariable("CMDINPUTHISTORYMAX")));
+            Assert.Contains((bin + "ixderian.cuix").ToLower(), File.ReadAllText(Application.GetSystemVariable("MENUNAME") + ".cuix"));
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var layers = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead);
+                Assert.All(new[] { "DIM", "AREA", "LED", "TEX", "ASLAYER", "ASLAYER2", "BLOCKSCAN", "BLOCKMAKE" }, name => Assert.True(layers.Has(name)));
+            }
+            Assert.Contains("Command: (load ", output);
+            Assert.Equal("2024", ixderia.dbconn.CadVer);
         }
 
         [Fact]

@@ -153,6 +153,8 @@ namespace ixderia
                 lisp.SetVariabe_CAD("CMDINPUTHISTORYMAX", 3);
 
                 dbconn.ExePath = rt.RegReadUser("ixderia", "path");
+                // The block drawings are in DWG\ beside the install's BinA\ folder, as dtCheck_secu derives it.
+                dbconn.DWGPath = dbconn.ExePath.Substring(0, dbconn.ExePath.Length - 5) + "DWG\\";
                 dbconn.UpdateExePath = rt.RegReadUser("ixderia", "updatepath");
                 if (dbconn.CadVer.Length < 1)
                 {

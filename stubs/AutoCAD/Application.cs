@@ -27,6 +27,20 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static Dictionary<string, string> Describe(Database db) =>
             db.Objects.Where(o => !o.IsErased && !(o is SymbolTable) && !(o is PlotSettings)).ToDictionary(o => o.Handle.ToString(), DrawingFile.Line);
 
+        /// <summary>Writes a line of its own, after closing a line a message left open.</summary>
+        public static void WriteLine(string text)
+        {
+            EndLine();
+            Output.WriteLine(text);
+        }
+
+        /// <summary>Closes a line a message left open.</summary>
+        public static void EndLine()
+        {
+            if (LineOpen) Output.WriteLine();
+            LineOpen = false;
+        }
+
         /// <summary>The next line of input; null at its end.</summary>
         internal static string ReadLine() => Input.ReadLine();
     }
@@ -45,20 +59,20 @@ namespace Autodesk.AutoCAD.ApplicationServices
         /// <summary>The version the stand-in answers for: AutoCAD 2024.</summary>
         public static Version Version { get; } = new Version(24, 3);
 
-        public static void ShowAlertDialog(string message) => HostSession.Output.WriteLine("** ALERT: " + message);
+        public static void ShowAlertDialog(string message) => HostSession.WriteLine("** ALERT: " + message);
 
         /// <summary>Loads a partial menu: the main menu's list of partial files gains it.</summary>
         public static bool LoadPartialMenu(string file)
         {
             Customization.CustomizationSection.ChangePartial(file, true);
-            HostSession.Output.WriteLine("Menu loaded: " + file);
+            HostSession.WriteLine("Menu loaded: " + file);
             return true;
         }
 
         public static bool UnloadPartialMenu(string file)
         {
             Customization.CustomizationSection.ChangePartial(file, false);
-            HostSession.Output.WriteLine("Menu unloaded: " + file);
+            HostSession.WriteLine("Menu unloaded: " + file);
             return true;
         }
 
@@ -151,7 +165,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         /// <summary>Queues the text for the command line; each word (ended by a space) is one input.</summary>
         public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)
         {
-            HostSession.Output.WriteLine("Command: " + command.TrimEnd());
+            HostSession.WriteLine("Command: " + command.TrimEnd());
             foreach (string part in command.Split(new[] { ' ', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)) HostSession.Commands.Enqueue(part);
         }
 

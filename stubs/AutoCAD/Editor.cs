@@ -238,7 +238,7 @@ namespace Autodesk.AutoCAD.EditorInput
             // A leading "\n" starts a new line, unless the output already stands at one.
             if (text.StartsWith("\n"))
             {
-                if (HostSession.LineOpen) HostSession.Output.WriteLine();
+                HostSession.EndLine();
                 text = text.Substring(1);
             }
             HostSession.Output.Write(text);
@@ -248,10 +248,7 @@ namespace Autodesk.AutoCAD.EditorInput
         /// <summary>AutoCAD's own commands are only echoed; a plug-in command's name is queued for the host.</summary>
         public void Command(params object[] parameter)
         {
-            string line = string.Join(" ", parameter.Select(Word));
-            if (HostSession.LineOpen) HostSession.Output.WriteLine();
-            HostSession.LineOpen = false;
-            HostSession.Output.WriteLine("Command: " + line);
+            HostSession.WriteLine("Command: " + string.Join(" ", parameter.Select(Word)));
             if (parameter.Length > 0) HostSession.Commands.Enqueue(Word(parameter[0]));
         }
 
@@ -286,9 +283,7 @@ namespace Autodesk.AutoCAD.EditorInput
         static string Echo(string message)
         {
             string answer = HostSession.ReadLine();
-            if (HostSession.LineOpen) HostSession.Output.WriteLine();
-            HostSession.LineOpen = false;
-            HostSession.Output.WriteLine(message.TrimStart('\n') + " " + (answer ?? "*cancel*"));
+            HostSession.WriteLine(message.TrimStart('\n') + " " + (answer ?? "*cancel*"));
             return answer;
         }
 
@@ -327,7 +322,7 @@ namespace Autodesk.AutoCAD.EditorInput
             Entity e = SpaceEntities().FirstOrDefault(x => x.Handle.ToString().Equals(parts[0], StringComparison.OrdinalIgnoreCase));
             if (e == null || (options.allowed.Count > 0 && !options.allowed.Any(t => t.IsInstanceOfType(e))))
             {
-                if (e != null) HostSession.Output.WriteLine(options.reject.TrimStart('\n'));
+                if (e != null) HostSession.WriteLine(options.reject.TrimStart('\n'));
                 return new PromptEntityResult(PromptStatus.Error, a, ObjectId.Null, Point3d.Origin);
             }
             Point3d picked = parts.Length > 1 && TryPoint(parts[1], out Point3d p) ? p : e.Points.First();

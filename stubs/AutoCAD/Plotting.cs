@@ -254,9 +254,9 @@ namespace Autodesk.AutoCAD.PlottingServices
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(fileName)));
                 File.WriteAllLines(fileName, lines);
-                HostSession.Output.WriteLine("Plotted: " + fileName);
+                HostSession.WriteLine("Plotted: " + fileName);
             }
-            else foreach (string l in lines) HostSession.Output.WriteLine(l);
+            else foreach (string l in lines) HostSession.WriteLine(l);
         }
 
         public void EndDocument(object parameters) { }

@@ -31,8 +31,6 @@ namespace AcadHost
                         commands[c.GlobalName] = m;
         }
 
-        static TextWriter Output => HostSession.Output;
-
         public bool IsCommand(string name) => commands.ContainsKey(name);
 
         public void Initialize()
@@ -53,7 +51,7 @@ namespace AcadHost
         /// <summary>Runs the command, reports its changes, then runs the plug-in commands it queued.</summary>
         public void Run(string name)
         {
-            Output.WriteLine("Command: " + name);
+            HostSession.WriteLine("Command: " + name);
             Document doc = Application.DocumentManager.MdiActiveDocument;
             Dictionary<string, string> before = HostSession.Describe(doc.Database);
             MethodInfo m = commands[name];
@@ -69,11 +67,11 @@ namespace AcadHost
             }
             catch (TargetInvocationException e)
             {
-                Output.WriteLine("** Unhandled exception in " + name + ": " + e.InnerException);
+                HostSession.WriteLine("** Unhandled exception in " + name + ": " + e.InnerException);
             }
-            if (HostSession.LineOpen) Output.WriteLine();
+            HostSession.EndLine();
             Report(before, HostSession.Describe(doc.Database));
-            if (Application.DocumentManager.MdiActiveDocument != doc) Output.WriteLine("Active drawing: " + Application.DocumentManager.MdiActiveDocument.Name);
+            if (Application.DocumentManager.MdiActiveDocument != doc) HostSession.WriteLine("Active drawing: " + Application.DocumentManager.MdiActiveDocument.Name);
             while (HostSession.Commands.Count > 0)
             {
                 string next = HostSession.Commands.Dequeue();
@@ -83,9 +81,9 @@ namespace AcadHost
 
         static void Report(Dictionary<string, string> before, Dictionary<string, string> after)
         {
-            foreach (var a in after.Where(a => !before.ContainsKey(a.Key))) Output.WriteLine("added:   " + a.Value);
-            foreach (var a in after.Where(a => before.ContainsKey(a.Key) && before[a.Key] != a.Value)) Output.WriteLine("changed: " + a.Value);
-            foreach (var b in before.Where(b => !after.ContainsKey(b.Key))) Output.WriteLine("erased:  " + b.Value);
+            foreach (var a in after.Where(a => !before.ContainsKey(a.Key))) HostSession.WriteLine("added:   " + a.Value);
+            foreach (var a in after.Where(a => before.ContainsKey(a.Key) && before[a.Key] != a.Value)) HostSession.WriteLine("changed: " + a.Value);
+            foreach (var b in before.Where(b => !after.ContainsKey(b.Key))) HostSession.WriteLine("erased:  " + b.Value);
         }
 
         /// <summary>Runs each command named in the input until its end.</summary>
@@ -97,7 +95,7 @@ namespace AcadHost
                 string name = line.Trim();
                 if (name.Length == 0 || name == "*cancel*") continue;
                 if (IsCommand(name)) Run(name);
-                else Output.WriteLine("Unknown command \"" + name.ToUpperInvariant() + "\".  Press F1 for help.");
+                else HostSession.WriteLine("Unknown command \"" + name.ToUpperInvariant() + "\".  Press F1 for help.");
             }
         }
 
@@ -114,6 +112,7 @@ namespace AcadHost
             host.Initialize();
             host.Loop();
             host.Terminate();
+            HostSession.EndLine();
             return 0;
         }
     }
