@@ -10,8 +10,8 @@ using Autodesk.AutoCAD.EditorInput;
 namespace ixderia
 {
     /// <summary>
-    /// Builds, loads and unloads the add-in's partial menu file ixderian.cuix, kept in a fixed
-    /// program folder.
+    /// Builds, loads and unloads the add-in's partial menu file ixderian.cuix, kept in the
+    /// install folder (dbconn.ExePath).
     /// </summary>
     public class BuildMenuCUI_ap
     {
@@ -32,7 +32,7 @@ namespace ixderia
         [CommandMethod("bm")] // 메뉴 생성! 2023-01-05
         public void BuildMenuCUI1()
         {
-            string acadLocalPath = ExePath;
+            string acadLocalPath = dbconn.ExePath;
             string cuiFileLocalPath = System.IO.Path.Combine(acadLocalPath, "ixderian.cuix");
             string cuiFileRootPath = Path.Combine(acadLocalPath, "ixderian.cuix");
             Document doc = Application.DocumentManager.MdiActiveDocument;
