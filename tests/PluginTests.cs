@@ -1,3 +1,4 @@
+extern alias plugin;
 using System.IO;
 using System.Linq;
 using System;
@@ -32,13 +33,13 @@ namespace Tests
         }
 
         // Runs the host's loop on the input, as the host program does, and gives its output.
-        static string Run(Database db, string input)
+        internal static string Run(Database db, string input)
         {
             var output = new StringWriter();
             HostSession.Input = new StringReader(input);
             HostSession.Output = output;
             Application.DocumentManager.MdiActiveDocument = new Document(db, "test.dwg");
-            var host = new Host(typeof(ixderia.Commands2).Assembly);
+            var host = new Host(typeof(plugin::ixderia.Commands2).Assembly);
             host.Initialize();
             host.Loop();
             return output.ToString();
@@ -103,7 +104,7 @@ namespace Tests
                 Assert.All(new[] { "DIM", "AREA", "LED", "TEX", "ASLAYER", "ASLAYER2", "BLOCKSCAN", "BLOCKMAKE" }, name => Assert.True(layers.Has(name)));
             }
             Assert.Contains("Command: (load ", output);
-            Assert.Equal("2024", ixderia.dbconn.CadVer);
+            Assert.Equal("2024", plugin::ixderia.dbconn.CadVer);
         }
 
         [Fact]
