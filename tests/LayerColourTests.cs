@@ -87,7 +87,10 @@ namespace Tests
             Run("le\n" + h["WALL"] + "\nlo\n", Choose("TEXT"));
 
             Assert.Equal(new[] { "0", "DIM" }, Off());
-            Assert.DoesNotContain("TEXT", plugin::ixderia.pubvar.listleo);
+            Assert.Equal(new[] { "0", "DIM" }, plugin::ixderia.pubvar.listleo.OrderBy(n => n));
+
+            Run("ixderia\n");
+            Assert.Empty(plugin::ixderia.pubvar.listleo);
         }
 
         [Fact]
