@@ -35,7 +35,7 @@ namespace ixderia
         [CommandMethod("aselupdate_r")]
         public void m_aselupdate()
         {
-
+            System.Diagnostics.Process.Start(dbconn.UpdateExePath + "UpdateIxderia.exe");
         }
         [CommandMethod("ap_pdf")]
         public void m_ap_pdf()
