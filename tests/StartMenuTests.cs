@@ -1,0 +1,166 @@
+extern alias plugin;
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Tests
+{
+    public class StartMenuTests
+    {
+        // An install as setup leaves it: the registry values and the plug-in's files in BinA.
+        readonly string install = Repo.TempDir() + "/";
+        string Bin => install + "BinA\\";
+        readonly Database db = new Database(true, false);
+
+        public StartMenuTests()
+        {
+            Directory.CreateDirectory(install + "BinA");
+            foreach (string f in Directory.GetFiles(Path.Combine(Repo.Root, "002_ixderia/BinA")).Where(f => !f.EndsWith(".cuix")))
+                File.Copy(f, install + "BinA/" + Path.GetFileName(f));
+            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia"))
+            {
+                k.SetValue("path", Bin);
+                k.SetValue("open", "yes");
+                k.SetValue("updatepath", install);
+                k.SetValue("PrgDirFile", @"C:\Program Files\Autodesk\AutoCAD 2024\Support\acad2024.lsp");
+                k.SetValue("installdt", "2020-01-01");
+            }
+        }
+
+        string Run(string input, Func<Form, bool> answer = null)
+        {
+            string output = null;
+            Dialogs.Answer(() => output = PluginTests.Run(db, input), answer ?? (f => true));
+            return output;
+        }
+
+        bool HasLayer(string name)
+        {
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+                return ((LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead)).Has(name);
+        }
+
+        [Fact]
+        public void The_login_check_stops_when_open_is_no_and_trusts_an_install_of_today()
+        {
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia").SetValue("open", "no");
+            string output = Run("ixderia\n");
+            Assert.False(HasLayer("DIM"));
+            Assert.DoesNotContain("(load ", output);
+
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia").SetValue("open", "yes");
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia").SetValue("installdt", DateTime.Now.ToString("yyyy-MM-dd"));
+            plugin::ixderia.dbconn.Authok = false;
+            Run("ixderia\n");
+            Assert.True(plugin::ixderia.dbconn.Authok);
+            Assert.True(HasLayer("DIM"));
+        }
+
+        [Fact]
+        public void Bm_builds_the_menu_in_the_install_folder_and_smenu_reloads_it()
+        {
+            string output = Run("ixderia\nbm\nbm\nsmenu\nbml\n");
+
+            Assert.Contains("\"" + Bin + "ixderian.cuix\" does not exist - building it.", output);
+            Assert.Contains("\"" + Bin + "ixderian.cuix\" exists - loading it.", output);
+            Assert.Contains("PopMenuItem Name=\"PDF생성\"", File.ReadAllText(install + "BinA/ixderian.cuix"));
+            Assert.Contains("Menu unloaded: " + (Bin + "ixderian.cuix").ToLower() + "\nMenu loaded: " + (Bin + "ixderian.cuix").ToLower(), output.Replace("\r", ""));
+            Assert.Contains("** bml takes arguments", output);
+        }
+
+        [Fact]
+        public void Scmd_runs_the_chosen_short_command_next()
+        {
+            string output = Run("scmd\n", f =>
+            {
+                Dialogs.Get<ListBox>(f, "list").SelectedItem = "SLM";
+                ((plugin::ixderia.OkCancelForm)f).btnOk_Click(null, null);
+                return true;
+            });
+
+            Assert.Equal(34, new plugin::ixderia.FormShotCmd().Controls.OfType<ListBox>().First().Items.Count);
+            Assert.Contains("Command: SLM", output);
+            Assert.True(HasLayer("BLOCKMAKE"));
+        }
+
+        [Fact]
+        public void Ap_sample_opens_the_sample_form_or_says_it_is_missing()
+        {
+            Run("ixderia\nap_sample\n");
+            Assert.EndsWith("A3샘플폼.dwg", Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Name);
+
+            File.Delete(install + "BinA/A3샘플폼.dwg");
+            Assert.Contains("** ALERT:  파일이 존재하지 않습니다.", Run("ap_sample\n"));
+        }
+
+        [Fact]
+        public void Ap_help_belbelor_and_aselupdate_r_start_their_programs()
+        {
+            string bin = Repo.TempDir() + "/";
+            foreach (string program in new[] { "chrome.exe", "explorer.exe" })
+            {
+                File.WriteAllText(bin + program, "#!/bin/sh\necho \"$*\" > " + bin + program + ".txt\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + bin + program).WaitForExit();
+            }
+            File.WriteAllText(install + "UpdateIxderia.exe", "#!/bin/sh\necho started > " + bin + "updater.txt\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + install + "UpdateIxderia.exe").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin.TrimEnd('/') + ":" + path);
+            try { Run("ixderia\nap_help\nbelbelor\naselupdate_r\n"); }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
+
+            for (int i = 0; i < 300 && !new[] { "chrome.exe.txt", "explorer.exe.txt", "updater.txt" }.All(f => File.Exists(bin + f)); i++) System.Threading.Thread.Sleep(20);
+            Assert.Equal("https://docs.example/ixderia/ixderiahelp.pdf#page=1\n", File.ReadAllText(bin + "chrome.exe.txt"));
+            Assert.Equal("https://www.toolmaker.example\n", File.ReadAllText(bin + "explorer.exe.txt"));
+            Assert.True(File.Exists(bin + "updater.txt"));
+        }
+
+        [Fact]
+        public void Blom_writes_each_sheet_frame_to_its_own_drawing()
+        {
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var blocks = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                var frame = new BlockTableRecord { Name = "FRAME" };
+                blocks.Add(frame);
+                var outline = new Polyline();
+                foreach (var p in new[] { (0, 0), (100, 0), (100, 70), (0, 70) }) outline.AddVertexAt(outline.NumberOfVertices, new Point2d(p.Item1, p.Item2), 0, 0, 0);
+                outline.Closed = true;
+                frame.AppendEntity(outline);
+                var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
+                foreach (double x in new[] { 0.0, 200.0 })
+                {
+                    space.AppendEntity(new BlockReference(new Point3d(x, 0, 0), blocks["FRAME"]));
+                    space.AppendEntity(new Line(new Point3d(x + 10, 10, 0), new Point3d(x + 50, 10, 0)));
+                }
+                tr.Commit();
+            }
+            string folder = Repo.TempDir();
+            Func<Form, bool> answer = f =>
+            {
+                if (Dialogs.IsMessageBox(f)) { f.Close(); return true; }
+                Dialogs.Get<TextBox>(f, "eFolder").Text = folder;
+                Dialogs.Get<TextBox>(f, "eFile").Text = "sheet";
+                ((plugin::ixderia.OkCancelForm)f).btnOk_Click(null, null);
+                return true;
+            };
+
+            string output = Run("ixderia\nblom\n-10,-10\n320,80\n", answer);
+
+            Assert.Contains("** ALERT: SUCCESS 2 개 생성성공!", output);
+            foreach (int n in new[] { 1, 2 })
+            {
+                string[] lines = File.ReadAllLines(Path.Combine(folder, "sheet_" + n + ".dwg"));
+                Assert.Single(lines.Where(l => l.StartsWith("INSERT\t")));
+                Assert.Single(lines.Where(l => l.StartsWith("LINE\t")));
+            }
+            Assert.Contains("** ALERT: error 자료 없음!", Run("blom\n1000,1000\n1100,1100\n", answer));
+        }
+    }
+}
