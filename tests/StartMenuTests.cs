@@ -162,5 +162,34 @@ namespace Tests
             }
             Assert.Contains("** ALERT: error 자료 없음!", Run("blom\n1000,1000\n1100,1100\n", answer));
         }
+    
+        [Fact]
+        public void Bu_places_each_rows_block_on_its_line_and_erases_what_crosses_it()
+        {
+            string near, far, other;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var blocks = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                var blk = new BlockTableRecord { Name = "BLK" };
+                blocks.Add(blk);
+                blk.AppendEntity(new Line(new Point3d(0, 0, 0), new Point3d(10, 10, 0)));
+                var layers = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite);
+                layers.Add(new LayerTableRecord { Name = "ASLAYER" });
+                var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
+                near = space.AppendEntity(new Line(new Point3d(5, -5, 0), new Point3d(5, 5, 0)) { Layer = "ASLAYER" }).Handle.ToString();
+                far = space.AppendEntity(new Line(new Point3d(50, 50, 0), new Point3d(60, 50, 0)) { Layer = "ASLAYER" }).Handle.ToString();
+                other = space.AppendEntity(new Line(new Point3d(5, -5, 0), new Point3d(5, 5, 0))).Handle.ToString();
+                tr.Commit();
+            }
+            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = new Document(db, "bu.dwg");
+
+            // The rows a query of TBL_ENTITY would give for the hyperlink "BLK": MINX, MINY, MAXX, MAXY.
+            plugin::ixderia.blockm.do_clip(new Point3d(0, 0, 0), "BLK", 0, 0, 10, 10, 0);
+
+            var alive = HostSession.Describe(db);
+            Assert.Single(alive.Values.Where(l => l.StartsWith("INSERT\t") && l.Contains("block=BLK")));
+            Assert.False(alive.ContainsKey(near));
+            Assert.True(alive.ContainsKey(far) && alive.ContainsKey(other));
+        }
     }
 }
