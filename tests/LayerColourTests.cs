@@ -53,6 +53,14 @@ namespace Tests
                     .Select(id => (LayerTableRecord)tr.GetObject(id, OpenMode.ForRead)).Where(l => l.IsOff).Select(l => l.Name).OrderBy(n => n).ToArray();
         }
 
+        // Every layer but those given, sorted: ixderia may have added the plug-in's layers.
+        string[] AllBut(params string[] names)
+        {
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+                return ((LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead)).Cast<ObjectId>()
+                    .Select(id => ((LayerTableRecord)tr.GetObject(id, OpenMode.ForRead)).Name).Except(names).OrderBy(n => n).ToArray();
+        }
+
         string[] Hidden() => h.Where(x => !Get<Entity>(x.Value).Visible).Select(x => x.Key).OrderBy(n => n).ToArray();
 
         // Checks the named items of the dialog's list and presses its OK.
@@ -70,7 +78,7 @@ namespace Tests
         {
             Run("le\n" + h["WALL"] + "\n");
 
-            Assert.Equal(new[] { "0", "DIM", "TEXT" }, Off());
+            Assert.Equal(AllBut("WALL"), Off());
         }
 
         [Fact]
@@ -86,8 +94,8 @@ namespace Tests
         {
             Run("le\n" + h["WALL"] + "\nlo\n", Choose("TEXT"));
 
-            Assert.Equal(new[] { "0", "DIM" }, Off());
-            Assert.Equal(new[] { "0", "DIM" }, plugin::ixderia.pubvar.listleo.OrderBy(n => n));
+            Assert.Equal(AllBut("WALL", "TEXT"), Off());
+            Assert.Equal(AllBut("WALL", "TEXT"), plugin::ixderia.pubvar.listleo.OrderBy(n => n));
 
             Run("ixderia\n");
             Assert.Empty(plugin::ixderia.pubvar.listleo);
