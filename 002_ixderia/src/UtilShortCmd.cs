@@ -96,12 +96,9 @@ namespace ixderia
                 string str_calc = "";
                 if (str_new.Length > 0 && str_new2.Length > 0)
                 {
-                    if (Util.ConvDou(str_new2) != 0)
-                    {
-                        double per = Convert.ToDouble(str_new) - Convert.ToDouble(str_new2);
-                        str_calc = string.Format("{0:F" + sosu.ToString() + "}", per);
-                        Insert_text_Point(doc_, "\n삽입점 클릭:", str_calc);
-                    }
+                    double per = Convert.ToDouble(str_new) - Convert.ToDouble(str_new2);
+                    str_calc = string.Format("{0:F" + sosu.ToString() + "}", per);
+                    Insert_text_Point(doc_, "\n삽입점 클릭:", str_calc);
                 }
                 else
                 {
