@@ -100,8 +100,14 @@ namespace Autodesk.AutoCAD.EditorInput
         public void Clear() => items.Clear();
         public IEnumerator GetEnumerator() => items.GetEnumerator();
 
-        internal Keyword Match(string answer) =>
-            items.FirstOrDefault(k => k.LocalName.Equals(answer, StringComparison.OrdinalIgnoreCase) || k.GlobalName.Equals(answer, StringComparison.OrdinalIgnoreCase));
+        /// <summary>The keyword typed in full, or the one keyword that starts with what was typed.</summary>
+        internal Keyword Match(string answer)
+        {
+            Keyword full = items.FirstOrDefault(k => k.LocalName.Equals(answer, StringComparison.OrdinalIgnoreCase) || k.GlobalName.Equals(answer, StringComparison.OrdinalIgnoreCase));
+            if (full != null || answer.Length == 0) return full;
+            var starts = items.Where(k => k.LocalName.StartsWith(answer, StringComparison.OrdinalIgnoreCase)).ToList();
+            return starts.Count == 1 ? starts[0] : null;
+        }
     }
 
     public abstract class PromptOptions

@@ -904,6 +904,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             f.Set("style", style);
             f.Set("text", text);
             f.Set("dimscale", Point3d.Num(dimscale));
+            f.Set("dimtxt", Point3d.Num(Dimtxt));
+            f.Set("dimdli", Point3d.Num(Dimdli));
             if (!defaultPosition) f.Set("textpos", textPosition.Text);
             f.Set("measurement", Point3d.Num(Measurement));
         }
@@ -914,6 +916,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             style = f.Get("style", "Standard");
             text = f.Get("text", "");
             dimscale = f.Num("dimscale", 1);
+            Dimtxt = f.Num("dimtxt", 2.5);
+            Dimdli = f.Num("dimdli", 3.75);
             defaultPosition = !f.Has("textpos");
             if (!defaultPosition) textPosition = f.Point("textpos");
         }
