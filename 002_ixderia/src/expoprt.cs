@@ -12,8 +12,9 @@ using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 namespace ixderia
 {
     /// <summary>
-    /// The export commands. apd: PDF and print queue each sheet frame's window (named from its
-    /// title text) through Lisp for PLOT5; DWG writes each frame's objects to its own drawing.
+    /// The export commands. apd: PDF (a file named from each sheet frame's title text) and print
+    /// queue each frame's window through Lisp for PLOT5; DWG writes each frame's objects to its
+    /// own drawing.
     /// apdu inserts the drawings of a folder side by side; fontreplace sets the font of every
     /// text style.
     /// </summary>
@@ -53,7 +54,7 @@ namespace ixderia
                 if (type.Equals("DWG"))
                     draw.JWBlock_do(ed.SelectWindow(frame.MinPoint, frame.MaxPoint), Path.Combine(f[1], title + ".dwg"), "0", true);
                 else if (type.Equals("PRINT"))
-                    lisp.OpenPrint_do(title, p1, p2, "1", f[2], "", "", "", orientation);
+                    lisp.OpenPrint_do("", p1, p2, "1", f[2], "", "", "", orientation);
                 else
                     lisp.OpenPDF_do(Path.Combine(f[1], title + ".pdf"), p1, p2, "1", f[2], "", "", "", orientation);
             }
@@ -63,6 +64,8 @@ namespace ixderia
                 return;
             }
             PLOT5 plot = new PLOT5 { pdfPreview = lisp.pdfPreview, IsPrint = type.Equals("PRINT") };
+            // A print goes to the system's printer, with no file.
+            if (plot.IsPrint) plot.devname = "Default Windows System Printer.pc3";
             plot.MPLOT5();
         }
 

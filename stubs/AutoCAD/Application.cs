@@ -50,7 +50,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         static readonly Dictionary<string, object> variables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
         {
             { "CMDINPUTHISTORYMAX", (short)20 }, { "ORTHOMODE", (short)0 }, { "OSMODE", (short)4133 }, { "FILEDIA", (short)1 },
-            { "CMDECHO", (short)1 },
+            { "CMDECHO", (short)1 }, { "BACKGROUNDPLOT", (short)2 },
             { "MENUNAME", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "acad-standin", "acad") }, { "DIMSCALE", 1.0 }, { "TEXTSIZE", 2.5 }, { "LTSCALE", 1.0 }, { "PICKFIRST", (short)1 },
         };
 

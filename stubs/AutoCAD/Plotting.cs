@@ -112,7 +112,22 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public static PlotSettingsValidator Current { get; } = new PlotSettingsValidator();
 
-        public void RefreshLists(PlotSettings plotSettings) { }
+        /// <summary>
+        /// The plot configurations (*.pc3) in the current profile's PrinterConfigDir (HKCU
+        /// Autodesk\AutoCAD\<CurVer>\<product>\Profiles\<current>\General), as custom devices
+        /// that write PDF pages.
+        /// </summary>
+        public void RefreshLists(PlotSettings plotSettings)
+        {
+            string key = @"SOFTWARE\Autodesk\AutoCAD";
+            foreach (string name in new[] { "CurVer", "CurVer" })
+                key += "\\" + (string)Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key)?.GetValue(name);
+            string profile = (string)Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key + @"\Profiles")?.GetValue("");
+            string folder = (string)Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key + @"\Profiles\" + profile + @"\General")?.GetValue("PrinterConfigDir");
+            if (folder == null || !Directory.Exists(folder)) return;
+            foreach (string pc3 in Directory.GetFiles(folder, "*.pc3").Select(Path.GetFileName))
+                if (!devices.ContainsKey(pc3)) devices[pc3] = devices["DWG To PDF.pc3"].Concat(new[] { "UserDefinedMetric (420.00 x 297.00MM)_1" }).ToArray();
+        }
 
         public StringCollection GetPlotDeviceList()
         {
@@ -140,6 +155,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public void SetPlotConfigurationName(PlotSettings ps, string plotConfigurationName, string mediaName)
         {
+            RefreshLists(ps);
             string device = devices.Keys.FirstOrDefault(d => d.Equals(plotConfigurationName, StringComparison.OrdinalIgnoreCase));
             if (device == null) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput);
             ps.PlotConfigurationName = device;

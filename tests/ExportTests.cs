@@ -1,0 +1,180 @@
+extern alias plugin;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Tests
+{
+    public class ExportTests
+    {
+        // Two sheet frames (block FRAME, 420 x 297) at x 0 and 500, each with its title and a line.
+        readonly Database db = new Database(true, false);
+        readonly string folder = Repo.TempDir();
+        readonly StringWriter output = new StringWriter();
+
+        public ExportTests()
+        {
+            string plotters = Repo.TempDir();
+            File.WriteAllText(Path.Combine(plotters, "ALNONO DWG To PDF.pc3"), "pc3");
+            const string product = @"SOFTWARE\Autodesk\AutoCAD\R24.3\ACAD-7101:412";
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD").SetValue("CurVer", "R24.3");
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD\R24.3").SetValue("CurVer", "ACAD-7101:412");
+            Registry.CurrentUser.CreateSubKey(product + @"\Profiles").SetValue("", "<<Unnamed Profile>>");
+            Registry.CurrentUser.CreateSubKey(product + @"\Profiles\<<Unnamed Profile>>\General").SetValue("PrinterConfigDir", plotters);
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var blocks = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                var frame = new BlockTableRecord { Name = "FRAME" };
+                blocks.Add(frame);
+                var outline = new Polyline { Closed = true };
+                foreach (var p in new[] { (0, 0), (420, 0), (420, 297), (0, 297) }) outline.AddVertexAt(outline.NumberOfVertices, new Point2d(p.Item1, p.Item2), 0, 0, 0);
+                frame.AppendEntity(outline);
+                var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
+                foreach (var s in new[] { (0.0, "SHEET-1"), (500.0, "SHEET-2") })
+                {
+                    space.AppendEntity(new BlockReference(new Point3d(s.Item1, 0, 0), blocks["FRAME"]));
+                    space.AppendEntity(new DBText { Position = new Point3d(s.Item1 + 300, 20, 0), TextString = s.Item2, Height = 5 });
+                    space.AppendEntity(new Line(new Point3d(s.Item1 + 10, 100, 0), new Point3d(s.Item1 + 200, 100, 0)));
+                }
+                tr.Commit();
+            }
+            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = new Document(db, "plan.dwg");
+            HostSession.Output = output;
+            plugin::ixderia.dbconn.ExePath = Repo.TempDir() + "/";
+        }
+
+        // Runs the export as Main does once the licence check passes, the dialog answered by the test.
+        List<string> Export(Action<plugin::ixderia.expoprt> export, string input, params (string box, string value)[] values)
+        {
+            HostSession.Input = new StringReader(input);
+            var alerts = new List<string>();
+            Dialogs.Answer(() => export(new plugin::ixderia.expoprt()), f =>
+            {
+                if (Dialogs.IsMessageBox(f)) { alerts.Add(Dialogs.Text(f)); f.Close(); }
+                else if (f is plugin::ixderia.OkCancelForm || f is plugin::ixderia.FormSelExport_union)
+                {
+                    foreach (var v in values) Dialogs.Get<Control>(f, v.box).Text = v.value;
+                    f.GetType().GetMethod("btnOk_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(f, new object[] { null, EventArgs.Empty });
+                }
+                return true;
+            });
+            return alerts;
+        }
+
+        [Fact]
+        public void Pdf_plots_each_frame_to_a_file_named_from_its_title()
+        {
+            Export(x => x.apd("PDF"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder), ("eScale", "FIT"), ("eOrient", "L"));
+
+            Assert.DoesNotContain("** ALERT", output.ToString());
+            string[] sheet1 = File.ReadAllLines(Path.Combine(folder, "SHEET-1.pdf"));
+            Assert.Contains("device=ALNONO DWG To PDF.pc3", sheet1);
+            Assert.Contains("window=0,0 420,297", sheet1);
+            Assert.Contains("scale=ScaleToFit", sheet1);
+            Assert.Single(sheet1.Where(l => l.StartsWith("LINE\t")));
+            Assert.Contains("window=500,0 920,297", File.ReadAllLines(Path.Combine(folder, "SHEET-2.pdf")));
+        }
+
+        [Fact]
+        public void Print_sends_the_frames_to_the_device_without_files()
+        {
+            Export(x => x.apd("PRINT"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eScale", "1=50"), ("eOrient", "L"));
+
+            string[] pages = output.ToString().Replace("\r", "").Split('\n');
+            Assert.Equal(2, pages.Count(l => l == "PLOT"));
+            Assert.Contains("scale=1:50", pages);
+            Assert.Contains("rotation=Degrees090", pages);
+            Assert.Empty(Directory.GetFiles(folder));
+        }
+
+        [Fact]
+        public void Dwg_writes_each_frames_objects_to_a_drawing_named_from_its_title()
+        {
+            Export(x => x.apd("DWG"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder));
+
+            Assert.Contains("** ALERT: SUCCESS 2 개 생성성공!", output.ToString());
+            string[] sheet2 = File.ReadAllLines(Path.Combine(folder, "SHEET-2.dwg"));
+            Assert.Contains(sheet2, l => l.StartsWith("TEXT\t") && l.EndsWith("text=SHEET-2"));
+            Assert.Single(sheet2.Where(l => l.StartsWith("INSERT\t")));
+        }
+
+        [Fact]
+        public void Dwgu_inserts_the_folders_drawings_side_by_side()
+        {
+            Export(x => x.apd("DWG"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder));
+
+            Export(x => x.apdu("DWGU"), "0,-1000\n", ("eFolder", folder));
+
+            var inserts = HostSession.Describe(db).Values.Where(l => l.StartsWith("INSERT\t") && l.Contains("block=SHEET-")).ToList();
+            Assert.Equal(2, inserts.Count);
+            Assert.Contains("position=0,-1000,0", inserts.First(l => l.Contains("block=SHEET-1")));
+            Assert.DoesNotContain("position=0,-1000,0", inserts.First(l => l.Contains("block=SHEET-2")));
+        }
+
+        [Fact]
+        public void Fontreplace_sets_the_font_of_every_text_style()
+        {
+            Export(x => x.fontreplace("FONT"), "", ("eFont", "malgun.ttf"));
+
+            Assert.All(HostSession.Describe(db).Values.Where(l => l.StartsWith("STYLE\t")), l => Assert.Contains("font=malgun.ttf", l));
+        }
+
+        [Fact]
+        public void Cancel_or_esc_writes_nothing()
+        {
+            HostSession.Input = new StringReader("");
+            Dialogs.Answer(() => new plugin::ixderia.expoprt().apd("PDF"), f => { f.Close(); return true; });
+            Export(x => x.apd("DWG"), "*cancel*\n", ("eFrame", "FRAME"), ("eFolder", folder));
+
+            Assert.Empty(Directory.GetFiles(folder));
+        }
+
+        [Fact]
+        public void The_exports_need_the_licence()
+        {
+            string result = PluginTests.Run(db, "ap_pdf\nap_dwg\nap_print\nap_dwgu\n");
+
+            Assert.Equal(4, result.Replace("\r", "").Split('\n').Count(l => l == "** ALERT: 알림 관리자오트플롯에서 로그인을 하셔야 사용할수 있습니다."));
+            Assert.DoesNotContain("added:", result);
+        }
+
+        [Fact]
+        public void Plot5_takes_fit_or_a_scale_and_mplot5_without_entries_plots_nothing()
+        {
+            var plot = new plugin::ixderia.PLOT5();
+            plot.pdfPreview.Add("0,0;420,297;FIT;" + Path.Combine(folder, "fit.pdf") + ";L;0;");
+            plot.pdfPreview.Add("0,0;420,297;x=100;" + Path.Combine(folder, "s100.pdf") + ";L;0;");
+            Dialogs.CloseBoxes(plot.MPLOT5);
+            Assert.Contains("scale=ScaleToFit", File.ReadAllLines(Path.Combine(folder, "fit.pdf")));
+            Assert.Contains("scale=1:100", File.ReadAllLines(Path.Combine(folder, "s100.pdf")));
+
+            var alerts = Dialogs.CloseBoxes(() => PluginTests.Run(db, "MPLOT5\n"));
+            Assert.DoesNotContain("** ALERT", output.ToString() + string.Join("", alerts));
+        }
+
+        [Fact]
+        public void The_title_of_a_frame_reads_its_texts_top_row_first_then_left_to_right()
+        {
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
+                space.AppendEntity(new DBText { Position = new Point3d(100, 40, 0), TextString = "B", Height = 5 });
+                space.AppendEntity(new DBText { Position = new Point3d(50, 40, 0), TextString = "A", Height = 5 });
+                tr.Commit();
+            }
+            Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
+
+            string title = new plugin::ixderia.export_gettext(doc, db, doc.Editor, "L", 2).get_Layer_text(new Point3d(0, 0, 0), new Point3d(420, 297, 0), "*");
+
+            Assert.Equal("A B SHEET-1", title);
+        }
+    }
+}
