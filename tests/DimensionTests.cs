@@ -19,22 +19,7 @@ namespace Tests
 
         public DimensionTests()
         {
-            string install = Repo.TempDir() + "/";
-            Directory.CreateDirectory(install + "BinA");
-            foreach (string f in Directory.GetFiles(Path.Combine(Repo.Root, "002_ixderia/BinA"))) File.Copy(f, install + "BinA/" + Path.GetFileName(f));
-            foreach (string dir in new[] { "dim", "led" })
-            {
-                Directory.CreateDirectory(install + "DWG/" + dir);
-                File.Copy(Path.Combine(Repo.Root, "002_ixderia/DWG", dir, "sadot.dwg"), install + "DWG/" + dir + "/sadot.dwg");
-            }
-            ini = install + "BinA/optutil.ini";
-            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia"))
-            {
-                k.SetValue("path", install + "BinA\\");
-                k.SetValue("open", "yes");
-                k.SetValue("PrgDirFile", @"C:\Program Files\Autodesk\AutoCAD 2024\Support\acad2024.lsp");
-                k.SetValue("installdt", "2020-01-01");
-            }
+            ini = PluginInstall.Prepare() + "BinA/optutil.ini";
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 var layers = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite);

@@ -19,14 +19,8 @@ namespace Tests
 
         public NumberEditTests()
         {
-            string bin = Repo.TempDir() + "/BinA\\";
-            Directory.CreateDirectory(bin.TrimEnd('\\'));
-            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia"))
-            {
-                k.SetValue("path", bin);
-                k.SetValue("open", "no");
-            }
-            plugin::ixderia.dbconn.ExePath = bin;
+            // ixderia does not run here (open = "no"): the install folder is set as its login check sets it.
+            plugin::ixderia.dbconn.ExePath = PluginInstall.Prepare("no") + "BinA\\";
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 var layers = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite);

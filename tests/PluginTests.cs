@@ -82,15 +82,7 @@ namespace Tests
         [Fact]
         public void Ixderia_runs_the_login_check_on_a_prepared_install()
         {
-            string bin = Repo.TempDir() + "/BinA\\";
-            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia"))
-            {
-                k.SetValue("path", bin);
-                k.SetValue("open", "yes");
-                k.SetValue("updatepath", Repo.TempDir() + "/");
-                k.SetValue("PrgDirFile", @"C:\Program Files\Autodesk\AutoCAD 2024\Support\acad2024.lsp");
-                k.SetValue("installdt", "2020-01-01");
-            }
+            string bin = PluginInstall.Prepare() + "BinA\\";
             Database db = Drawing();
 
             string output = Run(db, "ixderia\n");

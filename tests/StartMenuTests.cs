@@ -14,24 +14,9 @@ namespace Tests
     public class StartMenuTests
     {
         // An install as setup leaves it: the registry values and the plug-in's files in BinA.
-        readonly string install = Repo.TempDir() + "/";
+        readonly string install = PluginInstall.Prepare();
         string Bin => install + "BinA\\";
         readonly Database db = new Database(true, false);
-
-        public StartMenuTests()
-        {
-            Directory.CreateDirectory(install + "BinA");
-            foreach (string f in Directory.GetFiles(Path.Combine(Repo.Root, "002_ixderia/BinA")).Where(f => !f.EndsWith(".cuix")))
-                File.Copy(f, install + "BinA/" + Path.GetFileName(f));
-            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia"))
-            {
-                k.SetValue("path", Bin);
-                k.SetValue("open", "yes");
-                k.SetValue("updatepath", install);
-                k.SetValue("PrgDirFile", @"C:\Program Files\Autodesk\AutoCAD 2024\Support\acad2024.lsp");
-                k.SetValue("installdt", "2020-01-01");
-            }
-        }
 
         string Run(string input, Func<Form, bool> answer = null)
         {

@@ -181,50 +181,32 @@ namespace CAD_Setup
             return true;
         }
 
-        public static async Task<bool> Add_Document_with_CustomID_2(string coll, string doc, string subcoll, string id, Dictionary<string, object> data)
+        public static Task<bool> Add_Document_with_CustomID_2(string coll, string doc, string subcoll, string id, Dictionary<string, object> data)
         {
-            try
-            {
-                await database.Collection(coll).Document(doc).Collection(subcoll).Document(id).SetAsync(data);
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return Written(() => database.Collection(coll).Document(doc).Collection(subcoll).Document(id).SetAsync(data));
         }
 
-        public static async Task<bool> Del_Document_with_CustomID_2(string coll, string doc, string subcoll, string id)
+        public static Task<bool> Del_Document_with_CustomID_2(string coll, string doc, string subcoll, string id)
         {
-            try
-            {
-                await database.Collection(coll).Document(doc).Collection(subcoll).Document(id).DeleteAsync();
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return Written(() => database.Collection(coll).Document(doc).Collection(subcoll).Document(id).DeleteAsync());
         }
 
-        public static async Task<bool> Add_Document_with_CustomID(string coll, string id, Dictionary<string, object> data)
+        public static Task<bool> Add_Document_with_CustomID(string coll, string id, Dictionary<string, object> data)
         {
-            try
-            {
-                await database.Collection(coll).Document(id).SetAsync(data);
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return Written(() => database.Collection(coll).Document(id).SetAsync(data));
         }
 
-        public static async Task<bool> Update_Field_1(string coll, string id, Dictionary<string, object> data)
+        public static Task<bool> Update_Field_1(string coll, string id, Dictionary<string, object> data)
+        {
+            return Written(() => database.Collection(coll).Document(id).UpdateAsync(data));
+        }
+
+        /// <summary>Whether the write went through; any failure (no database, a missing document) gives false.</summary>
+        static async Task<bool> Written(Func<Task> write)
         {
             try
             {
-                await database.Collection(coll).Document(id).UpdateAsync(data);
+                await write();
                 return true;
             }
             catch (Exception)
