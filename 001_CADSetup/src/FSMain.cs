@@ -98,24 +98,21 @@ namespace CAD_Setup
 
         public static bool SendEmailVerificationAsync(string email, string password, string apiKey)
         {
-            try
-            {
-                FirebaseAuthProvider auth = new FirebaseAuthProvider(new FirebaseConfig(apiKey));
-                auth.SendEmailVerificationAsync(auth.SignInWithEmailAndPasswordAsync(email, password).Result.FirebaseToken).Wait();
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return SignedIn(email, password, apiKey, (auth, token) => auth.SendEmailVerificationAsync(token));
         }
 
         public static bool DeleteFirestoreDbWithEmailAuthentication2(string email, string password, string apiKey, bool IsSingle)
         {
+            return SignedIn(email, password, apiKey, (auth, token) => auth.DeleteUserAsync(token));
+        }
+
+        /// <summary>Runs the call for the account once signed in; false when the sign-in or the call fails.</summary>
+        static bool SignedIn(string email, string password, string apiKey, Func<FirebaseAuthProvider, string, Task> call)
+        {
             try
             {
                 FirebaseAuthProvider auth = new FirebaseAuthProvider(new FirebaseConfig(apiKey));
-                auth.DeleteUserAsync(auth.SignInWithEmailAndPasswordAsync(email, password).Result.FirebaseToken).Wait();
+                call(auth, auth.SignInWithEmailAndPasswordAsync(email, password).Result.FirebaseToken).Wait();
                 return true;
             }
             catch (Exception)
