@@ -23,11 +23,7 @@ namespace Tests
         {
             string plotters = Repo.TempDir();
             File.WriteAllText(Path.Combine(plotters, "ALNONO DWG To PDF.pc3"), "pc3");
-            const string product = @"SOFTWARE\Autodesk\AutoCAD\R24.3\ACAD-7101:412";
-            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD").SetValue("CurVer", "R24.3");
-            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD\R24.3").SetValue("CurVer", "ACAD-7101:412");
-            Registry.CurrentUser.CreateSubKey(product + @"\Profiles").SetValue("", "<<Unnamed Profile>>");
-            Registry.CurrentUser.CreateSubKey(product + @"\Profiles\<<Unnamed Profile>>\General").SetValue("PrinterConfigDir", plotters);
+            SetupWorld.CadProfile(plotters);
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 var blocks = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);

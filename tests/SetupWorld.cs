@@ -33,14 +33,20 @@ namespace Tests
                 lm.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD\R24.3\InstalledProducts").SetValue("", Dir + "cad2024/");
                 lm.DeleteSubKeyTree(@"SOFTWARE\Autodesk\AutoCAD\R24.2", false);
             }
-            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD").SetValue("CurVer", "R24.3");
-            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD\R24.3").SetValue("CurVer", "ACAD-7101:412");
-            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD\R24.3\ACAD-7101:412\Profiles").SetValue("", "<<Unnamed Profile>>");
             Registry.CurrentUser.CreateSubKey(Profile + @"\Variables").SetValue("TRUSTEDPATHS", Dir + "other/");
-            Registry.CurrentUser.CreateSubKey(Profile + @"\General").SetValue("PrinterConfigDir", Dir + "plotters/");
+            CadProfile(Dir + "plotters/");
             string plotters = Path.GetDirectoryName(Path.GetDirectoryName(Bin)) + "/Plotters";
             Directory.CreateDirectory(plotters);
             File.WriteAllText(plotters + "/DWG To PDF.pc3", "pc3");
+        }
+
+        // AutoCAD 2024's current profile in HKCU, with the folder of its plot configurations.
+        internal static void CadProfile(string printerConfigDir)
+        {
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD").SetValue("CurVer", "R24.3");
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD\R24.3").SetValue("CurVer", "ACAD-7101:412");
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD\R24.3\ACAD-7101:412\Profiles").SetValue("", "<<Unnamed Profile>>");
+            Registry.CurrentUser.CreateSubKey(Profile + @"\General").SetValue("PrinterConfigDir", printerConfigDir);
         }
 
         // A registered account with its user document, signed in as setup's user when asked.

@@ -198,6 +198,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     internal static class Geometry2d
     {
+        /// <summary>The angle (radians) that a direction at the point has after the transformation.</summary>
+        public static double Turned(Matrix3d m, Point3d at, double angle)
+        {
+            Point3d p = m.Apply(at), dir = m.Apply(at + new Vector3d(Math.Cos(angle), Math.Sin(angle), 0));
+            return Math.Atan2(dir.Y - p.Y, dir.X - p.X);
+        }
+
         /// <summary>The area of a closed outline in plan (shoelace).</summary>
         public static double Area(List<Point3d> p)
         {
@@ -661,8 +668,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d m)
         {
-            Point3d p = m.Apply(position), dir = m.Apply(position + new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0));
-            rotation = Math.Atan2(dir.Y - p.Y, dir.X - p.X);
+            Point3d p = m.Apply(position);
+            rotation = Geometry2d.Turned(m, position, rotation);
             height *= m.ScaleFactor;
             position = p;
             alignment = m.Apply(alignment);
@@ -826,8 +833,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d m)
         {
-            Point3d p = m.Apply(position), dir = m.Apply(position + new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0));
-            rotation = Math.Atan2(dir.Y - p.Y, dir.X - p.X);
+            Point3d p = m.Apply(position);
+            rotation = Geometry2d.Turned(m, position, rotation);
             double f = m.ScaleFactor;
             scale = new Scale3d(scale.X * f, scale.Y * f, scale.Z * f);
             position = p;
@@ -962,8 +969,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d m)
         {
-            Point3d p = m.Apply(x1), dir = m.Apply(x1 + new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0));
-            rotation = Math.Atan2(dir.Y - p.Y, dir.X - p.X);
+            Point3d p = m.Apply(x1);
+            rotation = Geometry2d.Turned(m, x1, rotation);
             x1 = p;
             x2 = m.Apply(x2);
             dimLine = m.Apply(dimLine);
