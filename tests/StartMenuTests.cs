@@ -50,13 +50,14 @@ namespace Tests
         [Fact]
         public void Bm_builds_the_menu_in_the_install_folder_and_smenu_reloads_it()
         {
-            string output = Run("ixderia\nbm\nbm\nsmenu\nbml\n");
+            string output = Run("ixderia\nbm\nbm\nsmenu\n");
 
             Assert.Contains("\"" + Bin + "ixderian.cuix\" does not exist - building it.", output);
             Assert.Contains("\"" + Bin + "ixderian.cuix\" exists - loading it.", output);
             Assert.Contains("PopMenuItem Name=\"PDF생성\"", File.ReadAllText(install + "BinA/ixderian.cuix"));
             Assert.Contains("Menu unloaded: " + (Bin + "ixderian.cuix").ToLower() + "\nMenu loaded: " + (Bin + "ixderian.cuix").ToLower(), output.Replace("\r", ""));
-            Assert.Contains("** bml takes arguments", output);
+            Autodesk.AutoCAD.ApplicationServices.Application.UnloadPartialMenu((Bin + "ixderian.cuix").ToLower());
+            Assert.Contains("Command: bml\nMenu loaded: " + (Bin + "ixderian.cuix").ToLower(), Run("bml\n").Replace("\r", ""));
         }
 
         [Fact]

@@ -85,6 +85,10 @@ namespace ixderia
             cs.SaveAs(cuiFileLocalPath);
         }
         [CommandMethod("bml")]
+        public void BuildMenuCUI_load()
+        {
+            BuildMenuCUI_load(dbconn.ExePath);
+        }
         public void BuildMenuCUI_load(String Exepath_)
         {
             string acadLocalPath = Exepath_;

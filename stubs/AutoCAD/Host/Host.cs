@@ -55,11 +55,6 @@ namespace AcadHost
             Document doc = Application.DocumentManager.MdiActiveDocument;
             Dictionary<string, string> before = HostSession.Describe(doc.Database);
             MethodInfo m = commands[name];
-            if (m.GetParameters().Length > 0)
-            {
-                HostSession.WriteLine("** " + name + " takes arguments, which a typed command cannot give.");
-                return;
-            }
             try
             {
                 object target = null;
