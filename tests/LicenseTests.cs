@@ -105,6 +105,7 @@ namespace Tests
         public void Location_reset_mac_expiry_and_the_email_list()
         {
             FormLicense form = Open();
+            Add(form, "lead@mail.example", "secret1");
             Add(form, "user2@mail.example", "secret2");
 
             Dialogs.Click(form, "btnMacAdd_Click");
@@ -112,16 +113,17 @@ namespace Tests
 
             FSMain.Update_Field_1("users", user2, new System.Collections.Generic.Dictionary<string, object> { { "uuid", "PC-2" }, { "opt1", "desk" } }).GetAwaiter().GetResult();
             form = Open();
-            var item = Dialogs.Get<ListView>(form, "listView1").Items[0];
-            item.Checked = true;
-            item.Selected = true;
+            var items = Dialogs.Get<ListView>(form, "listView1").Items.Cast<ListViewItem>();
+            items.Single(i => i.SubItems[1].Text == user2).Checked = true;
+            items.Single(i => i.SubItems[1].Text == lead).Selected = true;
             Assert.Equal(new[] { "위치 초기화를 성공적으로 수행하였습니다" }, Dialogs.CloseBoxes(() => Dialogs.Click(form, "btninit_uuid_Click")));
             Assert.Equal(new[] { "", "" }, new[] { Field(user2, "uuid"), Field(user2, "opt1") });
+            Assert.Equal(ixderia.Mac.GetOsID(), Field(lead, "uuid"));
 
             FSMain.Update_Field_1("users", user2, new System.Collections.Generic.Dictionary<string, object> { { "desc2", "2000-01-01" } }).GetAwaiter().GetResult();
             form.desc2 = "2028-06-30";
             Dialogs.Click(form, "btnManDt_Click");
-            Assert.Equal(new[] { "user2@mail.example 2028-06-30" }, Rows(Open()));
+            Assert.Contains("user2@mail.example 2028-06-30", Rows(Open()));
             Assert.Equal("2028-06-30", User(user2).desc2);
 
             var cemail = Dialogs.Get<ComboBox>(form, "cemail");

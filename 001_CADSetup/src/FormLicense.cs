@@ -248,7 +248,7 @@ namespace CAD_Setup
                 {
                     var ax = listView1.CheckedIndices[i];
 
-                    var items = listView1.SelectedItems;
+                    var items = new[] { listView1.Items[ax] };
                     foreach (var item in items)
                     {
                         ListViewItem LVItem = (ListViewItem)item;
