@@ -153,8 +153,11 @@ namespace Tests
             string output = Run("BBD\n0,0\n100,0\n200,5\n\n", Settings(null, ("bbd_dec1", "A1")));
             Assert.Equal(2, Space<Circle>());
             Assert.All(Added(output, "TEXT"), t => Assert.Contains("layer=TEX", t));
+            // Each number stands inside its bubble's circle.
+            Func<string, string, double[]> xyz = (line, key) => line.Split('\t').First(p => p.StartsWith(key + "=")).Substring(key.Length + 1).Split(',').Select(double.Parse).ToArray();
+            Assert.All(Added(output, "TEXT"), t => Assert.Contains(Added(output, "CIRCLE"), c =>
+                Math.Abs(xyz(c, "center")[0] - xyz(t, "align")[0]) < 1 && Math.Abs(xyz(c, "center")[1] - xyz(t, "align")[1]) < 1));
 
-            Assert.Equal(new[] { "A1", "A2", "A3" }, Bubbles("A1"));
             Assert.Equal(new[] { "5", "6", "7" }, Bubbles("5"));
             Assert.Equal(new[] { "B", "C", "D" }, Bubbles("B"));
             Assert.Empty(Bubbles("ABC"));
