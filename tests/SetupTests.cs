@@ -92,6 +92,7 @@ namespace Tests
             var rt = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\ixderia");
             Assert.Equal(Lsp.Replace("cad2024/Support/", "cad2024/Support\\"), rt.GetValue("PrgDirFile"));
             Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), rt.GetValue("installdt"));
+            Assert.Equal(Path.GetDirectoryName(Bin.TrimEnd('/')) + "/", rt.GetValue("updatepath"));
             Assert.NotEqual("lead@mail.example", rt.GetValue("email"));
             Assert.True(File.Exists(Dir + "plotters/DWG To PDF.pc3"));
             Assert.Equal(Dir + "other/;" + Bin.TrimEnd('/') + "\\", Registry.CurrentUser.OpenSubKey(Profile + @"\Variables").GetValue("TRUSTEDPATHS"));

@@ -495,6 +495,8 @@ namespace CAD_Setup
                 // save_cad_ver take the CAD folder name from it.
                 rt.WriteUserReg("ixderia", "PrgDirFile", DocDir);
                 rt.WriteUserReg("ixderia", "PrgDir3", AppDir);
+                // The updater and the BinA\ folder it extracts stand in the install folder above AppDir.
+                rt.WriteUserReg("ixderia", "updatepath", AppDir.Substring(0, AppDir.Length - 5));
                 rt.WriteUserReg("ixderia", "PrgDir2", PrgDir);
                 // AutoLISP treats a backslash inside a string as an escape, so the path written
                 // into the netload line uses forward slashes. The PrgDir2 value above keeps the
