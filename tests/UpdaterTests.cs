@@ -36,7 +36,10 @@ namespace Tests
 
                 Assert.True(File.Exists(Path.Combine(dir, "BinA", "sasacpm.exe")));
                 Assert.True(File.Exists(Path.Combine(dir, "BinA", "도움말.txt")));
-                Assert.True(File.Exists(Path.Combine(dir, "started.txt")));
+                // The programs that the updater started have ended before their starts are counted.
+                foreach (var p in System.Diagnostics.Process.GetProcesses())
+                    try { if (File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(dir)) p.WaitForExit(); } catch (IOException) { }
+                Assert.Equal(new[] { "started" }, File.ReadAllLines(Path.Combine(dir, "started.txt")));
             }
             finally { server.Kill(); }
         }

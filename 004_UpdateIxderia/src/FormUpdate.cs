@@ -61,6 +61,8 @@ namespace UpdateIxderia
         }
         private void FormUpdate_Shown(object sender, EventArgs e)
         {
+            // Mono raises Shown after a Close() during Load; Windows does not.
+            if (DialogResult != DialogResult.None) return;
             if(IsDown)
             {
                 Util.DelaySystem(1000);
