@@ -88,23 +88,24 @@ namespace Tests
         [Fact]
         public void Ap_help_belbelor_and_aselupdate_r_start_their_programs()
         {
-            string bin = Repo.TempDir() + "/";
-            foreach (string program in new[] { "chrome.exe", "explorer.exe" })
-            {
-                File.WriteAllText(bin + program, "#!/bin/sh\necho \"$*\" > " + bin + program + ".txt\n");
-                System.Diagnostics.Process.Start("chmod", "+x " + bin + program).WaitForExit();
-            }
-            File.WriteAllText(install + "UpdateIxderia.exe", "#!/bin/sh\necho started > " + bin + "updater.txt\n");
+            File.WriteAllText(install + "UpdateIxderia.exe", "#!/bin/sh\necho updater started\n");
             System.Diagnostics.Process.Start("chmod", "+x " + install + "UpdateIxderia.exe").WaitForExit();
-            string path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", bin.TrimEnd('/') + ":" + path);
-            try { Run("ixderia\nap_help\nbelbelor\naselupdate_r\n"); }
-            finally { Environment.SetEnvironmentVariable("PATH", path); }
+            // The host program, as a user starts it, with stubs/bin on its PATH; what the started
+            // programs print comes out with the host's output.
+            var info = new System.Diagnostics.ProcessStartInfo("mono", "stubs/AutoCAD/Host/bin/Debug/AcadHost.exe 002_ixderia/bin/Debug/ixderia.dll")
+                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = Repo.Root };
+            info.EnvironmentVariables["PATH"] = Repo.Root + "/stubs/bin:" + Environment.GetEnvironmentVariable("PATH");
+            string output;
+            using (var host = System.Diagnostics.Process.Start(info))
+            {
+                host.StandardInput.Write("ixderia\nap_help\nbelbelor\naselupdate_r\n");
+                host.StandardInput.Close();
+                output = host.StandardOutput.ReadToEnd();
+            }
 
-            for (int i = 0; i < 300 && !new[] { "chrome.exe.txt", "explorer.exe.txt", "updater.txt" }.All(f => File.Exists(bin + f)); i++) System.Threading.Thread.Sleep(20);
-            Assert.Equal("https://docs.example/ixderia/ixderiahelp.pdf#page=1\n", File.ReadAllText(bin + "chrome.exe.txt"));
-            Assert.Equal("https://www.toolmaker.example\n", File.ReadAllText(bin + "explorer.exe.txt"));
-            Assert.True(File.Exists(bin + "updater.txt"));
+            Assert.Contains("chrome.exe https://docs.example/ixderia/ixderiahelp.pdf#page=1\n", output);
+            Assert.Contains("explorer.exe https://www.toolmaker.example\n", output);
+            Assert.Contains("updater started\n", output);
         }
 
         [Fact]
