@@ -21,9 +21,8 @@ namespace Tests
 
         public ExportTests()
         {
-            string plotters = Repo.TempDir();
-            File.WriteAllText(Path.Combine(plotters, "ALNONO DWG To PDF.pc3"), "pc3");
-            SetupWorld.CadProfile(plotters);
+            // The profile's plot configurations as setup installs them.
+            SetupWorld.CadProfile(Path.Combine(Repo.Root, "001_CADSetup/Plotters"));
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 var blocks = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
@@ -73,6 +72,7 @@ namespace Tests
             Assert.DoesNotContain("** ALERT", output.ToString());
             string[] sheet1 = File.ReadAllLines(Path.Combine(folder, "SHEET-1.pdf"));
             Assert.Contains("device=ALNONO DWG To PDF.pc3", sheet1);
+            Assert.Contains("media=UserDefinedMetric (420.00 x 297.00MM)_1", sheet1);
             Assert.Contains("window=0,0 420,297", sheet1);
             Assert.Contains("scale=ScaleToFit", sheet1);
             Assert.Single(sheet1.Where(l => l.StartsWith("LINE\t")));

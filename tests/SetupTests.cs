@@ -94,7 +94,7 @@ namespace Tests
             Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), rt.GetValue("installdt"));
             Assert.Equal(Path.GetDirectoryName(Bin.TrimEnd('/')) + "/", rt.GetValue("updatepath"));
             Assert.NotEqual("lead@mail.example", rt.GetValue("email"));
-            Assert.True(File.Exists(Dir + "plotters/DWG To PDF.pc3"));
+            Assert.True(File.Exists(Dir + "plotters/ALNONO DWG To PDF.pc3"));
             Assert.Equal(Dir + "other/;" + Bin.TrimEnd('/') + "\\", Registry.CurrentUser.OpenSubKey(Profile + @"\Variables").GetValue("TRUSTEDPATHS"));
 
             Assert.Equal(new[] { "SASAC오토플롯 이미설치완료!" }, Dialogs.CloseBoxes(() => Dialogs.Click(form, "btnInstall_Click")));

@@ -37,7 +37,8 @@ namespace Tests
             CadProfile(Dir + "plotters/");
             string plotters = Path.GetDirectoryName(Path.GetDirectoryName(Bin)) + "/Plotters";
             Directory.CreateDirectory(plotters);
-            File.WriteAllText(plotters + "/DWG To PDF.pc3", "pc3");
+            foreach (string pc3 in Directory.GetFiles(Path.Combine(Repo.Root, "001_CADSetup/Plotters")))
+                File.Copy(pc3, Path.Combine(plotters, Path.GetFileName(pc3)), true);
         }
 
         // AutoCAD 2024's current profile in HKCU, with the folder of its plot configurations.

@@ -64,8 +64,6 @@ namespace ixderia
                 return;
             }
             PLOT5 plot = new PLOT5 { pdfPreview = lisp.pdfPreview, IsPrint = type.Equals("PRINT") };
-            // A print goes to the system's printer, with no file.
-            if (plot.IsPrint) plot.devname = "Default Windows System Printer.pc3";
             plot.MPLOT5();
         }
 

@@ -2,6 +2,9 @@
 // and the validator keep what the plug-in sets; for each page the plot engine writes a plain text
 // file at the target file name (or prints it to the host's output when there is none) that names
 // the layout, device, media, window, scale and rotation and lists the entities inside the window.
+// A device is "None", AutoCAD's own "DWG To PDF.pc3", or a .pc3 file in the profile's
+// PrinterConfigDir: a plain text file that lists the device's paper sizes (canonical media names),
+// one a line. A paper that the device does not list is refused.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -102,20 +105,19 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class PlotSettingsValidator
     {
-        // The stand-in's devices, each with its paper sizes.
+        // The devices, each with its paper sizes: AutoCAD's own, and those RefreshLists reads.
         static readonly Dictionary<string, string[]> devices = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
         {
             { "None", new string[0] },
             { "DWG To PDF.pc3", new[] { "ISO_full_bleed_A4_(210.00_x_297.00_MM)", "ISO_full_bleed_A3_(420.00_x_297.00_MM)", "ISO_full_bleed_A2_(594.00_x_420.00_MM)", "ISO_full_bleed_A1_(841.00_x_594.00_MM)", "ISO_full_bleed_A0_(1189.00_x_841.00_MM)" } },
-            { "Default Windows System Printer.pc3", new[] { "A4_(210.00_x_297.00_MM)", "A3_(297.00_x_420.00_MM)" } },
         };
 
         public static PlotSettingsValidator Current { get; } = new PlotSettingsValidator();
 
         /// <summary>
         /// The plot configurations (*.pc3) in the current profile's PrinterConfigDir (HKCU
-        /// Autodesk\AutoCAD\<CurVer>\<product>\Profiles\<current>\General), as custom devices
-        /// that write PDF pages.
+        /// Autodesk\AutoCAD\<CurVer>\<product>\Profiles\<current>\General), each with the paper
+        /// sizes its file lists.
         /// </summary>
         public void RefreshLists(PlotSettings plotSettings)
         {
@@ -125,8 +127,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             string profile = (string)Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key + @"\Profiles")?.GetValue("");
             string folder = (string)Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key + @"\Profiles\" + profile + @"\General")?.GetValue("PrinterConfigDir");
             if (folder == null || !Directory.Exists(folder)) return;
-            foreach (string pc3 in Directory.GetFiles(folder, "*.pc3").Select(Path.GetFileName))
-                if (!devices.ContainsKey(pc3)) devices[pc3] = devices["DWG To PDF.pc3"].Concat(new[] { "UserDefinedMetric (420.00 x 297.00MM)_1" }).ToArray();
+            foreach (string pc3 in Directory.GetFiles(folder, "*.pc3"))
+                devices[Path.GetFileName(pc3)] = File.ReadAllLines(pc3).Where(l => l.Trim().Length > 0).ToArray();
         }
 
         public StringCollection GetPlotDeviceList()
@@ -162,7 +164,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (mediaName != null) SetCanonicalMediaName(ps, mediaName);
         }
 
-        public void SetCanonicalMediaName(PlotSettings ps, string mediaName) => ps.CanonicalMediaName = mediaName;
+        public void SetCanonicalMediaName(PlotSettings ps, string mediaName)
+        {
+            if (!GetCanonicalMediaNameList(ps).Contains(mediaName)) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput);
+            ps.CanonicalMediaName = mediaName;
+        }
         public void SetPlotPaperUnits(PlotSettings ps, PlotPaperUnit units) => ps.PlotPaperUnits = units;
         public void SetPlotOrigin(PlotSettings ps, Point2d origin) => ps.PlotOrigin = origin;
         public void SetUseStandardScale(PlotSettings ps, bool use) => ps.UseStandardScale = use;
