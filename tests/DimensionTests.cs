@@ -100,13 +100,9 @@ namespace Tests
         [Fact]
         public void Du_dh_and_dc_change_the_selected_dimensions_only()
         {
-            Run("sdr\nH\n0,0\n100,0\n50,-20\n\nS\n");
-            string dim = HostSession.Describe(db).Single(d => d.Value.StartsWith("DIMENSION")).Key;
-            using (Transaction tr = db.TransactionManager.StartTransaction())
-            {
-                ((Dimension)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(dim, 16)), 0), OpenMode.ForWrite)).TextPosition = new Point3d(70, -30, 0);
-                tr.Commit();
-            }
+            // A dimension whose text was moved away from its default place.
+            string dim = "F00";
+            PluginTests.AddLines(db, "DIMENSION\thandle=F00\tlayer=DIM\tdimtype=rotated\trotation=0\txline1=0,0,0\txline2=100,0,0\tdimline=50,-20,0\ttextpos=70,-30,0");
             plugin::ixderia.Util.add_ini("FormDDS", "dds_sacle", "50", ini);
 
             Run("du\nall\n");

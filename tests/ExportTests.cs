@@ -28,8 +28,9 @@ namespace Tests
                 var blocks = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
                 var frame = new BlockTableRecord { Name = "FRAME" };
                 blocks.Add(frame);
-                var outline = new Polyline { Closed = true };
-                foreach (var p in new[] { (0, 0), (420, 0), (420, 297), (0, 297) }) outline.AddVertexAt(outline.NumberOfVertices, new Point2d(p.Item1, p.Item2), 0, 0, 0);
+                var outline = new Polyline();
+                int n = 0;
+                foreach (var p in new[] { (0, 0), (420, 0), (420, 297), (0, 297) }) outline.AddVertexAt(n++, new Point2d(p.Item1, p.Item2), 0, 0, 0);
                 frame.AppendEntity(outline);
                 var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
                 foreach (var s in new[] { (0.0, "SHEET-1"), (500.0, "SHEET-2") })

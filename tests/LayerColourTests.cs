@@ -43,7 +43,10 @@ namespace Tests
         T Get<T>(string handle) where T : DBObject
         {
             using (Transaction tr = db.TransactionManager.StartTransaction())
-                return (T)tr.GetObject(db.GetObjectId(false, new Handle(long.Parse(handle, System.Globalization.NumberStyles.HexNumber)), 0), OpenMode.ForRead);
+            {
+                db.TryGetObjectId(new Handle(long.Parse(handle, System.Globalization.NumberStyles.HexNumber)), out ObjectId id);
+                return (T)tr.GetObject(id, OpenMode.ForRead);
+            }
         }
 
         string[] Off()

@@ -107,8 +107,8 @@ namespace Tests
         public void Z0_brings_lines_and_3d_polylines_to_z0_and_lifts_others_by_their_lowest_point()
         {
             string line = Add(new Line(new Point3d(0, 0, 5), new Point3d(10, 0, 7)));
-            var pts = new Point3dCollection { new Point3d(0, 0, 3), new Point3d(5, 5, 4) };
-            string poly = Add(new Polyline3d(Poly3dType.SimplePoly, pts, false));
+            string poly = "F00";
+            PluginTests.AddLines(db, "POLYLINE\thandle=F00\tlayer=0\tvertices=0,0,3 5,5,4");
             string circle = Add(new Circle(new Point3d(0, 0, 2), Vector3d.ZAxis, 1));
 
             string output = Run("Z0\n" + line + " " + poly + " " + circle + "\n");
@@ -131,7 +131,8 @@ namespace Tests
             string joined = Added(Run("jl\n" + a1 + " " + a2 + "\n")).Single();
             Assert.Contains("layer=NUM\tcolor=2\tlinetype=Continuous\tstart=0,10,0\tend=30,10,0", joined);
 
-            string arc = Add(new Arc(new Point3d(5, 5, 0), 3, 0, Math.PI) { Layer = "NUM" });
+            string arc = "F10";
+            PluginTests.AddLines(db, "ARC\thandle=F10\tlayer=NUM\tcenter=5,5,0\tradius=3\tstart=0\tend=3.14159265358979");
             string circle = Added(Run("jc\n" + arc + "\n")).Single();
             Assert.Contains("CIRCLE\t", circle);
             Assert.Contains("layer=NUM\tcolor=BYLAYER", circle);
@@ -144,8 +145,8 @@ namespace Tests
             string styled = Add(new DBText { Position = new Point3d(0, 50, 0), TextString = "model", Height = 3 });
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
-                ((DBText)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(styled, 16)), 0), OpenMode.ForWrite)).TextStyleId =
-                    ((TextStyleTable)tr.GetObject(db.TextStyleTableId, OpenMode.ForRead))["ROMANS"];
+                db.TryGetObjectId(new Handle(Convert.ToInt64(styled, 16)), out ObjectId id);
+                ((DBText)tr.GetObject(id, OpenMode.ForWrite)).TextStyleId = ((TextStyleTable)tr.GetObject(db.TextStyleTableId, OpenMode.ForRead))["ROMANS"];
                 tr.Commit();
             }
             Run("CS\n" + h["120"] + "\n" + styled + "\n");
@@ -164,8 +165,9 @@ namespace Tests
         [Fact]
         public void Apy_writes_the_area_in_m2_and_pyeong_and_vud_turns_m2_texts_into_pyeong()
         {
-            var square = new Polyline { Closed = true };
-            foreach (var p in new[] { (0, 0), (10000, 0), (10000, 10000), (0, 10000) }) square.AddVertexAt(square.NumberOfVertices, new Point2d(p.Item1, p.Item2), 0, 0, 0);
+            var square = new Polyline();
+            int n = 0;
+            foreach (var p in new[] { (0, 0), (10000, 0), (10000, 10000), (0, 10000) }) square.AddVertexAt(n++, new Point2d(p.Item1, p.Item2), 0, 0, 0);
             string sq = Add(square);
 
             string[] added = Added(Run("APY\n" + sq + "\n500,500\n*cancel*\n", Option(("decM2", "1"), ("sufM2", "m2"), ("decPy", "2"), ("sufPy", "py"))));

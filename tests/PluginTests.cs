@@ -45,6 +45,18 @@ namespace Tests
             return output.ToString();
         }
 
+        // Adds entities, given as lines of the drawing file format with their handles, to model space:
+        // the drawing is saved and read back, as the plug-in reads drawings.
+        internal static void AddLines(Database db, params string[] entities)
+        {
+            string file = Path.Combine(Repo.TempDir(), "drawing.dwg");
+            db.SaveAs(file, DwgVersion.Current);
+            var lines = File.ReadAllLines(file).ToList();
+            lines.InsertRange(lines.FindIndex(l => l.Contains("name=*Model_Space")) + 1, entities);
+            File.WriteAllLines(file, lines);
+            db.ReadDwgFile(file, FileOpenMode.OpenForReadAndAllShare, false, "");
+        }
+
         static string[] Locked(Database db)
         {
             using (Transaction tr = db.TransactionManager.StartTransaction())

@@ -117,8 +117,8 @@ namespace Tests
                 var frame = new BlockTableRecord { Name = "FRAME" };
                 blocks.Add(frame);
                 var outline = new Polyline();
-                foreach (var p in new[] { (0, 0), (100, 0), (100, 70), (0, 70) }) outline.AddVertexAt(outline.NumberOfVertices, new Point2d(p.Item1, p.Item2), 0, 0, 0);
-                outline.Closed = true;
+                int n = 0;
+                foreach (var p in new[] { (0, 0), (100, 0), (100, 70), (0, 70) }) outline.AddVertexAt(n++, new Point2d(p.Item1, p.Item2), 0, 0, 0);
                 frame.AppendEntity(outline);
                 var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
                 foreach (double x in new[] { 0.0, 200.0 })

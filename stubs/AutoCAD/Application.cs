@@ -2,7 +2,6 @@
 // Alerts and messages go to the host's output; commands sent to the command line are queued for
 // the host, which runs a plug-in command next and only echoes AutoCAD's own.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -92,7 +91,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         }
     }
 
-    public class DocumentCollection : IEnumerable
+    public class DocumentCollection
     {
         readonly List<Document> documents = new List<Document>();
         Document active;
@@ -107,11 +106,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
             }
         }
 
-        public int Count => documents.Count;
-
         /// <summary>Runs the callback at once, as in the command context of the active document.</summary>
         public System.Threading.Tasks.Task ExecuteInCommandContextAsync(Func<object, System.Threading.Tasks.Task> callback, object data) => callback(data);
-        public IEnumerator GetEnumerator() => documents.GetEnumerator();
 
         /// <summary>Opens a drawing file (the stand-in's format) as a new document; the host makes it active.</summary>
         public Document Open(string fileName, bool forReadOnly) => Open(fileName);
@@ -142,7 +138,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
     public static class DocumentCollectionExtension
     {
         public static Document Open(this DocumentCollection docs, string fileName, bool forReadOnly) => docs.Open(fileName, forReadOnly);
-        public static Document Add(this DocumentCollection docs, string templateFileName) => docs.Add(templateFileName);
     }
 
     public class Document
@@ -178,7 +173,6 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
     public static class Application
     {
         public static DocumentCollection DocumentManager => ApplicationServices.Application.DocumentManager;
-        public static void ShowAlertDialog(string message) => ApplicationServices.Application.ShowAlertDialog(message);
         public static object GetSystemVariable(string name) => ApplicationServices.Application.GetSystemVariable(name);
         public static void SetSystemVariable(string name, object value) => ApplicationServices.Application.SetSystemVariable(name, value);
     }

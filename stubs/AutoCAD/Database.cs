@@ -11,13 +11,13 @@ using Autodesk.AutoCAD.Geometry;
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    public enum OpenMode { ForRead, ForWrite, ForNotify }
+    public enum OpenMode { ForRead, ForWrite }
 
-    public enum FileOpenMode { OpenForReadAndWriteNoShare = 1, OpenForReadAndReadShare, OpenForReadAndWriteShare, OpenForReadAndAllShare }
+    public enum FileOpenMode { OpenForReadAndAllShare = 4 }
 
-    public enum FindFileHint { Default, FontFile, CompiledShapeFile, TrueTypeFontFile, EmbeddedImageFile, XRefDrawing, PatternFile }
+    public enum FindFileHint { Default }
 
-    public enum DxfCode { Start = 0, Text = 1, BlockName = 2, LayerName = 8, Color = 62, Operator = -4, ExtendedDataAsciiString = 1000, ExtendedDataRegAppName = 1001 }
+    public enum DxfCode { Start = 0, BlockName = 2, LayerName = 8, ExtendedDataAsciiString = 1000, ExtendedDataRegAppName = 1001 }
 
     public struct TypedValue
     {
@@ -27,7 +27,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>A list of typed values, as xdata is kept.</summary>
-    public class ResultBuffer : IEnumerable, IDisposable
+    public class ResultBuffer : IDisposable
     {
         internal readonly List<TypedValue> values = new List<TypedValue>();
         public ResultBuffer() { }
@@ -37,7 +37,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         /// <summary>For native calls: the stand-in's native functions take no result buffer.</summary>
         public IntPtr UnmanagedObject => IntPtr.Zero;
-        public IEnumerator GetEnumerator() => values.GetEnumerator();
         public void Dispose() { }
     }
 
@@ -49,9 +48,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public string Name { get; }
     }
 
-    public enum DuplicateRecordCloning { NotApplicable, Ignore, Replace, XrefMangleName, MangleName }
+    public enum DuplicateRecordCloning { Replace = 2 }
 
-    public enum DwgVersion { Current, AC1015, AC1021, AC1024, AC1027, AC1032 }
+    public enum DwgVersion { Current }
 
     public struct Handle
     {
@@ -68,7 +67,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public static ObjectId Null => new ObjectId(null);
         public bool IsNull => obj == null;
-        public bool IsValid => obj != null;
         public bool IsErased => obj != null && obj.IsErased;
         public Handle Handle => obj == null ? new Handle(0) : obj.Handle;
         public RXClass ObjectClass => new RXClass(obj.Kind, "AcDb" + (obj is DBText ? "Text" : obj is BlockReference ? "BlockReference" : obj.GetType().Name));
@@ -90,9 +88,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId ObjectId => id;
         public Handle Handle { get; internal set; }
         public Database Database => db;
-        public ObjectId OwnerId => owner;
         public bool IsErased => erased;
-        public bool IsWriteEnabled => true;
 
         public void Erase() => Erase(true);
 
@@ -106,7 +102,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public virtual Extents3d? Bounds => null;
 
         public void UpgradeOpen() { }
-        public void DowngradeOpen() { }
         public void Dispose() { }
 
         /// <summary>A copy of the object's state: its fields, with lists copied.</summary>
@@ -142,25 +137,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class DBObjectCollection : IEnumerable
     {
         readonly List<DBObject> items = new List<DBObject>();
-        public int Count => items.Count;
-        public DBObject this[int i] => items[i];
         public void Add(DBObject o) => items.Add(o);
-        public void Remove(DBObject o) => items.Remove(o);
-        public void Clear() => items.Clear();
-        public bool Contains(DBObject o) => items.Contains(o);
         public IEnumerator GetEnumerator() => items.GetEnumerator();
-        public void Dispose() { }
     }
 
     public class ObjectIdCollection : IEnumerable
     {
         readonly List<ObjectId> items = new List<ObjectId>();
-        public ObjectIdCollection() { }
         public ObjectIdCollection(ObjectId[] ids) { items.AddRange(ids); }
-        public int Count => items.Count;
-        public ObjectId this[int i] => items[i];
-        public void Add(ObjectId id) => items.Add(id);
-        public bool Contains(ObjectId id) => items.Contains(id);
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
@@ -208,8 +192,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             this.db = db;
             this.manager = manager;
         }
-
-        public TransactionManager TransactionManager => manager;
 
         public DBObject GetObject(ObjectId id, OpenMode mode) => GetObject(id, mode, false);
 
@@ -263,7 +245,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Database : IDisposable
     {
         readonly List<DBObject> objects = new List<DBObject>();
-        long nextHandle = 0x10;
+        internal long nextHandle = 0x10;
 
         public Database(bool buildDefaultDrawing, bool noDocument)
         {
@@ -313,9 +295,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             id = new ObjectId(objects.FirstOrDefault(o => o.Handle.Value == handle.Value));
             return !id.IsNull;
         }
-
-        public ObjectId GetObjectId(bool createIfNotFound, Handle handle, int reserved) =>
-            new ObjectId(objects.FirstOrDefault(o => o.Handle.Value == handle.Value));
 
         internal IEnumerable<DBObject> Objects => objects;
 
@@ -431,8 +410,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public bool Has(string name) => Records.Any(r => string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase));
 
-        public bool Has(ObjectId id) => records.Contains(id) && !id.IsErased;
-
         public ObjectId this[string name]
         {
             get
@@ -482,20 +459,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class LayerTableRecord : SymbolTableRecord
     {
         Color color = Color.FromColorIndex(ColorMethod.ByAci, 7);
-        bool isOff, isFrozen, isLocked;
+        bool isOff, isLocked;
         string linetype = "Continuous";
 
         public Color Color { get => color; set { db?.TransactionManager.Touch(this); color = value; } }
         public bool IsOff { get => isOff; set { db?.TransactionManager.Touch(this); isOff = value; } }
-        public bool IsFrozen { get => isFrozen; set { db?.TransactionManager.Touch(this); isFrozen = value; } }
         public bool IsLocked { get => isLocked; set { db?.TransactionManager.Touch(this); isLocked = value; } }
-        public bool IsPlottable { get; set; } = true;
-
-        public ObjectId LinetypeObjectId
-        {
-            get => db.Record<LinetypeTableRecord>(db.LinetypeTableId, linetype)?.ObjectId ?? ObjectId.Null;
-            set { db?.TransactionManager.Touch(this); linetype = ((SymbolTableRecord)value.obj).Name; }
-        }
 
         internal override string Kind => "LAYER";
 
@@ -505,7 +474,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             f.Set("color", color.ColorIndex.ToString());
             f.Set("linetype", linetype);
             f.Set("off", isOff ? "1" : "0");
-            f.Set("frozen", isFrozen ? "1" : "0");
             f.Set("locked", isLocked ? "1" : "0");
         }
 
@@ -515,7 +483,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             color = Color.FromColorIndex(ColorMethod.ByAci, short.Parse(f.Get("color", "7")));
             linetype = f.Get("linetype", "Continuous");
             isOff = f.Get("off", "0") == "1";
-            isFrozen = f.Get("frozen", "0") == "1";
             isLocked = f.Get("locked", "0") == "1";
         }
     }
@@ -526,9 +493,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point2d CenterPoint { get; set; }
         public double Width { get; set; }
         public double Height { get; set; }
-        public Vector3d ViewDirection { get; set; } = Vector3d.ZAxis;
-        public Point3d Target { get; set; }
-        public double ViewTwist { get; set; }
+        public Vector3d ViewDirection { get; } = Vector3d.ZAxis;
+        public Point3d Target { get; }
+        public double ViewTwist { get; }
     }
 
     public class LinetypeTableRecord : SymbolTableRecord
@@ -546,7 +513,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public string FileName { get; set; } = "txt";
         public string BigFontFileName { get; set; } = "";
         public double TextSize { get; set; }
-        public double XScale { get; set; } = 1;
 
         internal override string Kind => "STYLE";
 
@@ -616,7 +582,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public bool IsLayout => Name.StartsWith("*Model_Space", StringComparison.OrdinalIgnoreCase) || Name.StartsWith("*Paper_Space", StringComparison.OrdinalIgnoreCase);
-        public bool IsAnonymous => Name.StartsWith("*") && !IsLayout;
 
         public ObjectId AppendEntity(Entity entity)
         {

@@ -97,10 +97,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
             string[] lines = File.ReadAllLines(path);
             if (lines.Length == 0 || lines[0] != Header) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput);
             var db = new Database(false, true);
+            var rows = lines.Skip(1).Where(l => l.Trim().Length > 0).Select(l => l.Split('\t')).ToList();
+            // A 3D polyline's vertices have no line of their own: they take handles after the file's highest.
+            foreach (string[] parts in rows.Where(p => p[0] != "CURRENT"))
+                db.nextHandle = Math.Max(db.nextHandle, long.Parse(DrawingFields.FromText(parts.Skip(1)).Get("handle"), NumberStyles.HexNumber) + 1);
             BlockTableRecord block = null;
-            foreach (string line in lines.Skip(1).Where(l => l.Trim().Length > 0))
+            foreach (string[] parts in rows)
             {
-                string[] parts = line.Split('\t');
                 DrawingFields f = DrawingFields.FromText(parts.Skip(1));
                 if (parts[0] == "CURRENT")
                 {

@@ -1,10 +1,9 @@
 // Stand-in for AutoCAD (not rebuilt here): the editor's prompts read their answer from the host's
 // input, one line each, and echo prompt and answer. "x,y" or "x,y,z" is a point; an entity's handle
-// (optionally followed by the picked point) answers GetEntity; GetSelection takes "all", handles
+// answers GetEntity; GetSelection takes "all", handles
 // separated by spaces, a window "w x1,y1 x2,y2" or a crossing "c x1,y1 x2,y2"; text, numbers and
 // keywords as typed. An empty line is Enter (PromptStatus.None), the line "*cancel*" is Esc.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -15,7 +14,7 @@ using Autodesk.AutoCAD.Geometry;
 
 namespace Autodesk.AutoCAD.EditorInput
 {
-    public enum PromptStatus { OK = 5100, None = 5000, Cancel = -5002, Error = -5001, Keyword = -5005, Other = -5003 }
+    public enum PromptStatus { OK = 5100, None = 5000, Cancel = -5002, Error = -5001, Keyword = -5005 }
 
     public class PromptResult
     {
@@ -32,21 +31,14 @@ namespace Autodesk.AutoCAD.EditorInput
 
     public class PromptEntityResult : PromptResult
     {
-        internal PromptEntityResult(PromptStatus status, string text, ObjectId id, Point3d picked) : base(status, text) { ObjectId = id; PickedPoint = picked; }
+        internal PromptEntityResult(PromptStatus status, string text, ObjectId id) : base(status, text) { ObjectId = id; }
         public ObjectId ObjectId { get; }
-        public Point3d PickedPoint { get; }
     }
 
     public class PromptIntegerResult : PromptResult
     {
         internal PromptIntegerResult(PromptStatus status, string text, int value) : base(status, text) { Value = value; }
         public int Value { get; }
-    }
-
-    public class PromptDoubleResult : PromptResult
-    {
-        internal PromptDoubleResult(PromptStatus status, string text, double value) : base(status, text) { Value = value; }
-        public double Value { get; }
     }
 
     public class PromptSelectionResult
@@ -65,47 +57,26 @@ namespace Autodesk.AutoCAD.EditorInput
         public void OnCompleted(Action continuation) => continuation();
     }
 
-    public class SelectedObject
-    {
-        internal SelectedObject(ObjectId id) { ObjectId = id; }
-        public ObjectId ObjectId { get; }
-    }
-
-    public class SelectionSet : IEnumerable
+    public class SelectionSet
     {
         readonly List<ObjectId> ids;
         internal SelectionSet(IEnumerable<ObjectId> ids) { this.ids = ids.ToList(); }
         public int Count => ids.Count;
-        public SelectedObject this[int i] => new SelectedObject(ids[i]);
         public ObjectId[] GetObjectIds() => ids.ToArray();
-        public IEnumerator GetEnumerator() => ids.Select(i => new SelectedObject(i)).GetEnumerator();
     }
 
-    public class Keyword
+    public class KeywordCollection
     {
-        internal Keyword(string global, string local, string display) { GlobalName = global; LocalName = local; DisplayName = display; }
-        public string GlobalName { get; }
-        public string LocalName { get; }
-        public string DisplayName { get; }
-    }
-
-    public class KeywordCollection : IEnumerable
-    {
-        internal readonly List<Keyword> items = new List<Keyword>();
+        readonly List<string> items = new List<string>();
         public string Default { get; set; } = "";
-        public int Count => items.Count;
-        public void Add(string globalName) => Add(globalName, globalName, globalName);
-        public void Add(string globalName, string localName) => Add(globalName, localName, localName);
-        public void Add(string globalName, string localName, string displayName) => items.Add(new Keyword(globalName, localName, displayName));
-        public void Clear() => items.Clear();
-        public IEnumerator GetEnumerator() => items.GetEnumerator();
+        public void Add(string globalName) => items.Add(globalName);
 
         /// <summary>The keyword typed in full, or the one keyword that starts with what was typed.</summary>
-        internal Keyword Match(string answer)
+        internal string Match(string answer)
         {
-            Keyword full = items.FirstOrDefault(k => k.LocalName.Equals(answer, StringComparison.OrdinalIgnoreCase) || k.GlobalName.Equals(answer, StringComparison.OrdinalIgnoreCase));
+            string full = items.FirstOrDefault(k => k.Equals(answer, StringComparison.OrdinalIgnoreCase));
             if (full != null || answer.Length == 0) return full;
-            var starts = items.Where(k => k.LocalName.StartsWith(answer, StringComparison.OrdinalIgnoreCase)).ToList();
+            var starts = items.Where(k => k.StartsWith(answer, StringComparison.OrdinalIgnoreCase)).ToList();
             return starts.Count == 1 ? starts[0] : null;
         }
     }
@@ -129,7 +100,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptPointOptions(string message) : base(message) { }
         public Point3d BasePoint { get; set; }
         public bool UseBasePoint { get; set; }
-        public bool UseDashedLine { get; set; }
         public bool AllowArbitraryInput { get; set; }
     }
 
@@ -145,21 +115,17 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptEntityOptions(string message) : base(message) { }
         public void SetRejectMessage(string message) => reject = message;
         public void AddAllowedClass(Type type, bool exactMatch) => allowed.Add(type);
-        public bool AllowObjectOnLockedLayer { get; set; }
     }
 
     public class PromptStringOptions : PromptOptions
     {
         public PromptStringOptions(string message) : base(message) { }
         public bool AllowSpaces { get; set; }
-        public string DefaultValue { get; set; } = "";
-        public bool UseDefaultValue { get; set; }
     }
 
     public class PromptKeywordOptions : PromptOptions
     {
         public PromptKeywordOptions(string message) : base(message) { }
-        public PromptKeywordOptions(string messageAndKeywords, string globalKeywords) : base(messageAndKeywords) { SetMessageAndKeywords(messageAndKeywords, globalKeywords); }
     }
 
     public class PromptIntegerOptions : PromptOptions
@@ -169,35 +135,13 @@ namespace Autodesk.AutoCAD.EditorInput
         public bool UseDefaultValue { get; set; }
         public bool AllowNegative { get; set; } = true;
         public bool AllowZero { get; set; } = true;
-        public int LowerLimit { get; set; } = int.MinValue;
-        public int UpperLimit { get; set; } = int.MaxValue;
-    }
-
-    public class PromptDoubleOptions : PromptOptions
-    {
-        public PromptDoubleOptions(string message) : base(message) { }
-        public double DefaultValue { get; set; }
-        public bool UseDefaultValue { get; set; }
-        public bool AllowNegative { get; set; } = true;
-        public bool AllowZero { get; set; } = true;
-    }
-
-    public class PromptDistanceOptions : PromptDoubleOptions
-    {
-        public PromptDistanceOptions(string message) : base(message) { }
-        public Point3d BasePoint { get; set; }
-        public bool UseBasePoint { get; set; }
     }
 
     public class PromptSelectionOptions
     {
         public string MessageForAdding { get; set; } = "Select objects: ";
         public string MessageForRemoval { get; set; } = "Remove objects: ";
-        public bool SingleOnly { get; set; }
         public bool PrepareOptionalDetails { get; set; }
-        public bool AllowDuplicates { get; set; }
-        public bool RejectObjectsOnLockedLayers { get; set; }
-        public KeywordCollection Keywords { get; } = new KeywordCollection();
     }
 
     /// <summary>DXF 0 entity type (comma lists, wildcards), 8 layer, 2 block name, 62 colour.</summary>
@@ -205,7 +149,6 @@ namespace Autodesk.AutoCAD.EditorInput
     {
         readonly TypedValue[] values;
         public SelectionFilter(TypedValue[] values) { this.values = values; }
-        public TypedValue[] GetFilter() => values;
 
         internal bool Accepts(Entity e)
         {
@@ -234,7 +177,7 @@ namespace Autodesk.AutoCAD.EditorInput
         internal Editor(Document document) { this.document = document; }
 
         public Document Document => document;
-        public Matrix3d CurrentUserCoordinateSystem { get; set; } = Matrix3d.Identity;
+        public Matrix3d CurrentUserCoordinateSystem => Matrix3d.Identity;
 
         public void WriteMessage(string message) => WriteMessage(message, new object[0]);
 
@@ -276,7 +219,6 @@ namespace Autodesk.AutoCAD.EditorInput
         static ViewTableRecord Copy(ViewTableRecord v) => new ViewTableRecord { CenterPoint = v.CenterPoint, Width = v.Width, Height = v.Height };
 
         public void Regen() { }
-        public void UpdateScreen() { }
         public void ApplyCurDwgLayerTableChanges() { }
 
         /// <summary>Echoes the prompt, reads the answer line and echoes it; null is Esc.</summary>
@@ -300,8 +242,8 @@ namespace Autodesk.AutoCAD.EditorInput
             string a = Ask(options.Message);
             if (a == null) return new PromptPointResult(PromptStatus.Cancel, "", Point3d.Origin);
             if (a.Length == 0) return new PromptPointResult(PromptStatus.None, "", Point3d.Origin);
-            Keyword k = options.Keywords.Match(a);
-            if (k != null) return new PromptPointResult(PromptStatus.Keyword, k.GlobalName, Point3d.Origin);
+            string k = options.Keywords.Match(a);
+            if (k != null) return new PromptPointResult(PromptStatus.Keyword, k, Point3d.Origin);
             return TryPoint(a, out Point3d p) ? new PromptPointResult(PromptStatus.OK, a, p) : new PromptPointResult(PromptStatus.Error, a, Point3d.Origin);
         }
 
@@ -315,41 +257,27 @@ namespace Autodesk.AutoCAD.EditorInput
             catch (IndexOutOfRangeException) { p = Point3d.Origin; return false; }
         }
 
-        public PromptEntityResult GetEntity(string message) => GetEntity(new PromptEntityOptions(message));
-
         public PromptEntityResult GetEntity(PromptEntityOptions options)
         {
             string a = Ask(options.Message);
-            if (a == null) return new PromptEntityResult(PromptStatus.Cancel, "", ObjectId.Null, Point3d.Origin);
-            if (a.Length == 0) return new PromptEntityResult(PromptStatus.None, "", ObjectId.Null, Point3d.Origin);
-            Keyword k = options.Keywords.Match(a);
-            if (k != null) return new PromptEntityResult(PromptStatus.Keyword, k.GlobalName, ObjectId.Null, Point3d.Origin);
-            string[] parts = a.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-            Entity e = SpaceEntities().FirstOrDefault(x => x.Handle.ToString().Equals(parts[0], StringComparison.OrdinalIgnoreCase));
+            if (a == null) return new PromptEntityResult(PromptStatus.Cancel, "", ObjectId.Null);
+            if (a.Length == 0) return new PromptEntityResult(PromptStatus.None, "", ObjectId.Null);
+            string k = options.Keywords.Match(a);
+            if (k != null) return new PromptEntityResult(PromptStatus.Keyword, k, ObjectId.Null);
+            Entity e = SpaceEntities().FirstOrDefault(x => x.Handle.ToString().Equals(a, StringComparison.OrdinalIgnoreCase));
             if (e == null || (options.allowed.Count > 0 && !options.allowed.Any(t => t.IsInstanceOfType(e))))
             {
                 if (e != null) HostSession.WriteLine(options.reject.TrimStart('\n'));
-                return new PromptEntityResult(PromptStatus.Error, a, ObjectId.Null, Point3d.Origin);
+                return new PromptEntityResult(PromptStatus.Error, a, ObjectId.Null);
             }
-            Point3d picked = parts.Length > 1 && TryPoint(parts[1], out Point3d p) ? p : e.Points.First();
-            return new PromptEntityResult(PromptStatus.OK, a, e.ObjectId, picked);
+            return new PromptEntityResult(PromptStatus.OK, a, e.ObjectId);
         }
-
-        public PromptResult GetString(string message) => GetString(new PromptStringOptions(message));
 
         public PromptResult GetString(PromptStringOptions options)
         {
             string answer = Echo(options.Message);
             if (answer == null || answer.Trim() == "*cancel*") return new PromptResult(PromptStatus.Cancel, "");
-            if (answer.Length == 0 && options.UseDefaultValue) return new PromptResult(PromptStatus.OK, options.DefaultValue);
             return new PromptResult(PromptStatus.OK, options.AllowSpaces ? answer : answer.Split(' ')[0]);
-        }
-
-        public PromptResult GetKeywords(string message, params string[] globalKeywords)
-        {
-            var o = new PromptKeywordOptions(message);
-            foreach (string k in globalKeywords) o.Keywords.Add(k);
-            return GetKeywords(o);
         }
 
         public PromptResult GetKeywords(PromptKeywordOptions options)
@@ -357,36 +285,19 @@ namespace Autodesk.AutoCAD.EditorInput
             string a = Ask(options.Message);
             if (a == null) return new PromptResult(PromptStatus.Cancel, "");
             if (a.Length == 0) return options.Keywords.Default.Length > 0 ? new PromptResult(PromptStatus.OK, options.Keywords.Default) : new PromptResult(PromptStatus.None, "");
-            Keyword k = options.Keywords.Match(a);
-            return k != null ? new PromptResult(PromptStatus.OK, k.GlobalName) : new PromptResult(PromptStatus.Error, a);
+            string k = options.Keywords.Match(a);
+            return k != null ? new PromptResult(PromptStatus.OK, k) : new PromptResult(PromptStatus.Error, a);
         }
-
-        public PromptIntegerResult GetInteger(string message) => GetInteger(new PromptIntegerOptions(message));
 
         public PromptIntegerResult GetInteger(PromptIntegerOptions options)
         {
             string a = Ask(options.Message);
             if (a == null) return new PromptIntegerResult(PromptStatus.Cancel, "", 0);
             if (a.Length == 0) return options.UseDefaultValue ? new PromptIntegerResult(PromptStatus.OK, "", options.DefaultValue) : new PromptIntegerResult(PromptStatus.None, "", 0);
-            Keyword k = options.Keywords.Match(a);
-            if (k != null) return new PromptIntegerResult(PromptStatus.Keyword, k.GlobalName, 0);
+            string k = options.Keywords.Match(a);
+            if (k != null) return new PromptIntegerResult(PromptStatus.Keyword, k, 0);
             return int.TryParse(a, out int v) ? new PromptIntegerResult(PromptStatus.OK, a, v) : new PromptIntegerResult(PromptStatus.Error, a, 0);
         }
-
-        public PromptDoubleResult GetDouble(string message) => GetDouble(new PromptDoubleOptions(message));
-
-        public PromptDoubleResult GetDouble(PromptDoubleOptions options)
-        {
-            string a = Ask(options.Message);
-            if (a == null) return new PromptDoubleResult(PromptStatus.Cancel, "", 0);
-            if (a.Length == 0) return options.UseDefaultValue ? new PromptDoubleResult(PromptStatus.OK, "", options.DefaultValue) : new PromptDoubleResult(PromptStatus.None, "", 0);
-            Keyword k = options.Keywords.Match(a);
-            if (k != null) return new PromptDoubleResult(PromptStatus.Keyword, k.GlobalName, 0);
-            return double.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, out double v) ? new PromptDoubleResult(PromptStatus.OK, a, v) : new PromptDoubleResult(PromptStatus.Error, a, 0);
-        }
-
-        public PromptDoubleResult GetDistance(string message) => GetDouble(new PromptDistanceOptions(message));
-        public PromptDoubleResult GetDistance(PromptDistanceOptions options) => GetDouble(options);
 
         /// <summary>The entities of the current space, as selections see them.</summary>
         IEnumerable<Entity> SpaceEntities() => ((BlockTableRecord)document.Database.CurrentSpaceId.obj).Entities;
@@ -398,7 +309,6 @@ namespace Autodesk.AutoCAD.EditorInput
         }
 
         public PromptSelectionResult GetSelection() => GetSelection(new PromptSelectionOptions(), null);
-        public PromptSelectionResult GetSelection(SelectionFilter filter) => GetSelection(new PromptSelectionOptions(), filter);
         public PromptSelectionResult GetSelection(PromptSelectionOptions options) => GetSelection(options, null);
 
         public PromptSelectionResult GetSelection(PromptSelectionOptions options, SelectionFilter filter)
@@ -417,12 +327,10 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptSelectionResult SelectAll(SelectionFilter filter) => Select(SpaceEntities(), filter);
         public PromptSelectionResult SelectWindow(Point3d p1, Point3d p2) => Select(InWindow(p1, p2, false), null);
         public PromptSelectionResult SelectWindow(Point3d p1, Point3d p2, SelectionFilter filter) => Select(InWindow(p1, p2, false), filter);
-        public PromptSelectionResult SelectCrossingWindow(Point3d p1, Point3d p2) => Select(InWindow(p1, p2, true), null);
         public PromptSelectionResult SelectCrossingWindow(Point3d p1, Point3d p2, SelectionFilter filter) => Select(InWindow(p1, p2, true), filter);
 
         public PromptSelectionResult SelectWindowPolygon(Point3dCollection polygon) => SelectWindowPolygon(polygon, null);
         public PromptSelectionResult SelectWindowPolygon(Point3dCollection polygon, SelectionFilter filter) => Select(InPolygon(polygon, false), filter);
-        public PromptSelectionResult SelectCrossingPolygon(Point3dCollection polygon) => SelectCrossingPolygon(polygon, null);
         public PromptSelectionResult SelectCrossingPolygon(Point3dCollection polygon, SelectionFilter filter) => Select(InPolygon(polygon, true), filter);
 
         /// <summary>Inside: all corners of the entity's extents lie in the polygon; crossing: any corner does, or the polygon's first corner lies in the extents.</summary>

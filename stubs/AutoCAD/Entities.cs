@@ -18,24 +18,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public string Layer { get => layer; set { layer = value; layerSet = true; } }
 
-        public ObjectId LayerId
-        {
-            get => db?.Record<LayerTableRecord>(db.LayerTableId, layer)?.ObjectId ?? ObjectId.Null;
-            set => Layer = ((SymbolTableRecord)value.obj).Name;
-        }
-
-        public Color Color { get => color; set => color = value; }
+        public Color Color => color;
         public int ColorIndex { get => color.ColorIndex; set => color = Color.FromColorIndex(ColorMethod.ByAci, (short)value); }
         public string Linetype { get => linetype; set => linetype = value; }
 
-        public ObjectId LinetypeId
-        {
-            get => db?.Record<LinetypeTableRecord>(db.LinetypeTableId, linetype)?.ObjectId ?? ObjectId.Null;
-            set => linetype = ((SymbolTableRecord)value.obj).Name;
-        }
-
         public bool Visible { get => visible; set => visible = value; }
-        public LineWeight LineWeight { get; set; } = LineWeight.ByLayer;
+        public LineWeight LineWeight { get; } = LineWeight.ByLayer;
         public double LinetypeScale { get; set; } = 1;
 
         // Xdata: each application's values, headed by its 1001 name.
@@ -76,7 +64,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         List<HyperLink> hyperlinks = new List<HyperLink>();
         public HyperLinkCollection Hyperlinks => new HyperLinkCollection(hyperlinks);
         public ObjectId BlockId => owner;
-        public string BlockName => owner.IsNull ? "" : ((BlockTableRecord)owner.obj).Name;
 
         public void SetDatabaseDefaults() => SetDatabaseDefaults(HostApplicationServices.WorkingDatabase);
 
@@ -167,34 +154,25 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public enum LineWeight
-    {
-        ByLineWeightDefault = -3, ByBlock = -2, ByLayer = -1, LineWeight000 = 0, LineWeight005 = 5, LineWeight009 = 9, LineWeight013 = 13,
-        LineWeight015 = 15, LineWeight018 = 18, LineWeight020 = 20, LineWeight025 = 25, LineWeight030 = 30, LineWeight035 = 35, LineWeight040 = 40,
-        LineWeight050 = 50, LineWeight053 = 53, LineWeight060 = 60, LineWeight070 = 70, LineWeight080 = 80, LineWeight090 = 90, LineWeight100 = 100,
-        LineWeight106 = 106, LineWeight120 = 120, LineWeight140 = 140, LineWeight158 = 158, LineWeight200 = 200, LineWeight211 = 211
-    }
+    public enum LineWeight { ByLayer = -1 }
 
     public class HyperLink
     {
         public string Name { get; set; } = "";
         public string Description { get; set; } = "";
-        public string SubLocation { get; set; } = "";
     }
 
     /// <summary>An entity's hyperlinks; adding one adds it to the entity.</summary>
-    public class HyperLinkCollection : System.Collections.IEnumerable
+    public class HyperLinkCollection
     {
         readonly List<HyperLink> links;
         internal HyperLinkCollection(List<HyperLink> links) { this.links = links; }
         public int Count => links.Count;
         public HyperLink this[int index] => links[index];
         public void Add(HyperLink link) => links.Add(link);
-        public void Clear() => links.Clear();
-        public System.Collections.IEnumerator GetEnumerator() => links.GetEnumerator();
     }
 
-    public enum Intersect { OnBothOperands, ExtendThis, ExtendArgument, ExtendBoth }
+    public enum Intersect { ExtendThis = 1, ExtendArgument, ExtendBoth }
 
     internal static class Geometry2d
     {
@@ -231,7 +209,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public virtual Point3d StartPoint { get; set; }
         public virtual Point3d EndPoint { get; set; }
-        public virtual bool Closed { get; set; }
     }
 
     public class Line : Curve
@@ -244,7 +221,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override Point3d StartPoint { get => start; set => start = value; }
         public override Point3d EndPoint { get => end; set => end = value; }
         public double Length => start.DistanceTo(end);
-        public Vector3d Delta => end - start;
 
         public double Angle
         {
@@ -286,15 +262,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Circle() { }
         public Circle(Point3d center, Vector3d normal, double radius) { this.center = center; this.radius = radius; }
 
-        public Point3d Center { get => center; set => center = value; }
-        public double Radius { get => radius; set => radius = value; }
-        public double Diameter => 2 * radius;
         public double Area => Math.PI * radius * radius;
-        public double Circumference => 2 * Math.PI * radius;
-        public Vector3d Normal => Vector3d.ZAxis;
         public override Point3d StartPoint { get => center + new Vector3d(radius, 0, 0); set { } }
         public override Point3d EndPoint { get => StartPoint; set { } }
-        public override bool Closed { get => true; set { } }
 
         internal override IEnumerable<Point3d> Points => new[] { center - new Vector3d(radius, radius, 0), center + new Vector3d(radius, radius, 0) };
 
@@ -324,22 +294,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         Point3d center;
         double radius, startAngle, endAngle;
 
-        public Arc() { }
-        public Arc(Point3d center, double radius, double startAngle, double endAngle)
-        {
-            this.center = center;
-            this.radius = radius;
-            this.startAngle = startAngle;
-            this.endAngle = endAngle;
-        }
-
-        public Arc(Point3d center, Vector3d normal, double radius, double startAngle, double endAngle) : this(center, radius, startAngle, endAngle) { }
-
-        public Point3d Center { get => center; set => center = value; }
-        public double Radius { get => radius; set => radius = value; }
-        public double StartAngle { get => startAngle; set => startAngle = value; }
-        public double EndAngle { get => endAngle; set => endAngle = value; }
-        public Vector3d Normal => Vector3d.ZAxis;
+        public Point3d Center => center;
+        public double Radius => radius;
 
         public double TotalAngle
         {
@@ -350,8 +306,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 return a;
             }
         }
-
-        public double Length => radius * TotalAngle;
 
         /// <summary>The area between the arc and its chord.</summary>
         public double Area => radius * radius * (TotalAngle - Math.Sin(TotalAngle)) / 2;
@@ -401,48 +355,18 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Polyline() { }
         public Polyline(int vertices) { }
 
-        public int NumberOfVertices => vertices.Count;
-        public override bool Closed { get => closed; set => closed = value; }
-        public double Elevation { get => elevation; set => elevation = value; }
         public double Thickness { get; set; }
-        public double ConstantWidth { get => vertices.Count > 0 ? vertices[0][3] : 0; set => vertices = vertices.Select(v => new[] { v[0], v[1], v[2], value, value }).ToList(); }
 
         public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth) =>
             vertices.Insert(index, new[] { pt.X, pt.Y, bulge, startWidth, endWidth });
 
-        public void RemoveVertexAt(int index) => vertices.RemoveAt(index);
         public Point2d GetPoint2dAt(int index) => new Point2d(vertices[index][0], vertices[index][1]);
         public Point3d GetPoint3dAt(int index) => new Point3d(vertices[index][0], vertices[index][1], elevation);
-        public double GetBulgeAt(int index) => vertices[index][2];
-
-        public void SetPointAt(int index, Point2d pt)
-        {
-            double[] v = vertices[index];
-            vertices[index] = new[] { pt.X, pt.Y, v[2], v[3], v[4] };
-        }
-
-        public void SetBulgeAt(int index, double bulge)
-        {
-            double[] v = vertices[index];
-            vertices[index] = new[] { v[0], v[1], bulge, v[3], v[4] };
-        }
 
         public override Point3d StartPoint { get => GetPoint3dAt(0); set { } }
         public override Point3d EndPoint { get => closed ? GetPoint3dAt(0) : GetPoint3dAt(vertices.Count - 1); set { } }
 
         IEnumerable<int> Segments => Enumerable.Range(0, closed ? vertices.Count : Math.Max(0, vertices.Count - 1));
-
-        /// <summary>The length of the segment from vertex i: a chord, or an arc by its bulge.</summary>
-        double SegmentLength(int i)
-        {
-            Point2d a = GetPoint2dAt(i), b = GetPoint2dAt((i + 1) % vertices.Count);
-            double chord = a.GetDistanceTo(b), bulge = vertices[i][2];
-            if (bulge == 0) return chord;
-            double angle = 4 * Math.Atan(Math.Abs(bulge));
-            return chord / (2 * Math.Sin(angle / 2)) * angle;
-        }
-
-        public double Length => Segments.Sum(SegmentLength);
 
         public double Area
         {
@@ -499,9 +423,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public enum Poly3dType { SimplePoly, QuadSplinePoly, CubicSplinePoly }
-    public enum Poly2dType { SimplePoly, FitCurvePoly, QuadSplinePoly, CubicSplinePoly }
-
     /// <summary>A vertex of a 3D polyline: a database object of its own.</summary>
     public class PolylineVertex3d : DBObject
     {
@@ -515,31 +436,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         List<PolylineVertex3d> vertices = new List<PolylineVertex3d>();
         bool closed;
 
-        public Polyline3d() { }
-
-        public Polyline3d(Poly3dType type, Point3dCollection points, bool closed)
-        {
-            vertices = points.Select(p => new PolylineVertex3d(p)).ToList();
-            this.closed = closed;
-        }
-
-        public override bool Closed { get => closed; set => closed = value; }
-
-        public void AppendVertex(PolylineVertex3d vertex)
-        {
-            vertices.Add(vertex);
-            if (db != null) Join(vertex);
-        }
-
-        void Join(PolylineVertex3d v)
-        {
-            db.Register(v);
-            v.owner = id;
-        }
-
         internal override void Appended()
         {
-            foreach (PolylineVertex3d v in vertices) Join(v);
+            foreach (PolylineVertex3d v in vertices)
+            {
+                db.Register(v);
+                v.owner = id;
+            }
         }
 
         public IEnumerator<ObjectId> GetEnumerator() => vertices.Select(v => v.ObjectId).ToList().GetEnumerator();
@@ -579,21 +482,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         List<Point3d> vertices = new List<Point3d>();
 
-        public Polyline2d() { }
-
-        public Polyline2d(Poly2dType type, Point3dCollection vertices, double elevation, bool closed, double startWidth, double endWidth, DoubleCollection bulges)
-        {
-            this.vertices = vertices.ToList();
-            Closed = closed;
-        }
-
         public double Area => Geometry2d.Area(vertices);
         internal override IEnumerable<Point3d> Points => vertices;
 
         public override void TransformBy(Matrix3d m) => vertices = vertices.Select(m.Apply).ToList();
     }
-
-    public class DoubleCollection : List<double> { }
 
     public enum TextHorizontalMode { TextLeft = 0, TextCenter = 1, TextRight = 2, TextAlign = 3, TextMid = 4, TextFit = 5 }
     public enum TextVerticalMode { TextBase = 0, TextBottom = 1, TextVerticalMid = 2, TextTop = 3 }
@@ -619,7 +512,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double Rotation { get => rotation; set => rotation = value; }
         public double WidthFactor { get => widthFactor; set => widthFactor = value; }
         public TextHorizontalMode HorizontalMode { get => hmode; set => hmode = value; }
-        public TextVerticalMode VerticalMode { get => vmode; set => vmode = value; }
         public string TextStyleName => style;
 
         public ObjectId TextStyleId
@@ -648,8 +540,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 if (hmode != TextHorizontalMode.TextLeft || vmode != TextVerticalMode.TextBase) alignment = position;
             }
         }
-
-        public void AdjustAlignment(Database db) { }
 
         /// <summary>Left to right from the insertion point, one height high.</summary>
         internal override IEnumerable<Point3d> Points
@@ -721,8 +611,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>The height of the text's box: its lines one and a half text heights apart.</summary>
         public double Height => Text.Split('\n').Length * height * 1.5;
         public double TextHeight { get => height; set => height = value; }
-        public double Width { get => width; set => width = value; }
-        public double Rotation { get => rotation; set => rotation = value; }
         public AttachmentPoint Attachment { get => attachment; set => attachment = value; }
 
         public ObjectId TextStyleId
@@ -791,7 +679,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>The block's definition, also before the reference joins a drawing.</summary>
         BlockTableRecord Definition => db?.Record<BlockTableRecord>(db.BlockTableId, block) ?? (blockId.IsNull ? null : (BlockTableRecord)blockId.obj);
 
-        public Point3d Position { get => position; set => position = value; }
         public double Rotation { get => rotation; set => rotation = value; }
         public Scale3d ScaleFactors { get => scale; set => scale = value; }
         public string Name => block;
@@ -888,20 +775,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public int Dimtmove { get; set; }
         public double Dimtxt { get; set; } = 2.5;
         public bool Dimupt { get; set; }
-        public ObjectId Dimtxsty { get; set; }
         public double Dimscale { get => dimscale; set => dimscale = value; }
         public string DimensionStyleName { get => style; set => style = value; }
-
-        public ObjectId DimensionStyle
-        {
-            get => db?.Record<DimStyleTableRecord>(db.DimStyleTableId, style)?.ObjectId ?? ObjectId.Null;
-            set => style = ((SymbolTableRecord)value.obj).Name;
-        }
-
-        public Point3d TextPosition { get => defaultPosition ? DefaultTextPosition : textPosition; set { textPosition = value; defaultPosition = false; } }
         public bool UsingDefaultTextPosition { get => defaultPosition; set => defaultPosition = value; }
         public abstract double Measurement { get; }
-        internal abstract Point3d DefaultTextPosition { get; }
 
         internal override string Kind => "DIMENSION";
 
@@ -947,23 +824,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (!dimStyle.IsNull) DimensionStyleName = ((SymbolTableRecord)dimStyle.obj).Name;
         }
 
-        public double Rotation { get => rotation; set => rotation = value; }
-        public Point3d XLine1Point { get => x1; set => x1 = value; }
-        public Point3d XLine2Point { get => x2; set => x2 = value; }
-        public Point3d DimLinePoint { get => dimLine; set => dimLine = value; }
-
         /// <summary>The distance between the two points along the dimension's direction.</summary>
         public override double Measurement => Math.Abs((x2 - x1).DotProduct(new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0)));
-
-        internal override Point3d DefaultTextPosition
-        {
-            get
-            {
-                var dir = new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0);
-                Point3d mid = x1 + (x2 - x1) * 0.5;
-                return dimLine + dir * (mid - dimLine).DotProduct(dir);
-            }
-        }
 
         internal override IEnumerable<Point3d> Points => new[] { x1, x2, dimLine };
 

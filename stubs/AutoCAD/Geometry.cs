@@ -19,11 +19,7 @@ namespace Autodesk.AutoCAD.Geometry
         public double DotProduct(Vector3d v) => X * v.X + Y * v.Y + Z * v.Z;
         public Vector3d CrossProduct(Vector3d v) => new Vector3d(Y * v.Z - Z * v.Y, Z * v.X - X * v.Z, X * v.Y - Y * v.X);
         public double GetAngleTo(Vector3d v) => Math.Acos(Math.Max(-1, Math.Min(1, DotProduct(v) / (Length * v.Length))));
-        public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
-        public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Vector3d operator -(Vector3d a) => new Vector3d(-a.X, -a.Y, -a.Z);
         public static Vector3d operator *(Vector3d a, double f) => new Vector3d(a.X * f, a.Y * f, a.Z * f);
-        public static Vector3d operator *(double f, Vector3d a) => a * f;
         public static Vector3d operator /(Vector3d a, double f) => new Vector3d(a.X / f, a.Y / f, a.Z / f);
         public override string ToString() => "(" + Point3d.Num(X) + "," + Point3d.Num(Y) + "," + Point3d.Num(Z) + ")";
     }
@@ -31,17 +27,13 @@ namespace Autodesk.AutoCAD.Geometry
     public struct Point3d
     {
         public Point3d(double x, double y, double z) { X = x; Y = y; Z = z; }
-        public Point3d(double[] xyz) : this(xyz[0], xyz[1], xyz.Length > 2 ? xyz[2] : 0) { }
         public double X { get; }
         public double Y { get; }
         public double Z { get; }
         public static Point3d Origin => new Point3d(0, 0, 0);
         public double DistanceTo(Point3d p) => (p - this).Length;
-        public Point3d Add(Vector3d v) => this + v;
         public Vector3d GetVectorTo(Point3d p) => p - this;
-        public Point2d Convert2d() => new Point2d(X, Y);
         public double[] ToArray() => new[] { X, Y, Z };
-        public Point3d TransformBy(Matrix3d m) => m.Apply(this);
         public bool IsEqualTo(Point3d p) => DistanceTo(p) < 1e-9;
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Point3d operator +(Point3d a, Vector3d v) => new Point3d(a.X + v.X, a.Y + v.Y, a.Z + v.Z);
@@ -67,7 +59,6 @@ namespace Autodesk.AutoCAD.Geometry
     public class Point3dCollection : System.Collections.Generic.List<Point3d>
     {
         public Point3dCollection() { }
-        public Point3dCollection(Point3d[] points) : base(points) { }
     }
 
     public struct Point2d
@@ -192,12 +183,6 @@ namespace Autodesk.AutoCAD.Geometry
                 .Select(m.Apply).ToList();
             MinPoint = MaxPoint = corners[0];
             foreach (Point3d c in corners) AddPoint(c);
-        }
-
-        public void AddExtents(Extents3d e)
-        {
-            AddPoint(e.MinPoint);
-            AddPoint(e.MaxPoint);
         }
     }
 }

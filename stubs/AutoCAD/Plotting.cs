@@ -16,14 +16,13 @@ using Autodesk.AutoCAD.Geometry;
 namespace Autodesk.AutoCAD.DatabaseServices
 {
     public enum PlotRotation { Degrees000, Degrees090, Degrees180, Degrees270 }
-    public enum PlotPaperUnit { Inches, Millimeters, Pixels }
-    public enum PlotType { Display, Extents, Limits, View, Window, Layout }
-    public enum StdScaleType { ScaleToFit = 0, StdScale1To1 = 16 }
+    public enum PlotPaperUnit { Millimeters = 1 }
+    public enum PlotType { Extents = 1, Window = 4 }
+    public enum StdScaleType { ScaleToFit = 0 }
 
     public struct Extents2d
     {
         public Extents2d(double minX, double minY, double maxX, double maxY) { MinPoint = new Point2d(minX, minY); MaxPoint = new Point2d(maxX, maxY); }
-        public Extents2d(Point2d min, Point2d max) { MinPoint = min; MaxPoint = max; }
         public Point2d MinPoint { get; }
         public Point2d MaxPoint { get; }
     }
@@ -93,7 +92,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public static LayoutManager Current { get; } = new LayoutManager();
 
-        public string CurrentLayout { get; set; } = "Model";
+        public string CurrentLayout { get; } = "Model";
 
         public ObjectId GetLayoutId(string name)
         {
@@ -146,7 +145,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public string GetLocaleMediaName(PlotSettings ps, string canonicalName) => canonicalName.Replace('_', ' ');
-        public string GetLocaleMediaName(PlotSettings ps, int index) => GetLocaleMediaName(ps, GetCanonicalMediaNameList(ps)[index]);
 
         public StringCollection GetPlotStyleSheetList()
         {
@@ -186,8 +184,8 @@ namespace Autodesk.AutoCAD.PlottingServices
 {
     using Autodesk.AutoCAD.DatabaseServices;
 
-    public enum ProcessPlotState { NotPlotting, ProcessPlotting, BackgroundPlotting }
-    public enum MatchingPolicy { MatchDisabled, MatchEnabled, MatchEnabledCustom, MatchEnabledTmpCustom }
+    public enum ProcessPlotState { NotPlotting, ProcessPlotting }
+    public enum MatchingPolicy { MatchEnabled = 1 }
     public enum PlotMessageIndex { DialogTitle, CancelJobButtonMessage, CancelSheetButtonMessage, SheetSetProgressCaption, SheetProgressCaption }
 
     public class PlotInfo : IDisposable
@@ -232,7 +230,6 @@ namespace Autodesk.AutoCAD.PlottingServices
     {
         public static ProcessPlotState ProcessPlotState { get; internal set; }
         public static PlotEngine CreatePublishEngine() => new PlotEngine();
-        public static PlotEngine CreatePreviewEngine(int flags) => new PlotEngine();
     }
 
     /// <summary>The plot device stand-in: each page is written as text (see the top of this file).</summary>

@@ -4,7 +4,7 @@ using System;
 
 namespace Autodesk.AutoCAD.Colors
 {
-    public enum ColorMethod { ByBlock = 0xC1, ByLayer = 0xC0, ByColor = 0xC2, ByAci = 0xC3, None = 0xC8 }
+    public enum ColorMethod { ByBlock = 0xC1, ByLayer = 0xC0, ByColor = 0xC2, ByAci = 0xC3 }
 
     public struct Color
     {
@@ -58,19 +58,11 @@ namespace Autodesk.AutoCAD.Colors
 
 namespace Autodesk.AutoCAD.Runtime
 {
-    [Flags]
-    public enum CommandFlags { Modal = 0, Transparent = 1, UsePickSet = 2, Redraw = 4, NoPerspective = 8, NoMultiple = 16, NoTileMode = 32, NoPaperSpace = 64, Session = 0x200000 }
-
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class CommandMethodAttribute : Attribute
     {
         public CommandMethodAttribute(string globalName) { GlobalName = globalName; }
-        public CommandMethodAttribute(string globalName, CommandFlags flags) : this(globalName) { Flags = flags; }
-        public CommandMethodAttribute(string groupName, string globalName, CommandFlags flags) : this(globalName, flags) { GroupName = groupName; }
-        public CommandMethodAttribute(string groupName, string globalName, string localizedNameId, CommandFlags flags) : this(groupName, globalName, flags) { }
         public string GlobalName { get; }
-        public string GroupName { get; }
-        public CommandFlags Flags { get; }
     }
 
     /// <summary>A plug-in's start and end: the host calls Initialize on load and Terminate on exit.</summary>
@@ -80,12 +72,11 @@ namespace Autodesk.AutoCAD.Runtime
         void Terminate();
     }
 
-    public enum ErrorStatus { OK = 0, NullObjectId, WasErased, KeyNotFound, DuplicateRecordName, InvalidInput, NotApplicable, FileNotFound }
+    public enum ErrorStatus { NullObjectId, WasErased, KeyNotFound, DuplicateRecordName, InvalidInput, NotApplicable, FileNotFound }
 
     public class Exception : System.Exception
     {
-        public Exception(ErrorStatus status) : base("e" + status) { ErrorStatus = status; }
-        public ErrorStatus ErrorStatus { get; }
+        public Exception(ErrorStatus status) : base("e" + status) { }
     }
 }
 

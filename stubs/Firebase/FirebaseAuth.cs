@@ -15,9 +15,7 @@ namespace Firebase.Auth
 {
     public class FirebaseConfig
     {
-        public FirebaseConfig(string apiKey) { ApiKey = apiKey; }
-
-        public string ApiKey { get; }
+        public FirebaseConfig(string apiKey) { }
     }
 
     public class User
@@ -26,7 +24,6 @@ namespace Firebase.Auth
         public string Email { get; set; }
         public string Password { get; set; }
         public string DisplayName { get; set; }
-        public string PhotoUrl { get; set; }
         public bool VerificationEmailSent { get; set; }
     }
 

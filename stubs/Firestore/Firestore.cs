@@ -87,7 +87,7 @@ namespace Google.Cloud.Firestore
 
         internal DocumentSnapshot Read()
         {
-            return new DocumentSnapshot(Id, File.Exists(File_) ? JObject.Parse(File.ReadAllText(File_)) : null);
+            return new DocumentSnapshot(File.Exists(File_) ? JObject.Parse(File.ReadAllText(File_)) : null);
         }
 
         public Task<DocumentSnapshot> GetSnapshotAsync() => Task.FromResult(Read());
@@ -118,15 +118,9 @@ namespace Google.Cloud.Firestore
 
     public sealed class DocumentSnapshot
     {
-        internal DocumentSnapshot(string id, JObject data)
-        {
-            Id = id;
-            Data = data;
-        }
+        internal DocumentSnapshot(JObject data) { Data = data; }
 
         internal JObject Data { get; }
-
-        public string Id { get; }
 
         public bool Exists => Data != null;
 
