@@ -42,11 +42,17 @@ namespace Tests
             return texts;
         }
 
-        // A private member of a form: a control, or a handler run with empty event arguments.
-        public static T Get<T>(object form, string field) =>
-            (T)form.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
+        const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-        public static void Click(object form, string handler) =>
-            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+        // A member of a form (or of the class it derives from): a control, or a handler run with
+        // empty event arguments.
+        public static T Get<T>(object form, string field)
+        {
+            Type t = form.GetType();
+            while (t.GetField(field, Members) == null) t = t.BaseType;
+            return (T)t.GetField(field, Members).GetValue(form);
+        }
+
+        public static void Click(object form, string handler) => form.GetType().GetMethod(handler, Members).Invoke(form, new object[] { null, EventArgs.Empty });
     }
 }

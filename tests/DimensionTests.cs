@@ -1,12 +1,10 @@
 extern alias plugin;
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Tests
@@ -29,12 +27,7 @@ namespace Tests
             PluginTests.Run(db, "ixderia\n");
         }
 
-        string Run(string input, Func<Form, bool> answer = null)
-        {
-            string output = null;
-            Dialogs.Answer(() => output = PluginTests.Run(db, input), answer ?? (f => { f.Close(); return true; }));
-            return output;
-        }
+        string Run(string input, Func<Form, bool> answer = null) => PluginTests.Run(db, input, answer ?? (f => { f.Close(); return true; }));
 
         static string[] Added(string output, string kind) =>
             output.Replace("\r", "").Split('\n').Where(l => l.StartsWith("added:   " + kind + "\t")).ToArray();
@@ -45,7 +38,7 @@ namespace Tests
         static Func<Form, bool> Settings(string button, params (string key, string value)[] values) => f =>
         {
             if (!(f is plugin::ixderia.IniOptionsForm o)) { f.Close(); return true; }
-            foreach (var v in values) o.Box(v.key).Text = v.value;
+            foreach (var v in values) Dialogs.Get<System.Collections.Generic.Dictionary<string, TextBox>>(o, "boxes")[v.key].Text = v.value;
             if (button == null) o.btnOk_Click(null, null);
             else f.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
             return true;
@@ -148,6 +141,7 @@ namespace Tests
         {
             string output = Run("BBD\n0,0\n100,0\n200,5\n\n", Settings(null, ("bbd_dec1", "A1")));
             Assert.Equal(2, Space<Circle>());
+            Assert.Equal(new[] { "A1", "A2" }, Added(output, "TEXT").Select(t => t.Substring(t.IndexOf("text=") + 5)));
             Assert.All(Added(output, "TEXT"), t => Assert.Contains("layer=TEX", t));
             // Each number stands inside its bubble's circle.
             Func<string, string, double[]> xyz = (line, key) => line.Split('\t').First(p => p.StartsWith(key + "=")).Substring(key.Length + 1).Split(',').Select(double.Parse).ToArray();

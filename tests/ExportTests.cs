@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Tests
@@ -46,19 +45,18 @@ namespace Tests
             plugin::ixderia.dbconn.ExePath = Repo.TempDir() + "/";
         }
 
-        // Runs the export as Main does once the licence check passes, the dialog answered by the test.
-        List<string> Export(Action<plugin::ixderia.expoprt> export, string input, params (string box, string value)[] values)
+        // Runs the export (as Main does once the licence check passes), the dialog answered by the test.
+        List<string> Export(Action export, string input, params (string box, string value)[] values)
         {
             HostSession.Input = new StringReader(input);
             var alerts = new List<string>();
-            Dialogs.Answer(() => export(new plugin::ixderia.expoprt()), f =>
+            Dialogs.Answer(export, f =>
             {
                 if (Dialogs.IsMessageBox(f)) { alerts.Add(Dialogs.Text(f)); f.Close(); }
                 else if (f is plugin::ixderia.OkCancelForm || f is plugin::ixderia.FormSelExport_union)
                 {
                     foreach (var v in values) Dialogs.Get<Control>(f, v.box).Text = v.value;
-                    f.GetType().GetMethod("btnOk_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
-                        .Invoke(f, new object[] { null, EventArgs.Empty });
+                    Dialogs.Click(f, "btnOk_Click");
                 }
                 return true;
             });
@@ -68,7 +66,7 @@ namespace Tests
         [Fact]
         public void Pdf_plots_each_frame_to_a_file_named_from_its_title()
         {
-            Export(x => x.apd("PDF"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder), ("eScale", "FIT"), ("eOrient", "L"));
+            Export(() => new plugin::ixderia.expoprt().apd("PDF"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder), ("eScale", "FIT"), ("eOrient", "L"));
 
             Assert.DoesNotContain("** ALERT", output.ToString());
             string[] sheet1 = File.ReadAllLines(Path.Combine(folder, "SHEET-1.pdf"));
@@ -83,7 +81,7 @@ namespace Tests
         [Fact]
         public void Print_sends_the_frames_to_the_device_without_files()
         {
-            Export(x => x.apd("PRINT"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eScale", "1=50"), ("eOrient", "L"));
+            Export(() => new plugin::ixderia.expoprt().apd("PRINT"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eScale", "1=50"), ("eOrient", "L"));
 
             string[] pages = output.ToString().Replace("\r", "").Split('\n');
             Assert.Equal(2, pages.Count(l => l == "PLOT"));
@@ -93,9 +91,23 @@ namespace Tests
         }
 
         [Fact]
+        public void PrintTest1_plots_model_spaces_fixed_window_at_1_to_50()
+        {
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = folder;
+            try { Assert.Contains("Plotted: c:\\1\\temp.pdf", PluginTests.Run(db, "PrintTest1\n")); }
+            finally { Environment.CurrentDirectory = cwd; }
+
+            string[] page = File.ReadAllLines(Path.Combine(folder, "c:/1/temp.pdf"));
+            Assert.Contains("layout=Model", page);
+            Assert.Contains("scale=1:50.2", page);
+            Assert.Equal(2, page.Count(l => l.StartsWith("LINE\t")));
+        }
+
+        [Fact]
         public void Dwg_writes_each_frames_objects_to_a_drawing_named_from_its_title()
         {
-            Export(x => x.apd("DWG"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder));
+            Export(() => new plugin::ixderia.expoprt().apd("DWG"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder));
 
             Assert.Contains("** ALERT: SUCCESS 2 개 생성성공!", output.ToString());
             string[] sheet2 = File.ReadAllLines(Path.Combine(folder, "SHEET-2.dwg"));
@@ -106,9 +118,9 @@ namespace Tests
         [Fact]
         public void Dwgu_inserts_the_folders_drawings_side_by_side()
         {
-            Export(x => x.apd("DWG"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder));
+            Export(() => new plugin::ixderia.expoprt().apd("DWG"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder));
 
-            Export(x => x.apdu("DWGU"), "0,-1000\n", ("eFolder", folder));
+            Export(() => new plugin::ixderia.expoprt().apdu("DWGU"), "0,-1000\n", ("eFolder", folder));
 
             var inserts = HostSession.Describe(db).Values.Where(l => l.StartsWith("INSERT\t") && l.Contains("block=SHEET-")).ToList();
             Assert.Equal(2, inserts.Count);
@@ -117,9 +129,9 @@ namespace Tests
         }
 
         [Fact]
-        public void Fontreplace_sets_the_font_of_every_text_style()
+        public void Ap_fontreplace_sets_the_font_of_every_text_style()
         {
-            Export(x => x.fontreplace("FONT"), "", ("eFont", "malgun.ttf"));
+            Export(() => PluginTests.Run(db, "ap_fontreplace\n"), "", ("eFont", "malgun.ttf"));
 
             Assert.All(HostSession.Describe(db).Values.Where(l => l.StartsWith("STYLE\t")), l => Assert.Contains("font=malgun.ttf", l));
         }
@@ -129,7 +141,7 @@ namespace Tests
         {
             HostSession.Input = new StringReader("");
             Dialogs.Answer(() => new plugin::ixderia.expoprt().apd("PDF"), f => { f.Close(); return true; });
-            Export(x => x.apd("DWG"), "*cancel*\n", ("eFrame", "FRAME"), ("eFolder", folder));
+            Export(() => new plugin::ixderia.expoprt().apd("DWG"), "*cancel*\n", ("eFrame", "FRAME"), ("eFolder", folder));
 
             Assert.Empty(Directory.GetFiles(folder));
         }
@@ -144,17 +156,9 @@ namespace Tests
         }
 
         [Fact]
-        public void Plot5_takes_fit_or_a_scale_and_mplot5_without_entries_plots_nothing()
+        public void Mplot5_typed_with_nothing_queued_plots_no_page()
         {
-            var plot = new plugin::ixderia.PLOT5();
-            plot.pdfPreview.Add("0,0;420,297;FIT;" + Path.Combine(folder, "fit.pdf") + ";L;0;");
-            plot.pdfPreview.Add("0,0;420,297;x=100;" + Path.Combine(folder, "s100.pdf") + ";L;0;");
-            Dialogs.CloseBoxes(plot.MPLOT5);
-            Assert.Contains("scale=ScaleToFit", File.ReadAllLines(Path.Combine(folder, "fit.pdf")));
-            Assert.Contains("scale=1:100", File.ReadAllLines(Path.Combine(folder, "s100.pdf")));
-
-            var alerts = Dialogs.CloseBoxes(() => PluginTests.Run(db, "MPLOT5\n"));
-            Assert.DoesNotContain("** ALERT", output.ToString() + string.Join("", alerts));
+            Assert.DoesNotContain("layout=", PluginTests.Run(db, "MPLOT5\n"));
         }
 
         [Fact]

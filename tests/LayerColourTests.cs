@@ -33,12 +33,7 @@ namespace Tests
             PluginTests.Run(db, "ixderia\n");
         }
 
-        string Run(string input, System.Func<Form, bool> answer = null)
-        {
-            string output = null;
-            Dialogs.Answer(() => output = PluginTests.Run(db, input), answer ?? (f => true));
-            return output;
-        }
+        string Run(string input, System.Func<Form, bool> answer = null) => PluginTests.Run(db, input, answer);
 
         T Get<T>(string handle) where T : DBObject
         {
@@ -72,7 +67,7 @@ namespace Tests
             if (Dialogs.IsMessageBox(f)) { f.Close(); return true; }
             var list = f.Controls.OfType<CheckedListBox>().First();
             for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, items.Contains(list.Items[i].ToString()));
-            ((plugin::ixderia.OkCancelForm)f).btnOk_Click(null, null);
+            Dialogs.Click(f, "btnOk_Click");
             return true;
         };
 
@@ -122,7 +117,7 @@ namespace Tests
             {
                 var list = f.Controls.OfType<ListBox>().First();
                 list.SelectedItem = "TEXT";
-                ((plugin::ixderia.OkCancelForm)f).btnOk_Click(null, null);
+                Dialogs.Click(f, "btnOk_Click");
                 return true;
             });
             Assert.Equal(new[] { "DIM", "TEXT" }, new[] { Get<Entity>(h["0"]).Layer, Get<Entity>(h["WALL"]).Layer });

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -47,7 +48,7 @@ namespace Tests
         static string[] Rows(FormLicense form) =>
             Dialogs.Get<ListView>(form, "listView1").Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[4].Text).ToArray();
 
-        static System.Collections.Generic.List<string> Add(FormLicense form, string email, string password)
+        static List<string> Add(FormLicense form, string email, string password)
         {
             Dialogs.Get<TextBox>(form, "email").Text = email;
             Dialogs.Get<TextBox>(form, "passwd").Text = password;
@@ -111,7 +112,7 @@ namespace Tests
             Dialogs.Click(form, "btnMacAdd_Click");
             Assert.Equal(new[] { ixderia.Mac.GetOsID(), SystemInformation.ComputerName }, new[] { Field(lead, "uuid"), Field(lead, "opt1") });
 
-            FSMain.Update_Field_1("users", user2, new System.Collections.Generic.Dictionary<string, object> { { "uuid", "PC-2" }, { "opt1", "desk" } }).GetAwaiter().GetResult();
+            FSMain.Update_Field_1("users", user2, new Dictionary<string, object> { { "uuid", "PC-2" }, { "opt1", "desk" } }).GetAwaiter().GetResult();
             form = Open();
             var items = Dialogs.Get<ListView>(form, "listView1").Items.Cast<ListViewItem>();
             items.Single(i => i.SubItems[1].Text == user2).Checked = true;
@@ -120,7 +121,7 @@ namespace Tests
             Assert.Equal(new[] { "", "" }, new[] { Field(user2, "uuid"), Field(user2, "opt1") });
             Assert.Equal(ixderia.Mac.GetOsID(), Field(lead, "uuid"));
 
-            FSMain.Update_Field_1("users", user2, new System.Collections.Generic.Dictionary<string, object> { { "desc2", "2000-01-01" } }).GetAwaiter().GetResult();
+            FSMain.Update_Field_1("users", user2, new Dictionary<string, object> { { "desc2", "2000-01-01" } }).GetAwaiter().GetResult();
             form.desc2 = "2028-06-30";
             Dialogs.Click(form, "btnManDt_Click");
             Assert.Contains("user2@mail.example 2028-06-30", Rows(Open()));
@@ -134,7 +135,7 @@ namespace Tests
 
     public class SignUpTests : SetupWorld
     {
-        static System.Collections.Generic.List<string> SignUp(FormInsUsers form, string email, string password, string name, string dae, string tel)
+        static List<string> SignUp(FormInsUsers form, string email, string password, string name, string dae, string tel)
         {
             var values = new[] { email, password, name, dae, tel };
             var fields = new[] { "email", "password", "name", "dae", "tel" };

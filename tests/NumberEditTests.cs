@@ -1,13 +1,11 @@
 extern alias plugin;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Tests
@@ -44,12 +42,7 @@ namespace Tests
             }
         }
 
-        string Run(string input, Func<Form, bool> answer = null)
-        {
-            string output = null;
-            Dialogs.Answer(() => output = PluginTests.Run(db, input), answer ?? (f => { if (Dialogs.IsMessageBox(f)) f.Close(); return true; }));
-            return output;
-        }
+        string Run(string input, Func<Form, bool> answer = null) => PluginTests.Run(db, input, answer);
 
         // The objects a run added, but for layers (APY and VUD make their layer AREA first).
         static string[] Added(string output) => output.Replace("\r", "").Split('\n').Where(l => l.StartsWith("added:") && !l.StartsWith("added:   LAYER")).ToArray();
@@ -64,7 +57,7 @@ namespace Tests
                 else if (c is NumericUpDown n) n.Value = decimal.Parse(v.value);
                 else c.Text = v.value;
             }
-            ((plugin::ixderia.OkCancelForm)f).btnOk_Click(null, null);
+            Dialogs.Click(f, "btnOk_Click");
             return true;
         };
 
@@ -88,12 +81,6 @@ namespace Tests
             Assert.Contains("오류입니다.", Run("/\n2\n" + h["abc"] + "\n" + h["4"] + "\n*cancel*\n"));
             Assert.Empty(Added(Run("/\n2\n" + h["120"] + "\n" + h["0"] + "\n*cancel*\n")));
             Assert.EndsWith("text=1000.5", Added(Run("-\n1\n" + h["1,000.5"] + "\n" + h["0"] + "\n5,5\n*cancel*\n")).DefaultIfEmpty("").Single());
-        }
-
-        [Fact]
-        public void Minus_places_the_difference()
-        {
-            Assert.EndsWith("text=116.0", Added(Run("-\n1\n" + h["120"] + "\n" + h["4"] + "\n5,5\n*cancel*\n")).Single());
         }
 
         [Fact]

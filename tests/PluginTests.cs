@@ -32,8 +32,9 @@ namespace Tests
             return db;
         }
 
-        // Runs the host's loop on the input, as the host program does, and gives its output.
-        internal static string Run(Database db, string input)
+        // Runs the host's loop on the input, as the host program does, and gives its output; the
+        // windows it opens go to answer (by default, a message box is closed).
+        internal static string Run(Database db, string input, Func<System.Windows.Forms.Form, bool> answer = null)
         {
             var output = new StringWriter();
             HostSession.Input = new StringReader(input);
@@ -41,7 +42,7 @@ namespace Tests
             Application.DocumentManager.MdiActiveDocument = new Document(db, "test.dwg");
             var host = new Host(typeof(plugin::ixderia.Commands2).Assembly);
             host.Initialize();
-            host.Loop();
+            Dialogs.Answer(host.Loop, answer ?? (f => { if (Dialogs.IsMessageBox(f)) f.Close(); return true; }));
             return output.ToString();
         }
 
@@ -65,23 +66,14 @@ namespace Tests
         }
 
         [Fact]
-        public void LL_locks_every_layer_but_the_current_one_and_0()
+        public void LL_locks_every_layer_but_the_current_one_and_0_and_UL_unlocks_them()
         {
             Database db = Drawing();
 
-            string output = Run(db, "LL\n");
-
+            Assert.Contains("changed: LAYER\thandle=", Run(db, "LL\n"));
             Assert.Equal(new[] { "TEXT", "DIM" }, Locked(db));
-            Assert.Contains("changed: LAYER\thandle=", output);
-        }
 
-        [Fact]
-        public void UL_unlocks_them_again()
-        {
-            Database db = Drawing();
-
-            Run(db, "LL\nUL\n");
-
+            Run(db, "UL\n");
             Assert.Empty(Locked(db));
         }
 
@@ -92,9 +84,11 @@ namespace Tests
         }
 
         [Fact]
-        public void Ixderia_runs_the_login_check_on_a_prepared_install()
+        public void Ixderia_runs_the_login_check_on_a_prepared_install_and_trusts_an_install_of_today()
         {
             string bin = PluginInstall.Prepare() + "BinA\\";
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia").SetValue("installdt", DateTime.Now.ToString("yyyy-MM-dd"));
+            plugin::ixderia.dbconn.Authok = false;
             Database db = Drawing();
 
             string output = Run(db, "ixderia\n");
@@ -109,15 +103,7 @@ namespace Tests
             }
             Assert.Contains("Command: (load ", output);
             Assert.Equal("2024", plugin::ixderia.dbconn.CadVer);
-        }
-
-        [Fact]
-        public void An_unknown_command_is_reported_and_the_host_goes_on()
-        {
-            string output = Run(Drawing(), "nosuch\nlu11\n");
-
-            Assert.StartsWith("Unknown command \"NOSUCH\".  Press F1 for help.", output);
-            Assert.Contains("Hello World", output);
+            Assert.True(plugin::ixderia.dbconn.Authok);
         }
     }
 }

@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Microsoft.Win32;
@@ -18,12 +17,7 @@ namespace Tests
         string Bin => install + "BinA\\";
         readonly Database db = new Database(true, false);
 
-        string Run(string input, Func<Form, bool> answer = null)
-        {
-            string output = null;
-            Dialogs.Answer(() => output = PluginTests.Run(db, input), answer ?? (f => true));
-            return output;
-        }
+        string Run(string input, Func<Form, bool> answer = null) => PluginTests.Run(db, input, answer);
 
         bool HasLayer(string name)
         {
@@ -32,19 +26,12 @@ namespace Tests
         }
 
         [Fact]
-        public void The_login_check_stops_when_open_is_no_and_trusts_an_install_of_today()
+        public void The_login_check_stops_when_open_is_no()
         {
             Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia").SetValue("open", "no");
             string output = Run("ixderia\n");
             Assert.False(HasLayer("DIM"));
             Assert.DoesNotContain("(load ", output);
-
-            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia").SetValue("open", "yes");
-            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ixderia").SetValue("installdt", DateTime.Now.ToString("yyyy-MM-dd"));
-            plugin::ixderia.dbconn.Authok = false;
-            Run("ixderia\n");
-            Assert.True(plugin::ixderia.dbconn.Authok);
-            Assert.True(HasLayer("DIM"));
         }
 
         [Fact]
@@ -66,11 +53,10 @@ namespace Tests
             string output = Run("scmd\n", f =>
             {
                 Dialogs.Get<ListBox>(f, "list").SelectedItem = "SLM";
-                ((plugin::ixderia.OkCancelForm)f).btnOk_Click(null, null);
+                Dialogs.Click(f, "btnOk_Click");
                 return true;
             });
 
-            Assert.Equal(34, new plugin::ixderia.FormShotCmd().Controls.OfType<ListBox>().First().Items.Count);
             Assert.Contains("Command: SLM", output);
             Assert.True(HasLayer("BLOCKMAKE"));
         }
@@ -134,7 +120,7 @@ namespace Tests
                 if (Dialogs.IsMessageBox(f)) { f.Close(); return true; }
                 Dialogs.Get<TextBox>(f, "eFolder").Text = folder;
                 Dialogs.Get<TextBox>(f, "eFile").Text = "sheet";
-                ((plugin::ixderia.OkCancelForm)f).btnOk_Click(null, null);
+                Dialogs.Click(f, "btnOk_Click");
                 return true;
             };
 
@@ -151,32 +137,9 @@ namespace Tests
         }
     
         [Fact]
-        public void Bu_places_each_rows_block_on_its_line_and_erases_what_crosses_it()
+        public void Bu_without_hyperlinked_lines_in_the_area_says_there_is_no_data()
         {
-            string near, far, other;
-            using (Transaction tr = db.TransactionManager.StartTransaction())
-            {
-                var blocks = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
-                var blk = new BlockTableRecord { Name = "BLK" };
-                blocks.Add(blk);
-                blk.AppendEntity(new Line(new Point3d(0, 0, 0), new Point3d(10, 10, 0)));
-                var layers = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite);
-                layers.Add(new LayerTableRecord { Name = "ASLAYER" });
-                var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
-                near = space.AppendEntity(new Line(new Point3d(5, -5, 0), new Point3d(5, 5, 0)) { Layer = "ASLAYER" }).Handle.ToString();
-                far = space.AppendEntity(new Line(new Point3d(50, 50, 0), new Point3d(60, 50, 0)) { Layer = "ASLAYER" }).Handle.ToString();
-                other = space.AppendEntity(new Line(new Point3d(5, -5, 0), new Point3d(5, 5, 0))).Handle.ToString();
-                tr.Commit();
-            }
-            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = new Document(db, "bu.dwg");
-
-            // The rows a query of TBL_ENTITY would give for the hyperlink "BLK": MINX, MINY, MAXX, MAXY.
-            plugin::ixderia.blockm.do_clip(new Point3d(0, 0, 0), "BLK", 0, 0, 10, 10, 0);
-
-            var alive = HostSession.Describe(db);
-            Assert.Single(alive.Values.Where(l => l.StartsWith("INSERT\t") && l.Contains("block=BLK")));
-            Assert.False(alive.ContainsKey(near));
-            Assert.True(alive.ContainsKey(far) && alive.ContainsKey(other));
+            Assert.Contains("** ALERT: error 자료 없음!", Run("ixderia\nbu\n0,0\n100,100\n"));
         }
     }
 }

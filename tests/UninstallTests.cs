@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using Microsoft.Win32;
 using UnInstallixderia;
 using Xunit;

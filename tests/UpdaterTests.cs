@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
@@ -10,26 +13,40 @@ namespace Tests
 {
     public class UpdaterTests
     {
+        // The local update server on a free port (its files in www), once it answers.
+        static Process Serve(out string url, out string www)
+        {
+            int port = Repo.FreePort();
+            www = Repo.TempDir();
+            url = "http://127.0.0.1:" + port + "/";
+            var server = Repo.Start("bash", Path.Combine(Repo.Root, "stubs/update-server/serve.sh") + " " + port + " " + www, Repo.Root);
+            for (int i = 0; i < 300; i++)
+            {
+                try { new WebClient().DownloadString(url + "update.txt"); break; }
+                catch (WebException) { Thread.Sleep(100); }
+            }
+            return server;
+        }
+
+        // The updater's files in a folder of their own, its config pointed at the server.
+        static string Install(string url)
+        {
+            string dir = Repo.TempDir();
+            foreach (string f in Directory.GetFiles(Path.Combine(Repo.Root, "004_UpdateIxderia/bin/Debug")))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            string config = Path.Combine(dir, "UpdateIxderia.exe.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("https://updates.example/", url)
+                .Replace("http://www.msftncsi.com/", url).Replace("dns.msftncsi.com", "localhost").Replace("131.107.255.255", "127.0.0.1"));
+            return dir;
+        }
+
         [Fact]
         public void Downloads_and_extracts_the_update_then_starts_the_program()
         {
-            int port = Repo.FreePort();
-            string www = Repo.TempDir();
-            var server = Repo.Start("bash", Path.Combine(Repo.Root, "stubs/update-server/serve.sh") + " " + port + " " + www, Repo.Root);
+            Process server = Serve(out string url, out _);
             try
             {
-                string url = "http://127.0.0.1:" + port + "/";
-                for (int i = 0; i < 300; i++)
-                {
-                    try { new WebClient().DownloadString(url + "update.txt"); break; }
-                    catch (WebException) { Thread.Sleep(100); }
-                }
-                string dir = Repo.TempDir();
-                foreach (string f in Directory.GetFiles(Path.Combine(Repo.Root, "004_UpdateIxderia/bin/Debug")))
-                    File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
-                string config = Path.Combine(dir, "UpdateIxderia.exe.config");
-                File.WriteAllText(config, File.ReadAllText(config).Replace("https://updates.example/", url)
-                    .Replace("http://www.msftncsi.com/", url).Replace("dns.msftncsi.com", "localhost").Replace("131.107.255.255", "127.0.0.1"));
+                string dir = Install(url);
 
                 var updater = Repo.Start("mono", "UpdateIxderia.exe", dir);
                 Assert.True(updater.WaitForExit(120000));
@@ -37,11 +54,57 @@ namespace Tests
                 Assert.True(File.Exists(Path.Combine(dir, "BinA", "sasacpm.exe")));
                 Assert.True(File.Exists(Path.Combine(dir, "BinA", "도움말.txt")));
                 // The programs that the updater started have ended before their starts are counted.
-                foreach (var p in System.Diagnostics.Process.GetProcesses())
+                foreach (var p in Process.GetProcesses())
                     try { if (File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(dir)) p.WaitForExit(); } catch (IOException) { }
                 Assert.Equal(new[] { "started" }, File.ReadAllLines(Path.Combine(dir, "started.txt")));
             }
             finally { server.Kill(); }
+        }
+
+        [Fact]
+        public void Another_updater_version_shows_the_reinstall_notice_and_update_starts_the_setup()
+        {
+            Process server = Serve(out string url, out string www);
+            try
+            {
+                string list = Path.Combine(www, "update.txt");
+                File.WriteAllText(list, File.ReadAllText(list).Replace("codeupdate=1.0.0.0", "codeupdate=9.9.9.9"));
+                string dir = Install(url), cwd = Environment.CurrentDirectory;
+                // The updater runs in a domain of its own, with its own config file.
+                AppDomain domain = AppDomain.CreateDomain("updater", null, new AppDomainSetup
+                    { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Path.Combine(dir, "UpdateIxderia.exe.config") });
+                Environment.CurrentDirectory = dir;
+                string[] shown;
+                try { shown = ((InDomain)domain.CreateInstanceAndUnwrap(typeof(InDomain).Assembly.FullName, typeof(InDomain).FullName)).Reinstall(); }
+                finally { Environment.CurrentDirectory = cwd; AppDomain.Unload(domain); }
+
+                Assert.Equal(new[] { "재설치할 업데이트 할자료가 있읍니다.업데이트하세요.", "프로그램을 다시 설치 합니다!" }, shown);
+                for (int i = 0; i < 300 && !File.Exists(Path.Combine(dir, "started.txt")); i++) Thread.Sleep(20);
+                Assert.True(File.Exists(Path.Combine(dir, "started.txt")));
+            }
+            finally { server.Kill(); }
+        }
+
+        // Opens the updater, presses Update on its notice, and gives the notice and the boxes shown.
+        public class InDomain : MarshalByRefObject
+        {
+            public string[] Reinstall()
+            {
+                var shown = new List<string>();
+                Dialogs.Answer(() => new FormUpdate().ShowDialog(), f =>
+                {
+                    if (Dialogs.IsMessageBox(f)) { shown.Add(Dialogs.Text(f)); f.Close(); return true; }
+                    string notice = Dialogs.Get<Label>(f, "lMes").Text;
+                    if (!notice.StartsWith("재설치")) return false;
+                    shown.Add(notice);
+                    // Pressed from a timer of its own, so that the boxes it opens are answered too.
+                    var press = new System.Windows.Forms.Timer { Interval = 20 };
+                    press.Tick += (s, e) => { press.Stop(); Dialogs.Click(f, "btnUpdate_Click"); };
+                    press.Start();
+                    return true;
+                });
+                return shown.ToArray();
+            }
         }
 
         [Fact]

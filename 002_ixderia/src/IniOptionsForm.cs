@@ -22,9 +22,6 @@ namespace ixderia
                 boxes[keys[i, 0]] = AddField(keys[i, 1], Util.read_ini(section, keys[i, 0], keys[i, 2], 132, Ini).ToString());
         }
 
-        /// <summary>The box of a key, for the tests and the dialog's own buttons.</summary>
-        public TextBox Box(string key) => boxes[key];
-
         protected void Save()
         {
             foreach (var b in boxes) Util.add_ini(section, b.Key, b.Value.Text, Ini);

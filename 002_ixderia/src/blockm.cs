@@ -430,50 +430,46 @@ namespace ixderia
                         double angl11 = Angs[cc];
                         // The MINX..MAXY columns are parsed and passed on, but the erase area
                         // comes from the inserted block's own extents.
-                        do_clip(startpt, clayname, tempgcp1x, tempgcp1y, temgcp2x, temgcp2y, angl11);
+                        do_clip(startpt, tempgcp1x, tempgcp1y, temgcp2x, temgcp2y, angl11);
 
                     }
                 }
             }
-        }
-        // clayname is the hyperlink's name, so the block inserted is the one named by the
-        // hyperlink.
-        /// <summary>bu's step after the query: the block of the row placed on its line, and what crosses it erased.</summary>
-        internal static void do_clip(Point3d pt, string clayname, double minx, double miny, double maxx, double maxy, double ang)
-        {
-            Document acDoc = Application.DocumentManager.MdiActiveDocument;
-            Database acCurDb = acDoc.Database;
-            Editor acEd = acDoc.Editor;
-            BlockReference bref = Util.InsertBlock_do(pt, clayname, ang);
-            TypedValue[] acTypValAr2 = new TypedValue[1];
-            acTypValAr2.SetValue(new TypedValue((int)DxfCode.LayerName, "ASLAYER,ASLAYER2"), 0);
-            SelectionFilter selFilter2 = new SelectionFilter(acTypValAr2);
-            // 추출한 인설트에서 그안에 있는 계원을 선택함.
-            PromptSelectionResult res2;
-            if (bref.Bounds.HasValue)
+            // clayname is captured from the enclosing method and holds the current Names entry
+            // while the loop runs. The block inserted is therefore the one named by the hyperlink.
+            void do_clip(Point3d pt, double minx, double miny, double maxx, double maxy, double ang)
             {
-                // The crossing window uses the new block's extents, so everything on ASLAYER
-                // or ASLAYER2 touching that box is erased. This includes the marker line
-                // itself and any other markers that overlap.
-                res2 = acEd.SelectCrossingWindow(bref.Bounds.Value.MinPoint, bref.Bounds.Value.MaxPoint, selFilter2);
-                if (res2.Status == PromptStatus.OK)
+                BlockReference bref = Util.InsertBlock_do(pt, clayname, ang);
+                TypedValue[] acTypValAr2 = new TypedValue[1];
+                acTypValAr2.SetValue(new TypedValue((int)DxfCode.LayerName, "ASLAYER,ASLAYER2"), 0);
+                SelectionFilter selFilter2 = new SelectionFilter(acTypValAr2);
+                // 추출한 인설트에서 그안에 있는 계원을 선택함.
+                PromptSelectionResult res2;
+                if (bref.Bounds.HasValue)
                 {
-                    int nCount = res2.Value.GetObjectIds().Count();
-                    using (Transaction acTrans = acCurDb.TransactionManager.StartTransaction())
+                    // The crossing window uses the new block's extents, so everything on ASLAYER
+                    // or ASLAYER2 touching that box is erased. This includes the marker line
+                    // itself and any other markers that overlap.
+                    res2 = acEd.SelectCrossingWindow(bref.Bounds.Value.MinPoint, bref.Bounds.Value.MaxPoint, selFilter2);
+                    if (res2.Status == PromptStatus.OK)
                     {
-
-                        foreach (ObjectId id in res2.Value.GetObjectIds())
+                        int nCount = res2.Value.GetObjectIds().Count();
+                        using (Transaction acTrans = acCurDb.TransactionManager.StartTransaction())
                         {
 
-                            Entity tr = acTrans.GetObject(id, OpenMode.ForWrite) as Entity;
-                            if (tr != null)
+                            foreach (ObjectId id in res2.Value.GetObjectIds())
                             {
-                                tr.UpgradeOpen();
-                                tr.Erase();
 
+                                Entity tr = acTrans.GetObject(id, OpenMode.ForWrite) as Entity;
+                                if (tr != null)
+                                {
+                                    tr.UpgradeOpen();
+                                    tr.Erase();
+
+                                }
                             }
+                            acTrans.Commit();
                         }
-                        acTrans.Commit();
                     }
                 }
             }
