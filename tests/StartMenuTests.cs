@@ -1,5 +1,6 @@
 extern alias plugin;
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -75,14 +76,13 @@ namespace Tests
         public void Ap_help_belbelor_and_aselupdate_r_start_their_programs()
         {
             File.WriteAllText(install + "UpdateIxderia.exe", "#!/bin/sh\necho updater started\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + install + "UpdateIxderia.exe").WaitForExit();
-            // The host program, as a user starts it, with stubs/bin on its PATH; what the started
-            // programs print comes out with the host's output.
-            var info = new System.Diagnostics.ProcessStartInfo("mono", "stubs/AutoCAD/Host/bin/Debug/AcadHost.exe 002_ixderia/bin/Debug/ixderia.dll")
+            Process.Start("chmod", "+x " + install + "UpdateIxderia.exe").WaitForExit();
+            // The host program as a user starts it, stubs/bin on its PATH.
+            var info = new ProcessStartInfo("mono", "stubs/AutoCAD/Host/bin/Debug/AcadHost.exe 002_ixderia/bin/Debug/ixderia.dll")
                 { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = Repo.Root };
             info.EnvironmentVariables["PATH"] = Repo.Root + "/stubs/bin:" + Environment.GetEnvironmentVariable("PATH");
             string output;
-            using (var host = System.Diagnostics.Process.Start(info))
+            using (var host = Process.Start(info))
             {
                 host.StandardInput.Write("ixderia\nap_help\nbelbelor\naselupdate_r\n");
                 host.StandardInput.Close();
