@@ -97,23 +97,24 @@ namespace Autodesk.AutoCAD.DatabaseServices
             string[] lines = File.ReadAllLines(path);
             if (lines.Length == 0 || lines[0] != Header) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput);
             var db = new Database(false, true);
-            var rows = lines.Skip(1).Where(l => l.Trim().Length > 0).Select(l => l.Split('\t')).ToList();
+            var rows = lines.Skip(1).Where(l => l.Trim().Length > 0).Select(l => l.Split('\t'))
+                .Select(p => Tuple.Create(p[0], DrawingFields.FromText(p.Skip(1)))).ToList();
+            long HandleOf(DrawingFields f) => long.Parse(f.Get("handle"), NumberStyles.HexNumber);
             // A 3D polyline's vertices have no line of their own: they take handles after the file's highest.
-            foreach (string[] parts in rows.Where(p => p[0] != "CURRENT"))
-                db.nextHandle = Math.Max(db.nextHandle, long.Parse(DrawingFields.FromText(parts.Skip(1)).Get("handle"), NumberStyles.HexNumber) + 1);
+            foreach (var row in rows.Where(r => r.Item1 != "CURRENT")) db.nextHandle = Math.Max(db.nextHandle, HandleOf(row.Item2) + 1);
             BlockTableRecord block = null;
-            foreach (string[] parts in rows)
+            foreach (var row in rows)
             {
-                DrawingFields f = DrawingFields.FromText(parts.Skip(1));
-                if (parts[0] == "CURRENT")
+                DrawingFields f = row.Item2;
+                if (row.Item1 == "CURRENT")
                 {
                     db.Clayer = db.Record<LayerTableRecord>(db.LayerTableId, f.Get("clayer", "0")).ObjectId;
                     db.Textstyle = db.Record<TextStyleTableRecord>(db.TextStyleTableId, f.Get("textstyle", "Standard"))?.ObjectId ?? ObjectId.Null;
                     db.Dimstyle = db.Record<DimStyleTableRecord>(db.DimStyleTableId, f.Get("dimstyle", "Standard"))?.ObjectId ?? ObjectId.Null;
                     continue;
                 }
-                DBObject o = Create(parts[0], f);
-                o.Handle = new Handle(long.Parse(f.Get("handle"), NumberStyles.HexNumber));
+                DBObject o = Create(row.Item1, f);
+                o.Handle = new Handle(HandleOf(f));
                 o.Load(f);
                 if (o is BlockTableRecord b)
                 {
