@@ -46,16 +46,21 @@ namespace CAD_Setup
         {
             try
             {
-                FirebaseAuthLink link = new FirebaseAuthProvider(new FirebaseConfig(apiKey)).SignInWithEmailAndPasswordAsync(email, password).Result;
-                Fuserid = link.User.LocalId;
-                Femail = email;
-                database = FirestoreDb.Create(projectId);
-                return Fuserid;
+                return SignedIn(new FirebaseAuthProvider(new FirebaseConfig(apiKey)).SignInWithEmailAndPasswordAsync(email, password).Result, email, projectId);
             }
             catch (Exception)
             {
                 return null;
             }
+        }
+
+        // The account is setup's user from now on, with the project's database open.
+        static string SignedIn(FirebaseAuthLink link, string email, string projectId)
+        {
+            Fuserid = link.User.LocalId;
+            Femail = email;
+            database = FirestoreDb.Create(projectId);
+            return Fuserid;
         }
 
         /// <summary>
@@ -84,11 +89,7 @@ namespace CAD_Setup
         {
             try
             {
-                FirebaseAuthLink link = new FirebaseAuthProvider(new FirebaseConfig(apiKey)).CreateUserWithEmailAndPasswordAsync(email, password, displayName).Result;
-                Fuserid = link.User.LocalId;
-                Femail = email;
-                database = FirestoreDb.Create(projectId);
-                return Fuserid;
+                return SignedIn(new FirebaseAuthProvider(new FirebaseConfig(apiKey)).CreateUserWithEmailAndPasswordAsync(email, password, displayName).Result, email, projectId);
             }
             catch (Exception)
             {
