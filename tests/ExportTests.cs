@@ -24,17 +24,11 @@ namespace Tests
             SetupWorld.CadProfile(Path.Combine(Repo.Root, "001_CADSetup/Plotters"));
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
-                var blocks = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
-                var frame = new BlockTableRecord { Name = "FRAME" };
-                blocks.Add(frame);
-                var outline = new Polyline();
-                int n = 0;
-                foreach (var p in new[] { (0, 0), (420, 0), (420, 297), (0, 297) }) outline.AddVertexAt(n++, new Point2d(p.Item1, p.Item2), 0, 0, 0);
-                frame.AppendEntity(outline);
+                ObjectId frame = PluginTests.Frame(tr, db, 420, 297);
                 var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
                 foreach (var s in new[] { (0.0, "SHEET-1"), (500.0, "SHEET-2") })
                 {
-                    space.AppendEntity(new BlockReference(new Point3d(s.Item1, 0, 0), blocks["FRAME"]));
+                    space.AppendEntity(new BlockReference(new Point3d(s.Item1, 0, 0), frame));
                     space.AppendEntity(new DBText { Position = new Point3d(s.Item1 + 300, 20, 0), TextString = s.Item2, Height = 5 });
                     space.AppendEntity(new Line(new Point3d(s.Item1 + 10, 100, 0), new Point3d(s.Item1 + 200, 100, 0)));
                 }

@@ -58,6 +58,18 @@ namespace Tests
             db.ReadDwgFile(file, FileOpenMode.OpenForReadAndAllShare, false, "");
         }
 
+        // A sheet frame block, FRAME: a w x h rectangle.
+        internal static ObjectId Frame(Transaction tr, Database db, double w, double h)
+        {
+            var frame = new BlockTableRecord { Name = "FRAME" };
+            ((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite)).Add(frame);
+            var outline = new Polyline();
+            int n = 0;
+            foreach (var p in new[] { (0, 0), (w, 0), (w, h), (0, h) }) outline.AddVertexAt(n++, new Point2d(p.Item1, p.Item2), 0, 0, 0);
+            frame.AppendEntity(outline);
+            return frame.ObjectId;
+        }
+
         static string[] Locked(Database db)
         {
             using (Transaction tr = db.TransactionManager.StartTransaction())

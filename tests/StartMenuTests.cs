@@ -99,17 +99,11 @@ namespace Tests
         {
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
-                var blocks = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
-                var frame = new BlockTableRecord { Name = "FRAME" };
-                blocks.Add(frame);
-                var outline = new Polyline();
-                int n = 0;
-                foreach (var p in new[] { (0, 0), (100, 0), (100, 70), (0, 70) }) outline.AddVertexAt(n++, new Point2d(p.Item1, p.Item2), 0, 0, 0);
-                frame.AppendEntity(outline);
+                ObjectId frame = PluginTests.Frame(tr, db, 100, 70);
                 var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
                 foreach (double x in new[] { 0.0, 200.0 })
                 {
-                    space.AppendEntity(new BlockReference(new Point3d(x, 0, 0), blocks["FRAME"]));
+                    space.AppendEntity(new BlockReference(new Point3d(x, 0, 0), frame));
                     space.AppendEntity(new Line(new Point3d(x + 10, 10, 0), new Point3d(x + 50, 10, 0)));
                 }
                 tr.Commit();
