@@ -25,6 +25,7 @@ namespace UnInstallixderia
         string CurVer = "";
         string ffCurVer = "";
         string Profiles = "";
+        string keyname = "";
         public string email = "";
         public string passwd = "";
         public string mac = "";
@@ -65,7 +66,7 @@ namespace UnInstallixderia
                 PrgDir3 = rt.RegReadUser(dllname, "PrgDir3");
                 // This value is the registry path of the CAD profile that holds TRUSTEDPATHS. It
                 // must be read before the add-on key is deleted.
-                string keyname = rt.RegReadUser(dllname, "TRUSTEDPATHS");
+                keyname = rt.RegReadUser(dllname, "TRUSTEDPATHS");
                 Variables = rt.RegReadUser(keyname, "TRUSTEDPATHS");
                 if (PrgDir.Length < 1 || PrgDir2.Length < 1)
                 {
@@ -77,11 +78,15 @@ namespace UnInstallixderia
                 string key4 = "(command \"" + cadCommand + "\"  \"\") ";
                 string key5 = ";;;[" + dllname + "_END]";
                 // The form with the leading ";" goes first so the separator leaves with the
-                // folder. The bare form then catches the entry when it heads the list.
-                Variables = Variables.Replace(";" + PrgDir3, "");
-                rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
-                Variables = Variables.Replace(PrgDir3, "");
-                rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
+                // folder. The bare form then catches the entry when it heads the list. Without a
+                // folder there is nothing to take out.
+                if (PrgDir3.Length > 0)
+                {
+                    Variables = Variables.Replace(";" + PrgDir3, "");
+                    rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
+                    Variables = Variables.Replace(PrgDir3, "");
+                    rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
+                }
 
                 if (System.IO.File.Exists(DocDir))
                 {
@@ -143,7 +148,7 @@ namespace UnInstallixderia
                 // The backup is taken before the rewrite. If the copy throws, for example because
                 // the target exists, the script is left as it was.
                 System.IO.File.Copy(DocDir, filename11);
-                System.IO.File.WriteAllText(DocDir, res);
+                System.IO.File.WriteAllText(DocDir, res, Encoding.Default);
 
 
                 // This deletes the add-on's own settings, so every value read from them must be
@@ -157,10 +162,14 @@ namespace UnInstallixderia
                     System.IO.File.Delete(keyfile);
                 }
 
-                Variables = rt.RegReadUser(@"Autodesk\AutoCAD\" + CurVer + @"\" + ffCurVer + @"\Profiles\" + Profiles + @"\Variables", "TRUSTEDPATHS");
-                Variables = Variables.Replace(";" + AppDir, "");
-                Variables = Variables.Replace(";;", ";");
-                rt.WriteUserReg(@"Autodesk\AutoCAD\" + CurVer + @"\" + ffCurVer + @"\Profiles\" + Profiles + @"\Variables", "TRUSTEDPATHS", Variables);
+                // Setup registers its install folder (its AppDir) as PrgDir3.
+                if (PrgDir3.Length > 0)
+                {
+                    Variables = rt.RegReadUser(keyname, "TRUSTEDPATHS");
+                    Variables = Variables.Replace(";" + PrgDir3, "");
+                    Variables = Variables.Replace(";;", ";");
+                    rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
+                }
 
                 MessageBox.Show("SASAC오토플롯 정상제거성공!\n종료합니다.");
                 Close();
