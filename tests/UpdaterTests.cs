@@ -61,41 +61,71 @@ namespace Tests
             finally { server.Kill(); }
         }
 
-        [Fact]
-        public void Another_updater_version_shows_the_reinstall_notice_and_update_starts_the_setup()
+        // Runs the updater in a domain of its own, with its own config, against the local server
+        // whose files break changes first; gives what it showed (see InDomain) and its folder.
+        static string[] RunInDomain(Action<string> breakServer, out string dir)
         {
             Process server = Serve(out string url, out string www);
             try
             {
-                string list = Path.Combine(www, "update.txt");
-                File.WriteAllText(list, File.ReadAllText(list).Replace("codeupdate=1.0.0.0", "codeupdate=9.9.9.9"));
-                string dir = Install(url), cwd = Environment.CurrentDirectory;
-                // The updater runs in a domain of its own, with its own config file.
+                breakServer(www);
+                dir = Install(url);
+                string cwd = Environment.CurrentDirectory;
                 AppDomain domain = AppDomain.CreateDomain("updater", null, new AppDomainSetup
                     { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Path.Combine(dir, "UpdateIxderia.exe.config") });
                 Environment.CurrentDirectory = dir;
-                string[] shown;
-                try { shown = ((InDomain)domain.CreateInstanceAndUnwrap(typeof(InDomain).Assembly.FullName, typeof(InDomain).FullName)).Reinstall(); }
+                try { return ((InDomain)domain.CreateInstanceAndUnwrap(typeof(InDomain).Assembly.FullName, typeof(InDomain).FullName)).Run(); }
                 finally { Environment.CurrentDirectory = cwd; AppDomain.Unload(domain); }
-
-                Assert.Equal(new[] { "재설치할 업데이트 할자료가 있읍니다.업데이트하세요.", "프로그램을 다시 설치 합니다!" }, shown);
-                for (int i = 0; i < 300 && !File.Exists(Path.Combine(dir, "started.txt")); i++) Thread.Sleep(20);
-                Assert.True(File.Exists(Path.Combine(dir, "started.txt")));
             }
             finally { server.Kill(); }
         }
 
-        // Opens the updater, presses Update on its notice, and gives the notice and the boxes shown.
+        static void Edit(string file, string from, string to) => File.WriteAllText(file, File.ReadAllText(file).Replace(from, to));
+
+        [Fact]
+        public void Another_updater_version_shows_the_reinstall_notice_and_update_starts_the_setup()
+        {
+            string[] shown = RunInDomain(www => Edit(Path.Combine(www, "update.txt"), "codeupdate=1.0.0.0", "codeupdate=9.9.9.9"), out string dir);
+
+            Assert.Equal(new[] { "재설치할 업데이트 할자료가 있읍니다.업데이트하세요.", "프로그램을 다시 설치 합니다!" }, shown);
+            for (int i = 0; i < 300 && !File.Exists(Path.Combine(dir, "started.txt")); i++) Thread.Sleep(20);
+            Assert.True(File.Exists(Path.Combine(dir, "started.txt")));
+        }
+
+        [Theory]
+        [InlineData("codeupdate=1.0.0.0", "Index was outside the bounds of the array.")]
+        [InlineData("code=1.0.0.3", "서버Url error  : http://127.0.0.1:")]
+        [InlineData("BinA.zip", "오류 : The remote server returned an error: (404) File not found.")]
+        public void A_broken_update_list_or_a_failed_download_is_told_and_the_updater_ends(string missing, string told)
+        {
+            string[] shown = RunInDomain(www =>
+            {
+                if (missing == "BinA.zip") File.Delete(Path.Combine(www, missing));
+                else Edit(Path.Combine(www, "update.txt"), missing, "");
+            }, out _);
+
+            // Nothing is extracted from a download that failed, and no window stays.
+            Assert.StartsWith(told, Assert.Single(shown));
+        }
+
+        // Opens the updater, presses Update on its re-install notice, and gives the notice and the
+        // boxes shown, then "still open" where the updater's window stayed after a box.
         public class InDomain : MarshalByRefObject
         {
-            public string[] Reinstall()
+            public string[] Run()
             {
                 var shown = new List<string>();
                 Dialogs.Answer(() => new FormUpdate().ShowDialog(), f =>
                 {
                     if (Dialogs.IsMessageBox(f)) { shown.Add(Dialogs.Text(f)); f.Close(); return true; }
                     string notice = Dialogs.Get<Label>(f, "lMes").Text;
-                    if (!notice.StartsWith("재설치")) return false;
+                    if (!notice.StartsWith("재설치"))
+                    {
+                        if (shown.Count == 0 || !f.Visible) return false;
+                        shown.Add("still open");
+                        f.Close();
+                        return true;
+                    }
                     shown.Add(notice);
                     // Pressed from a timer of its own, so that the boxes it opens are answered too.
                     var press = new System.Windows.Forms.Timer { Interval = 20 };

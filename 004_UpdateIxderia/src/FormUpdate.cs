@@ -96,6 +96,7 @@ namespace UpdateIxderia
                         if (!contents.Contains("code="))
                         {
                             MessageBox.Show("서버Url error  : " + GV_UPGRADE_URL + File0);
+                            DialogResult = DialogResult.OK;
                             Close();
                             return;
                         }
@@ -151,11 +152,15 @@ namespace UpdateIxderia
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message.ToString());
+                DialogResult = DialogResult.OK;
+                Close();
             }
         }
 
         private void Lanunch_Exe()
         {
+            // The program is started once: after that the form has ended.
+            if (DialogResult != DialogResult.None) return;
             //프로그램 실행
             if (System.IO.File.Exists(ExePath + ExeFile))
             {
@@ -168,7 +173,7 @@ namespace UpdateIxderia
                     return;
                 }
             }
-            if (IsDown)
+            if (IsDown && System.IO.File.Exists(ExePath + ExeFile))
             {
                 System.Diagnostics.FileVersionInfo fvinfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(ExePath + ExeFile);
                 if (downver.Equals(fvinfo.FileVersion))
@@ -223,13 +228,15 @@ namespace UpdateIxderia
                     fileDownloader.DownloadProgressChanged += new DownloadProgressChangedEventHandler(fileDownloader_DownloadProgressChanged);
                     fileDownloader.DownloadFileCompleted += new AsyncCompletedEventHandler(fileDownloader_DownloadFileCompleted);
 
-                    fileDownloader.DownloadFileAsync(new System.Uri(GV_UPGRADE_URL + file), outputPath, outputPath);
+                    // Done when the file is: a failed download throws here.
+                    await fileDownloader.DownloadFileTaskAsync(new System.Uri(GV_UPGRADE_URL + file), outputPath);
                 }
                 return true;
             }
             catch (Exception ex)
             {
                 MessageBox.Show("오류 : " + ex.Message);
+                Close();
                 return false;
             }
         }
@@ -237,6 +244,8 @@ namespace UpdateIxderia
         private void fileDownloader_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
             labelProgressBar1.Value = 0;
+            // A failed or cancelled download is reported where it was awaited.
+            if (e.Error != null || e.Cancelled) return;
             downcnt = downcnt + 1;
             string filename = ((WebClient)sender).QueryString["file"];
             
