@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CAD_Setup;
 using CAD_Setup.Module;
@@ -66,7 +67,7 @@ namespace Tests
             Assert.Equal(new[] { "2027-12-31", "3", "L-001", SystemInformation.ComputerName },
                 new[] { "lmandt", "lMaxCnt", "lhpmodel", "eMyPC" }.Select(c => Dialogs.Get<Control>(form, c).Text));
             Assert.Equal(new[] { "lead@mail.example 2027-12-31" }, Rows(form));
-            Assert.Equal(new[] { "lead@mail.example,secret1", "user2@mail.example,secret2" },
+            Assert.Equal(new[] { "lead@mail.example", "user2@mail.example" },
                 Dialogs.Get<ComboBox>(form, "cemail").Items.Cast<string>().OrderBy(s => s));
         }
 
@@ -128,8 +129,9 @@ namespace Tests
             Assert.Equal("2028-06-30", User(user2).desc2);
 
             var cemail = Dialogs.Get<ComboBox>(form, "cemail");
-            cemail.SelectedItem = "user2@mail.example,secret2";
-            Assert.Equal(new[] { "user2@mail.example", "secret2" }, new[] { Dialogs.Get<TextBox>(form, "email").Text, Dialogs.Get<TextBox>(form, "passwd").Text });
+            Dialogs.Get<TextBox>(form, "passwd").Text = "secret1";
+            cemail.SelectedItem = "user2@mail.example";
+            Assert.Equal(new[] { "user2@mail.example", "" }, new[] { Dialogs.Get<TextBox>(form, "email").Text, Dialogs.Get<TextBox>(form, "passwd").Text });
         }
     }
 
@@ -168,10 +170,15 @@ namespace Tests
             Assert.Equal("검증중 접속키 성공=>" + FSMain.Fuserid, texts[0]);
             Assert.StartsWith("인증확인 이메일을 보냈습니다!", texts[1]);
             Users user = FSMain.database.Collection("users").Document(FSMain.Fuserid).GetSnapshotAsync().GetAwaiter().GetResult().ConvertTo<Users>();
-            Assert.Equal(new[] { "새회사", "new@mail.example", FSMain.Fuserid, "0" }, new[] { user.name, user.email, user.gr_cd, user.maxcount });
+            Assert.Equal(new[] { "새회사", "new@mail.example", FSMain.Fuserid, "0", "" }, new[] { user.name, user.email, user.gr_cd, user.maxcount, user.password });
             Assert.True(FSMain.database.Collection("usersc").Document(FSMain.Fuserid).Collection("groupsc").Document(FSMain.Fuserid).GetSnapshotAsync().GetAwaiter().GetResult().Exists);
             Assert.Contains("\"VerificationEmailSent\": true", File.ReadAllText("firestore/accounts.json"));
-            Assert.Equal(new[] { "new@mail.example", "secret1" }, new[] { Ini("Login", "email", Bin + "opt.ini"), Ini("Login", "passwd", Bin + "opt.ini") });
+            // The saved password is not the plain text, and the next start signs in with it.
+            Assert.Equal("new@mail.example", Ini("Login", "email", Bin + "opt.ini"));
+            Assert.NotEqual("secret1", Ini("Login", "passwd", Bin + "opt.ini"));
+            string id = FSMain.Fuserid;
+            FSMain.Fuserid = "";
+            Assert.Equal(id, typeof(FSMain).Assembly.GetType("CAD_Setup.Program").GetMethod("SignIn", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null));
             Assert.Equal(DialogResult.OK, form.DialogResult);
         }
     }

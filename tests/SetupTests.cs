@@ -100,6 +100,21 @@ namespace Tests
             Assert.Equal(new[] { "SASAC오토플롯 이미설치완료!" }, Dialogs.CloseBoxes(() => Dialogs.Click(form, "btnInstall_Click")));
             Dialogs.Get<ComboBox>(form, "CVER").Text = "2023";
             Assert.Equal(new[] { "R24.2 해당버전이 설치 되어있지 않습니다!." }, Dialogs.CloseBoxes(() => Dialogs.Click(form, "btnInstall_Click")));
+
+            // AutoCAD 2023 beside the current 2024: its own product key, profile and plotter folder.
+            const string profile23 = @"SOFTWARE\Autodesk\AutoCAD\R24.2\ACAD-6101:412\Profiles\<<Unnamed Profile>>";
+            Directory.CreateDirectory(Dir + "cad2023/Support");
+            File.WriteAllLines(Dir + "cad2023/Support/acad2023.lsp", new[] { "(princ)", ";;;-----BEGIN-SIGNATURE-----" });
+            using (var lm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+                lm.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD\R24.2\InstalledProducts").SetValue("", Dir + "cad2023/");
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD\R24.2").SetValue("CurVer", "ACAD-6101:412");
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Autodesk\AutoCAD\R24.2\ACAD-6101:412\Profiles").SetValue("", "<<Unnamed Profile>>");
+            Registry.CurrentUser.CreateSubKey(profile23 + @"\Variables").SetValue("TRUSTEDPATHS", Dir + "other/");
+            Registry.CurrentUser.CreateSubKey(profile23 + @"\General").SetValue("PrinterConfigDir", Dir + "plotters2023/");
+
+            Assert.Equal(new[] { "SASAC오토플롯 설치성공!" }, Dialogs.CloseBoxes(() => Dialogs.Click(form, "btnInstall_Click")));
+            Assert.True(File.Exists(Dir + "plotters2023/ALNONO DWG To PDF.pc3"));
+            Assert.Equal(Dir + "other/;" + Bin.TrimEnd('/') + "\\", Registry.CurrentUser.OpenSubKey(profile23 + @"\Variables").GetValue("TRUSTEDPATHS"));
         }
 
         [Fact]

@@ -150,7 +150,7 @@ namespace CAD_Setup
             }
         }
 
-        /// <summary>The accounts of the centre into cenLicense, as "email,password".</summary>
+        /// <summary>The accounts of the centre into cenLicense, by e-mail.</summary>
         public static async Task<bool> GetAllDocuments_lincense3(string centerid)
         {
             try
@@ -160,7 +160,7 @@ namespace CAD_Setup
                 foreach (DocumentSnapshot doc in docs.Documents)
                 {
                     Users user = doc.ConvertTo<Users>();
-                    cenLicense.Add(user.email + "," + user.password);
+                    cenLicense.Add(user.email);
                 }
                 return true;
             }

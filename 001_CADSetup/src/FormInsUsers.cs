@@ -9,6 +9,8 @@ using Firebase.Auth;
 
 using CAD_Setup.Module;
 using System.Text.RegularExpressions;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace CAD_Setup
 {
@@ -130,7 +132,6 @@ namespace CAD_Setup
                 {"name",  Util.ConSpaceZero(name.Text)},	
                 {"email",  Util.ConSpaceZero(email.Text)},
                 {"tel",  Util.ConSpaceZero(tel.Text) },
-                {"password", Util.ConSpaceZero(password.Text) },
                 {"etc", Util.ConSpaceZero("leader") },
                 {"regid", Util.ConSpaceZero(regid.Text )},
                 {"profileImageUrl", Util.ConSpaceZero(profileImageUrl.Text )},
@@ -249,7 +250,8 @@ namespace CAD_Setup
         {
 
             Util.add_ini("Login", "email", email.Text.Trim(), FSMain.ExePath + "opt.ini");
-            Util.add_ini("Login", "passwd", password.Text.Trim(), FSMain.ExePath + "opt.ini");
+            // The password is kept for this Windows user only (Program.Passwd reads it back).
+            Util.add_ini("Login", "passwd", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password.Text.Trim()), null, DataProtectionScope.CurrentUser)), FSMain.ExePath + "opt.ini");
             DialogResult = System.Windows.Forms.DialogResult.OK;
             Close();
         }

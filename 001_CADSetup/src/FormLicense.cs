@@ -199,11 +199,12 @@ namespace CAD_Setup
                         }
                     }
                 }
-                MessageBox.Show("라이센스 초기화를 성공적으로 수행하였습니다");
+                if (isdo) MessageBox.Show("라이센스 초기화를 성공적으로 수행하였습니다");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 isdo = false;
+                MessageBox.Show(ex.Message);
             }
 
             return isdo;
@@ -267,9 +268,10 @@ namespace CAD_Setup
                 }
                 MessageBox.Show("위치 초기화를 성공적으로 수행하였습니다");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 isdo = false;
+                MessageBox.Show(ex.Message);
             }
 
             return isdo;
@@ -304,7 +306,8 @@ namespace CAD_Setup
         {
             string[] emailpw = cemail.Text.Split(',');
             email.Text = emailpw[0];
-            passwd.Text = emailpw[1];
+            // The account's password is typed by the user.
+            passwd.Text = "";
         }
     }
 }

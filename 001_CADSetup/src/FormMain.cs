@@ -361,6 +361,9 @@ namespace CAD_Setup
                 {
                     CurVer = "R18";
                 }
+                // The product key and language are those of the release chosen here.
+                ffCurVer = rt.RegReadUser(@"Autodesk\AutoCAD\" + CurVer, "CurVer");
+                ffLanguage = rt.RegReadUser(@"Autodesk\AutoCAD\" + CurVer, "LastLaunchedLanguage");
 
 
                 // The empty value name reads the key's default value. The paths below append
@@ -650,7 +653,7 @@ namespace CAD_Setup
                     string FileN = DocDir + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
                     File.Copy(DocDir, FileN);
 
-                    File.WriteAllText(DocDir, result);
+                    File.WriteAllText(DocDir, result, Encoding.Default);
                     MessageBox.Show("SASAC오토플롯 설치성공!");
                 }
                 else
@@ -706,7 +709,7 @@ namespace CAD_Setup
                 string FileN = DocDir + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
                 File.Copy(DocDir, FileN);
 
-                File.WriteAllText(DocDir, result);
+                File.WriteAllText(DocDir, result, Encoding.Default);
                 rt.RegDeleteUser("ixderia", "");
 
 
@@ -795,7 +798,7 @@ namespace CAD_Setup
             RegistryKey key;
             // The destination is the folder of the executable registered as the OLE edit server
             // for the current AutoCAD.Drawing class.
-            key = Registry.ClassesRoot.OpenSubKey(@"AutoCAD.Drawing").OpenSubKey("CurVer");
+            key = Registry.ClassesRoot.OpenSubKey(@"AutoCAD.Drawing")?.OpenSubKey("CurVer");
             if (key != null)
             {
                 string s1 = key.GetValue("").ToString();

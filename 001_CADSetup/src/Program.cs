@@ -1,4 +1,6 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using System.Windows.Forms;
 using CAD_Setup.Module;
 
@@ -33,15 +35,29 @@ namespace CAD_Setup
 
             FormMain form = new FormMain();
             form.email = Util.read_ini("Login", "email", "", 128, FSMain.ExePath + "opt.ini").ToString();
-            form.passwd = Util.read_ini("Login", "passwd", "", 128, FSMain.ExePath + "opt.ini").ToString();
+            form.passwd = Passwd();
             Application.Run(form);
         }
 
         static string SignIn()
         {
             string email = Util.read_ini("Login", "email", "", 128, FSMain.ExePath + "opt.ini").ToString();
-            string passwd = Util.read_ini("Login", "passwd", "", 128, FSMain.ExePath + "opt.ini").ToString();
-            return email.Length < 1 ? null : FSMain.SignFirestoreDbWithEmailAuthentication(email, passwd, FireStoreUpload.ApiKey, FireStoreUpload.ProjectId);
+            return email.Length < 1 ? null : FSMain.SignFirestoreDbWithEmailAuthentication(email, Passwd(), FireStoreUpload.ApiKey, FireStoreUpload.ProjectId);
+        }
+
+        // The saved password, which sign-up protects for this Windows user; one saved as plain text
+        // before that is taken as it stands.
+        static string Passwd()
+        {
+            string passwd = Util.read_ini("Login", "passwd", "", 1024, FSMain.ExePath + "opt.ini").ToString();
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(passwd), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception)
+            {
+                return passwd;
+            }
         }
     }
 }
