@@ -129,6 +129,7 @@ namespace Tests
             Assert.Equal("2028-06-30", User(user2).desc2);
 
             var cemail = Dialogs.Get<ComboBox>(form, "cemail");
+            cemail.SelectedItem = "lead@mail.example";
             Dialogs.Get<TextBox>(form, "passwd").Text = "secret1";
             cemail.SelectedItem = "user2@mail.example";
             Assert.Equal(new[] { "user2@mail.example", "" }, new[] { Dialogs.Get<TextBox>(form, "email").Text, Dialogs.Get<TextBox>(form, "passwd").Text });
