@@ -165,6 +165,19 @@ namespace Tests
         }
 
         [Fact]
+        public void Led_esc_at_a_later_point_leaves_nothing_and_at_the_text_ends_the_texts()
+        {
+            string output = Run("LED\n0,0\n*cancel*\nLED\n0,0\n20,20\n*cancel*\n", Settings(null));
+            Assert.Empty(Added(output, "LWPOLYLINE"));
+            Assert.DoesNotContain(HostSession.Describe(db).Values, l => l.StartsWith("LINE\t"));
+
+            output = Run("LED\n0,0\n20,20\n50,20\nfirst line\n*cancel*\n", Settings(null));
+            Assert.Contains("vertices=0,0,0,0,0 20,20,0,0,0", Added(output, "LWPOLYLINE").Single());
+            Assert.Equal("first line", Added(output, "TEXT").Single().Split('=').Last());
+            Assert.DoesNotContain(HostSession.Describe(db).Values, l => l.StartsWith("LINE\t"));
+        }
+
+        [Fact]
         public void Esc_at_the_first_prompt_adds_nothing_and_restores_the_layer()
         {
             string output = Run("sdr\n*cancel*\nBBD\n*cancel*\nLED\n*cancel*\n", Settings(null));

@@ -156,12 +156,28 @@ namespace Tests
         }
 
         [Fact]
+        public void Mplot5_run_twice_plots_each_frames_window_both_times()
+        {
+            string pdf = Path.Combine(folder, "SHEET-1.pdf");
+            var plot = new plugin::ixderia.PLOT5 { pdfPreview = { "0,0;420,297;FIT;" + pdf + ";L;0;" } };
+
+            foreach (int run in new[] { 1, 2 })
+            {
+                File.Delete(pdf);
+                Assert.Empty(Export(plot.MPLOT5, ""));
+                Assert.Contains("window=0,0 420,297", File.ReadAllLines(pdf));
+            }
+        }
+
+        [Fact]
         public void The_title_of_a_frame_reads_its_texts_top_row_first_then_left_to_right()
         {
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
                 space.AppendEntity(new DBText { Position = new Point3d(100, 40, 0), TextString = "B", Height = 5 });
+                // A text at B's place (rounded to whole units) is read once, as B.
+                space.AppendEntity(new DBText { Position = new Point3d(100.3, 40.2, 0), TextString = "B2", Height = 5 });
                 space.AppendEntity(new DBText { Position = new Point3d(50, 40, 0), TextString = "A", Height = 5 });
                 tr.Commit();
             }

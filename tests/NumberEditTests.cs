@@ -117,6 +117,13 @@ namespace Tests
             string a2 = Add(new Line(new Point3d(12, 10, 0), new Point3d(30, 10, 0)));
             string joined = Added(Run("jl\n" + a1 + " " + a2 + "\n")).Single();
             Assert.Contains("layer=NUM\tcolor=2\tlinetype=Continuous\tstart=0,10,0\tend=30,10,0", joined);
+            // Of three lines in a row, the first two are joined once and the third is left.
+            string[] row = { Add(new Line(new Point3d(0, 20, 0), new Point3d(10, 20, 0))), Add(new Line(new Point3d(12, 20, 0), new Point3d(20, 20, 0))),
+                Add(new Line(new Point3d(22, 20, 0), new Point3d(30, 20, 0))) };
+            string output = Run("jl\n" + string.Join(" ", row) + "\n");
+            Assert.Contains("start=0,20,0\tend=20,20,0", Added(output).Single());
+            Assert.DoesNotContain("ALERT", output);
+            Assert.Contains("start=22,20,0", HostSession.Describe(db)[row[2]]);
 
             string arc = "F10";
             PluginTests.AddLines(db, "ARC\thandle=F10\tlayer=NUM\tcenter=5,5,0\tradius=3\tstart=0\tend=3.14159265358979");

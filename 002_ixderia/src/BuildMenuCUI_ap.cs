@@ -105,9 +105,9 @@ namespace ixderia
             bool Exists = false;
             foreach (string value in cs.PartialCuiFiles)
             {
-                    // Entries are compared case-sensitively against the lower-cased path. A listed
-                    // entry in mixed case does not count as present, and the file is loaded again.
-                    if (value.Equals(cuiFileLocalPath.ToLower()))
+                    // Entries are compared with the path in any case, so a listed entry is not
+                    // loaded again.
+                    if (value.Equals(cuiFileLocalPath, StringComparison.OrdinalIgnoreCase))
                     {
                         Exists = true;
                     }
@@ -132,7 +132,7 @@ namespace ixderia
             bool Exists = false;
             foreach (string value in cs.PartialCuiFiles)
             {
-                if (value.Equals(cuiFileLocalPath.ToLower()))
+                if (value.Equals(cuiFileLocalPath, StringComparison.OrdinalIgnoreCase))
                 {
                     Exists = true;
                 }

@@ -85,7 +85,7 @@ namespace ixderia
             catch ( System.Exception ex )
             {
                 ed.WriteMessage("\nDid not find entities");
-                Util.InfoMsg("error", "자료 없음!");
+                Util.InfoMsg("error", ex.Message.ToString());
             }
             return;
         }

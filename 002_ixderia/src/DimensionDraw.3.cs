@@ -45,9 +45,9 @@ namespace ixderia
                             return;
                         }
 
+                        using (doc.LockDocument())
                         using ( Transaction trans = db.TransactionManager.StartTransaction() )
                         {
-                            doc.LockDocument();
 
                             BlockReference br = trans.GetObject( res.ObjectId, OpenMode.ForRead ) as BlockReference;
 
@@ -143,7 +143,7 @@ namespace ixderia
             {
                 Application.SetSystemVariable( "LTSCALE", scale );
                 Application.SetSystemVariable( "dimtxsty", dds_textstyle );
-                DimStyleTable ds = (DimStyleTable)tr.GetObject( db.DimStyleTableId, OpenMode.ForWrite );
+                DimStyleTable ds = (DimStyleTable)tr.GetObject( db.DimStyleTableId, OpenMode.ForRead );
 
                 ObjectId jdim = ObjectId.Null; // 선언 
 

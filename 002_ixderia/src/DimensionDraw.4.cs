@@ -87,17 +87,18 @@ namespace ixderia
                     Autodesk.AutoCAD.DatabaseServices.BlockTable bt = (BlockTable)acTrans.GetObject( db_.BlockTableId, OpenMode.ForWrite );
                     Autodesk.AutoCAD.DatabaseServices.BlockTableRecord btr = (BlockTableRecord)acTrans.GetObject( bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite );
 
-                    Autodesk.AutoCAD.DatabaseServices.BlockReference acBlk = acTrans.GetObject( objectId, OpenMode.ForWrite ) as BlockReference;
+                    Autodesk.AutoCAD.DatabaseServices.BlockReference acBlk = acTrans.GetObject( objectId, OpenMode.ForRead ) as BlockReference;
 
                     // The block is broken into its parts, which are added to model space, and the
-                    // reference is erased so the drawing holds plain entities.
+                    // reference is erased so the drawing holds plain entities. InsertBlock_doc has
+                    // committed tr_, so the parts go into this transaction.
                     acBlk.Explode( dbobjs );
                     // 각각 돌면서 엔티티를 생성해야함
                     foreach ( var dbo in dbobjs )
                     {
                         Entity ent = dbo as Entity;
                         btr.AppendEntity( ent );
-                        tr_.AddNewlyCreatedDBObject( ent, true );
+                        acTrans.AddNewlyCreatedDBObject( ent, true );
                     }
 
                     acBlk.UpgradeOpen();
@@ -167,7 +168,7 @@ namespace ixderia
                     Autodesk.AutoCAD.DatabaseServices.BlockTable bt = (Autodesk.AutoCAD.DatabaseServices.BlockTable)acTrans.GetObject( db_.BlockTableId, OpenMode.ForWrite );
                     Autodesk.AutoCAD.DatabaseServices.BlockTableRecord btr = (Autodesk.AutoCAD.DatabaseServices.BlockTableRecord)acTrans.GetObject( bt[Autodesk.AutoCAD.DatabaseServices.BlockTableRecord.ModelSpace], OpenMode.ForWrite );
 
-                    Autodesk.AutoCAD.DatabaseServices.BlockReference acBlk = acTrans.GetObject( objectId, OpenMode.ForWrite ) as Autodesk.AutoCAD.DatabaseServices.BlockReference;
+                    Autodesk.AutoCAD.DatabaseServices.BlockReference acBlk = acTrans.GetObject( objectId, OpenMode.ForRead ) as Autodesk.AutoCAD.DatabaseServices.BlockReference;
 
                     acBlk.Explode( dbobjs );
                     // 각각 돌면서 엔티티를 생성해야함
@@ -175,7 +176,7 @@ namespace ixderia
                     {
                         Entity ent = dbo as Entity;
                         btr.AppendEntity( ent );
-                        tr_.AddNewlyCreatedDBObject( ent, true );
+                        acTrans.AddNewlyCreatedDBObject( ent, true );
                     }
 
                     acBlk.UpgradeOpen();
@@ -183,7 +184,9 @@ namespace ixderia
                     acTrans.Commit();
                     var dim_bbd = "";
 
-                    dim_bbd = fdds_part + fdds_no.ToString();
+                    // The same start code rules as draw_bubble_Insert_Point.
+                    if ( bbd_dec1.Length == 2 ) dim_bbd = fdds_part + fdds_no.ToString();
+                    else if ( bbd_dec1.Length == 1 ) dim_bbd = int.TryParse( bbd_dec1, out int result ) ? fdds_no.ToString() : ((char)fdds_no).ToString();
 
                     _ = Util.CreateDBText( insV2
                           , dds_textheight * scale

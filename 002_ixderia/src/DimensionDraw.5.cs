@@ -112,6 +112,10 @@ namespace ixderia
                 _opts.BasePoint = insV;
                 _opts.UseBasePoint = true;
                 _res = ed.GetPoint( _opts );
+                if ( _res.Status != PromptStatus.OK )
+                {
+                    return;
+                }
                 var pt2 = _res.Value;
                 insV2 = _res.Value;
 
@@ -134,6 +138,11 @@ namespace ixderia
                 _opts.BasePoint = pt2;
                 _opts.UseBasePoint = true;
                 _res = ed.GetPoint( _opts );
+                if ( _res.Status != PromptStatus.OK )
+                {
+                    Util.deleteEntityID( dames1.ObjectId );
+                    return;
+                }
 
                 Point3d ptSave = _res.Value;
                 Point3d ptSave_new = new Point3d( 0, 0, 0 );
@@ -175,10 +184,9 @@ namespace ixderia
                     PromptStringOptions pso = new PromptStringOptions("\n 지시선 Text: ");
                     pso.AllowSpaces = true;
                     PromptResult pr = doc.Editor.GetString( pso );
-                    // An empty reply ends text entry. A cancel returns no string; a null here
-                    // reaches the catch.
+                    // An empty reply or a cancel ends text entry.
                     var boxtext = pr.StringResult;
-                    if ( boxtext.Length < 1 )
+                    if ( pr.Status != PromptStatus.OK || boxtext.Length < 1 )
                     {
                         break;
                     }

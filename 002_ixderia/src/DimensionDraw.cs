@@ -776,8 +776,10 @@ namespace ixderia
                 _opts.BasePoint = insV;
                 _opts.UseBasePoint = true;
                 _res = ed.GetPoint( _opts );
-                // The second pick is not checked; a cancel leaves a default point that still sets
-                // the direction.
+                if ( _res.Status != PromptStatus.OK )
+                {
+                    return;
+                }
                 var pt2 = _res.Value;
                 insV2 = _res.Value;
 
@@ -851,7 +853,7 @@ namespace ixderia
             catch(System.Exception ex )
             {
                 ed.WriteMessage("\nDid not find entities");
-                Util.InfoMsg("error", "자료 없음!");
+                Util.InfoMsg("error", ex.Message.ToString());
             }
         }
     }

@@ -38,17 +38,18 @@ namespace ixderia {
         /// </summary>
         /// <param name="value"></param>
         private void SetProgressValue(int value, string str) {
-            progressBar1.Maximum = maxr;// progressBar1.Value の取る最大値
             if (this.progressBar1.InvokeRequired) {
                 // Invoke runs the update on the bar's owning thread and blocks the worker until it
                 // finishes, so updates from background threads stay in order.
                 this.progressBar1.Invoke((Action)(() => {
+                    progressBar1.Maximum = maxr;// progressBar1.Value の取る最大値
                     this.progressBar1.Value = value;
                     this.lMes.Text = str;
                     // Repaints now instead of waiting for the message loop.
                     this.lMes.Update();
                 }));
             } else {
+                progressBar1.Maximum = maxr;
                 this.progressBar1.Value = value;
                 this.lMes.Text = str;
                 this.lMes.Update();

@@ -29,6 +29,7 @@ namespace ixderia
         /// </summary>
         private void InitializeComponent()
         {
+            components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormAP));
             dataGridView_dt = new System.Windows.Forms.DataGridView();
             name = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -45,6 +46,7 @@ namespace ixderia
             // 
             // dataGridView_dt
             // 
+            dataGridView_dt.AllowUserToAddRows = false;
             dataGridView_dt.AllowUserToResizeRows = false;
             dataGridView_dt.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
             dataGridView_dt.AutoSizeRowsMode = System.Windows.Forms.DataGridViewAutoSizeRowsMode.AllCells;

@@ -34,39 +34,48 @@ namespace ixderia
 
         public string ReturnValue1 { get; set; }
         /// <summary>
-        /// The form starts as a non-top-level, hidden control; ShowDialog from WUtil still shows it
-        /// modally.
+        /// Shown modally by WUtil, so it stays a top-level form.
         /// </summary>
         public FormAP()
         {
 
             InitializeComponent();
-            TopLevel = false;
-            Visible = false;
         }
         /// <summary>
-        /// Rows.Add with a List argument passes the whole list as a single cell value, so at most
-        /// one row is added here, not one row per item.
+        /// One row per item of listlsleo.
         /// </summary>
         public void ddomodeles()
         {
             dataGridView_dt.Rows.Clear();
             if (listlsleo.Count > 0)
             {
-                dataGridView_dt.Rows.Add(listlsleo);
+                foreach (string item in listlsleo) dataGridView_dt.Rows.Add(item);
             }
         }
         /// <summary>
-        /// Commits the current row: it persists it as the paper size, copies it into the Lisp
-        /// helper, and returns it through ReturnValue1. It assumes CurrentRow is not null.
+        /// Commits the current row: it persists it as the setting of the dialog's paramtype (the
+        /// paper size also goes into the Lisp helper), and returns it through ReturnValue1. It
+        /// assumes CurrentRow is not null.
         /// </summary>
         private void woas()
         {
-            // The value is always saved to paper_size, whatever paramtype the dialog was opened
-            // with.
-            Settings.Default.paper_size = dataGridView_dt.CurrentRow.Cells[0].Value.ToString();
+            switch (paramtype)
+            {
+                case "縮尺":
+                    Settings.Default.plot_scale = dataGridView_dt.CurrentRow.Cells[0].Value.ToString();
+                    break;
+                case "SelectLayout":
+                    Settings.Default.SelectLayout = dataGridView_dt.CurrentRow.Cells[0].Value.ToString();
+                    break;
+                case "プロパティ名":
+                    Settings.Default.ssvvss = dataGridView_dt.CurrentRow.Cells[0].Value.ToString();
+                    break;
+                default:
+                    Settings.Default.paper_size = dataGridView_dt.CurrentRow.Cells[0].Value.ToString();
+                    lisp.paper_size = dataGridView_dt.CurrentRow.Cells[0].Value.ToString();
+                    break;
+            }
             Settings.Default.Save();
-            lisp.paper_size = dataGridView_dt.CurrentRow.Cells[0].Value.ToString();
             // Setting DialogResult on a modal form closes it, and ShowDialog returns OK.
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.ReturnValue1 = dataGridView_dt.CurrentRow.Cells[0].Value.ToString();
@@ -124,28 +133,27 @@ namespace ixderia
                     contextMenuStrip1.Visible = true;
                     dataGridView_dt.Columns[0].HeaderText = "選択可従尺";
                     dataGridView_dt.Rows.Clear();
-                    // As in ddomodeles, the list is added as one cell value rather than one row
-                    // per entry.
-                    dataGridView_dt.Rows.Add(listlsleo);
+                    // As in ddomodeles, one row per entry.
+                    foreach (string item in listlsleo) dataGridView_dt.Rows.Add(item);
                     break;
                 case "用紙":
                     Text = paramtype;
                     dataGridView_dt.Columns[0].HeaderText = "用紙サイズ";
                     dataGridView_dt.Rows.Clear();
-                    dataGridView_dt.Rows.Add(listlsleo);
+                    foreach (string item in listlsleo) dataGridView_dt.Rows.Add(item);
                     break;
                 case "SelectLayout":
                     contextMenuStrip1.Visible = true;
                     Text = "選択";
                     dataGridView_dt.Columns[0].HeaderText = "従尺";
                     dataGridView_dt.Rows.Clear();
-                    dataGridView_dt.Rows.Add(listlse);
+                    foreach (string item in listlse) dataGridView_dt.Rows.Add(item);
                     break;
                 case "プロパティ名":
                     Text = paramtype;
                     dataGridView_dt.Columns[0].HeaderText = "選択可プロパティ";
                     dataGridView_dt.Rows.Clear();
-                    dataGridView_dt.Rows.Add(listlse);
+                    foreach (string item in listlse) dataGridView_dt.Rows.Add(item);
                     break;
                 default:
                     break;

@@ -102,15 +102,17 @@ namespace ixderia
         }
         private void btnFile_Click(object sender, EventArgs e)
         {
-            CommonOpenFileDialog dialog = new CommonOpenFileDialog();
-            dialog.InitialDirectory = eFolder.Text;
-            dialog.IsFolderPicker = true;
-
-            if (dialog.ShowDialog() == CommonFileDialogResult.Ok)
+            using (CommonOpenFileDialog dialog = new CommonOpenFileDialog())
             {
-                // The picked folder is saved to folder2.txt only when OK is pressed.
-                eFolder.Text = dialog.FileName;
-                Util.CreateDirM(eFolder.Text);
+                dialog.InitialDirectory = eFolder.Text;
+                dialog.IsFolderPicker = true;
+
+                if (dialog.ShowDialog() == CommonFileDialogResult.Ok)
+                {
+                    // The picked folder is saved to folder2.txt only when OK is pressed.
+                    eFolder.Text = dialog.FileName;
+                    Util.CreateDirM(eFolder.Text);
+                }
             }
         }
 

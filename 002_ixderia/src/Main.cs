@@ -114,8 +114,10 @@ namespace ixderia
                 dims.ap_dds();
                 Util.setCurrentLayer();
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                Util.setCurrentLayer();
+                Util.InfoMsg("error", ex.Message);
             }
         }
 
@@ -129,8 +131,10 @@ namespace ixderia
                 dims.draw_dimension("SDR");
                 Util.setCurrentLayer();
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                Util.setCurrentLayer();
+                Util.InfoMsg("error", ex.Message);
             }
         }
 

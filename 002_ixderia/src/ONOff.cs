@@ -75,17 +75,18 @@ namespace ixderia
                             Entity entity = acTrans.GetObject(objId, OpenMode.ForWrite) as Entity;
                             userSelectedObjects.Add(entity);
                         }
-                    }
-                    List<string> lstobj = new List<string>();
+                        List<string> lstobj = new List<string>();
 
-                    for (int i = 0; i < userSelectedObjects.Count; i++)
-                    {
-                        Entity t = userSelectedObjects[i];
-                        string layerName = t.Layer;
-
-                        if (t != null)
+                        // The layers are read while the transaction keeps the entities open.
+                        for (int i = 0; i < userSelectedObjects.Count; i++)
                         {
-                            pubvar.listleo.Add(t.Layer);
+                            Entity t = userSelectedObjects[i];
+                            string layerName = t.Layer;
+
+                            if (t != null)
+                            {
+                                pubvar.listleo.Add(t.Layer);
+                            }
                         }
                     }
                     // Layer names are deduplicated and sorted. This is the list shown by
@@ -996,16 +997,14 @@ namespace ixderia
             Editor ed = acDoc.Editor;
             try
             {
-                // Restoring goes through SelectAll, so it can only reach entities that the
-                // selection returns. The comparison against layer colors uses the cache from the
-                // last SetColorIndexByLayerName call.
-                PromptSelectionResult prSelectAll = ed.SelectAll();
-                int countittem = prSelectAll.Value.GetObjectIds().Count();
+                // Hidden entities cannot be selected, so restoring walks the current space. The
+                // comparison against layer colors uses the cache from the last
+                // SetColorIndexByLayerName call.
                 using (Transaction acTrans = acCurDb.TransactionManager.StartTransaction())
                 {
-                    foreach (ObjectId entityId in prSelectAll.Value.GetObjectIds())
+                    foreach (ObjectId entityId in (BlockTableRecord)acTrans.GetObject(acCurDb.CurrentSpaceId, OpenMode.ForRead))
                     {
-                        Entity entity = acTrans.GetObject(entityId, OpenMode.ForWrite) as Entity;
+                        Entity entity = acTrans.GetObject(entityId, OpenMode.ForRead) as Entity;
 
                         if (entity != null)
                         {

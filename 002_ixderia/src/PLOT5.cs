@@ -125,7 +125,8 @@ namespace ixderia
         /// </summary>
         public void SetPlotSettingsAndPrint(string plotter_name, Layout layout, double scale, int copy_count = 1)
         {
-
+            // A closed progress form is disposed, so each run shows a new one.
+            form2 = new FmProgress();
             form2.SetProgressValue_title("3.PLOT 중..");
             // The form's maximum equals the number of entries, so each sheet moves the bar one
             // step, for example 3 entries show "1 / 3" to "3 / 3".
@@ -298,9 +299,8 @@ namespace ixderia
 
 
         /// <summary>
-        /// Same per-entry steps as SetPlotSettingsAndPrint but without progress updates; the window
-        /// extents are computed here and never passed to SetPlotWindowArea, so each sheet uses the
-        /// plot type and area copied from the layout.
+        /// Same per-entry steps as SetPlotSettingsAndPrint but without progress updates: each sheet
+        /// plots its own window.
         /// </summary>
         public void SetPlotSettingsAndPrint_single(string plotter_name, Layout layout, double scale, int copy_count = 1)
         {
@@ -349,6 +349,8 @@ namespace ixderia
                         m3d = Matrix3d.Rotation(-view.ViewTwist, view.ViewDirection, view.Target) * m3d;
                         m3d = m3d.Inverse();
                         ext.TransformBy(m3d);
+                        psv.SetPlotType(ps, Autodesk.AutoCAD.DatabaseServices.PlotType.Window);
+                        psv.SetPlotWindowArea(ps, new Extents2d(ext.MinPoint.X, ext.MinPoint.Y, ext.MaxPoint.X, ext.MaxPoint.Y));
                         #endregion
 
                         psv.SetPlotConfigurationName(ps, devname, media_name);

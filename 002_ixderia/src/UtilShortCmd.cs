@@ -241,9 +241,9 @@ namespace ixderia
             Autodesk.AutoCAD.EditorInput.Editor ed = doc_.Editor;
             //
             string returnstring = "";
+            using (doc_.LockDocument())
             using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = bt.TransactionManager.StartTransaction())
             {
-                doc_.LockDocument();
                 Autodesk.AutoCAD.Internal.Utils.SetFocusToDwgView();
                 //
                 PromptEntityOptions peo = new PromptEntityOptions("\n" + prompt);
@@ -301,9 +301,9 @@ namespace ixderia
             Autodesk.AutoCAD.DatabaseServices.Database bt = doc_.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = doc_.Editor;
             //
+            using (doc_.LockDocument())
             using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = bt.TransactionManager.StartTransaction())
             {
-                doc_.LockDocument();
                 Autodesk.AutoCAD.Internal.Utils.SetFocusToDwgView();
                 //
                 PromptIntegerOptions pio = new PromptIntegerOptions(prompt);
@@ -564,94 +564,98 @@ namespace ixderia
                                 lLines.Add(lrr);
                             }
                         }
-                        tr.Commit();
-                    }
-                    // The cap is reset to 1,000,000 for each jj, so only pairs whose gap is
-                    // smaller than that can be joined.
-                    double disMin = 100000;
-                    double dis1, dis2;
-                    dis1 = 0;
-                    dis2 = 0;
-                    int cnt1, cnt2;
-                    cnt1 = -1;
-                    cnt2 = -1;
-                    Point3d frmp = new Point3d(0, 0, 0);
-                    Point3d top = new Point3d(0, 0, 0);
-                    for (int jj = 0; jj < lLines.Count; jj++)
-                    {
-                        disMin = 1000000;
+                        // The lines stay open in tr until they are joined and erased.
+                        // The cap is reset to 1,000,000 for each jj, so only pairs whose gap is
+                        // smaller than that can be joined.
+                        double disMin = 100000;
+                        double dis1, dis2;
+                        dis1 = 0;
+                        dis2 = 0;
+                        int cnt1, cnt2;
                         cnt1 = -1;
                         cnt2 = -1;
-                        // Only lines after jj are tested, so each pair is examined once, with the
-                        // lower index as the main line.
-                        for (int ii = jj + 1; ii < lLines.Count; ii++)
+                        Point3d frmp = new Point3d(0, 0, 0);
+                        Point3d top = new Point3d(0, 0, 0);
+                        for (int jj = 0; jj < lLines.Count; jj++)
                         {
-                            dis1 = Util.GetDistance_Line(lLines[jj], lLines[ii], ref frmp, ref top);
-                            dis2 = Util.GetDistance_Line_Max(lLines[jj], lLines[ii], ref frmp, ref top);
-                            // This is the collinearity test. Two lines lying end to end satisfy
-                            // len1 + gap + len2 ≈ distance between the far ends. For example,
-                            // lines of 10 and 5 with a gap of 2 have far ends 17 apart, so they
-                            // match. The tolerance is 1 drawing unit.
-                            if (Math.Abs((lLines[jj].Length + lLines[ii].Length + dis1) - dis2) < 1)
+                            // A line already taken as a partner is joined once only.
+                            if (lLinesSub.Contains(lLines[jj])) continue;
+                            disMin = 1000000;
+                            cnt1 = -1;
+                            cnt2 = -1;
+                            // Only lines after jj are tested, so each pair is examined once, with the
+                            // lower index as the main line.
+                            for (int ii = jj + 1; ii < lLines.Count; ii++)
                             {
-                                // Among the candidates, the partner with the smallest gap to line
-                                // jj is kept.
-                                if (disMin > dis1)
+                                if (lLinesSub.Contains(lLines[ii])) continue;
+                                dis1 = Util.GetDistance_Line(lLines[jj], lLines[ii], ref frmp, ref top);
+                                dis2 = Util.GetDistance_Line_Max(lLines[jj], lLines[ii], ref frmp, ref top);
+                                // This is the collinearity test. Two lines lying end to end satisfy
+                                // len1 + gap + len2 ≈ distance between the far ends. For example,
+                                // lines of 10 and 5 with a gap of 2 have far ends 17 apart, so they
+                                // match. The tolerance is 1 drawing unit.
+                                if (Math.Abs((lLines[jj].Length + lLines[ii].Length + dis1) - dis2) < 1)
                                 {
-                                    disMin = dis1;
-                                    cnt1 = jj;
-                                    cnt2 = ii;
+                                    // Among the candidates, the partner with the smallest gap to line
+                                    // jj is kept.
+                                    if (disMin > dis1)
+                                    {
+                                        disMin = dis1;
+                                        cnt1 = jj;
+                                        cnt2 = ii;
+                                    }
                                 }
                             }
+                            // When no partner is found, cnt1 and cnt2 stay at -1 and line jj is left
+                            // alone.
+                            if (cnt1 >= 0 && cnt2 >= 0)
+                            {
+                                lLinesMain.Add(lLines[cnt1]);
+                                lLinesSub.Add(lLines[cnt2]);
+                            }
                         }
-                        // When no partner is found, cnt1 and cnt2 stay at -1 and line jj is left
-                        // alone.
-                        if (cnt1 >= 0 && cnt2 >= 0)
-                        {
-                            lLinesMain.Add(lLines[cnt1]);
-                            lLinesSub.Add(lLines[cnt2]);
-                        }
-                    }
-                    Point3d frmp2 = new Point3d(0, 0, 0);
-                    Point3d top2 = new Point3d(0, 0, 0);
-                    for (int jj = 0; jj < lLinesMain.Count; jj++)
-                    {
-                        // This call runs for frmp2 and top2, which receive the far endpoints used
-                        // for the new line. The returned distance is not used.
-                        dis1 = Util.GetDistance_Line_Max(lLinesMain[jj], lLinesSub[jj], ref frmp2, ref top2);
-                        // The new line takes its layer, linetype and colour from the main line.
-                        // ByLayer is passed as -1, and any other colour as its colour index.
-                        if (lLinesMain[jj].Color.IsByLayer)
-                        {
-                            Util.Draw_LineDo(frmp2, top2, lLinesMain[jj].Layer, lLinesMain[jj].Linetype, -1);
-                        }
-                        else
-                        {
-                            Util.Draw_LineDo(frmp2, top2, lLinesMain[jj].Layer, lLinesMain[jj].Linetype, lLinesMain[jj].Color.ColorIndex);
-                        }
-                    }
-                    //
-                    using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = bt.TransactionManager.StartTransaction())
-                    {
+                        Point3d frmp2 = new Point3d(0, 0, 0);
+                        Point3d top2 = new Point3d(0, 0, 0);
                         for (int jj = 0; jj < lLinesMain.Count; jj++)
                         {
-                            Entity en = lLinesMain[jj];
-                            Entity entfor2nd = tr_.GetObject(en.ObjectId, OpenMode.ForWrite) as Entity;
-                            if (entfor2nd != null)
+                            // This call runs for frmp2 and top2, which receive the far endpoints used
+                            // for the new line. The returned distance is not used.
+                            dis1 = Util.GetDistance_Line_Max(lLinesMain[jj], lLinesSub[jj], ref frmp2, ref top2);
+                            // The new line takes its layer, linetype and colour from the main line.
+                            // ByLayer is passed as -1, and any other colour as its colour index.
+                            if (lLinesMain[jj].Color.IsByLayer)
                             {
-                                entfor2nd.Erase();
+                                Util.Draw_LineDo(frmp2, top2, lLinesMain[jj].Layer, lLinesMain[jj].Linetype, -1);
+                            }
+                            else
+                            {
+                                Util.Draw_LineDo(frmp2, top2, lLinesMain[jj].Layer, lLinesMain[jj].Linetype, lLinesMain[jj].Color.ColorIndex);
                             }
                         }
-                        for (int jj = 0; jj < lLinesSub.Count; jj++)
+                        //
+                        using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = bt.TransactionManager.StartTransaction())
                         {
-                            Entity en = lLinesSub[jj];
-                            Entity entfor2nd = tr_.GetObject(en.ObjectId, OpenMode.ForWrite) as Entity;
-                            if (entfor2nd != null)
+                            for (int jj = 0; jj < lLinesMain.Count; jj++)
                             {
-                                entfor2nd.Erase();
+                                Entity en = lLinesMain[jj];
+                                Entity entfor2nd = tr_.GetObject(en.ObjectId, OpenMode.ForWrite) as Entity;
+                                if (entfor2nd != null)
+                                {
+                                    entfor2nd.Erase();
+                                }
                             }
+                            for (int jj = 0; jj < lLinesSub.Count; jj++)
+                            {
+                                Entity en = lLinesSub[jj];
+                                Entity entfor2nd = tr_.GetObject(en.ObjectId, OpenMode.ForWrite) as Entity;
+                                if (entfor2nd != null)
+                                {
+                                    entfor2nd.Erase();
+                                }
+                            }
+                            tr_.Commit();
                         }
-                        tr_.Commit();
+                        tr.Commit();
                     }
                     ed.Regen();
                     //
@@ -1137,8 +1141,8 @@ namespace ixderia
             string commandstr = "";
             string justify = "MiddleLeft";
             // Text justification is changed through the JUSTIFYTEXT command rather than per
-            // entity.
-            commandstr = "(command \"-JUSTIFYTEXT\" \"" + justify + "\")(princ) ";
+            // entity: "P" takes the selection just made and "" ends object selection.
+            commandstr = "(command \"-JUSTIFYTEXT\" \"P\" \"\" \"" + justify + "\")(princ) ";
             doc_.SendStringToExecute(commandstr, false, false, false);
         }
         public void proc_t21(string T1)
@@ -1493,10 +1497,10 @@ namespace ixderia
                             {
                                 Autodesk.AutoCAD.DatabaseServices.DBText txt1 = (Autodesk.AutoCAD.DatabaseServices.DBText)tr.GetObject(__id, OpenMode.ForWrite);
                                 string str_new = Regex.Replace(txt1.TextString, "[^,.0-9]", "");
-                                if (str_new.Length > 0 && Convert.ToDouble(str_new) != 0)
+                                if (str_new.Length > 0 && Util.ConvDou(str_new) != 0)
                                 {
                                     // For example, "33.06" becomes "10.00" with 2 decimals.
-                                    double per = Convert.ToDouble(str_new) / 3.305785;
+                                    double per = Util.ConvDou(str_new) / 3.305785;
                                     string str_calc = string.Format("{0:F" + sosu.ToString() + "}", per);
                                     // All characters other than the number are dropped, so a unit
                                     // suffix in the text is lost.

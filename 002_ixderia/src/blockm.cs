@@ -117,9 +117,9 @@ namespace ixderia
             {
                 int nCount = res.Value.GetObjectIds().Count();
                 
+                using (acDoc.LockDocument())
                 using (Transaction acTrans = acCurDb.TransactionManager.StartTransaction())
                 {
-                    acDoc.LockDocument();
                     // 포인트를 구함!.
                     foreach (ObjectId id in res.Value.GetObjectIds())
                     {
@@ -368,9 +368,9 @@ namespace ixderia
             if (res.Status == PromptStatus.OK)
             {
                 int nCount = res.Value.GetObjectIds().Count();
+                using (acDoc.LockDocument())
                 using (Transaction acTrans = acCurDb.TransactionManager.StartTransaction())
                 {
-                    acDoc.LockDocument();
                     // 포인트를 구함!.
                     foreach (ObjectId id in res.Value.GetObjectIds())
                     {
@@ -460,7 +460,7 @@ namespace ixderia
                             foreach (ObjectId id in res2.Value.GetObjectIds())
                             {
 
-                                Entity tr = acTrans.GetObject(id, OpenMode.ForWrite) as Entity;
+                                Entity tr = acTrans.GetObject(id, OpenMode.ForRead) as Entity;
                                 if (tr != null)
                                 {
                                     tr.UpgradeOpen();

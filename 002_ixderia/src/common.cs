@@ -73,9 +73,9 @@ namespace ixderia
                 {
                     int nLen = psr.Value.GetObjectIds().Count();
 
+                    using (doc.LockDocument())
                     using (Transaction t = db.TransactionManager.StartTransaction())
                     {
-                        doc.LockDocument();
                         foreach (ObjectId id in psr.Value.GetObjectIds())
                         {
 
@@ -91,7 +91,7 @@ namespace ixderia
                             {
                                 // MText.Text gives the contents without formatting codes, unlike
                                 // the raw contents string.
-                                MText mTxt = (MText)t.GetObject(id, OpenMode.ForWrite);
+                                MText mTxt = (MText)t.GetObject(id, OpenMode.ForRead);
 
                                 retList.Add(mTxt.Text.ToString() );
 
@@ -151,7 +151,9 @@ namespace ixderia
                 ppr = ed.GetCorner(pco);
                 if (ppr.Status != PromptStatus.OK)
                     return retList;
-                ptEnd = ppr.Value;
+                // The corners are put in lower-left, upper-right order, as in the other mode.
+                ptEnd = new Point3d(Math.Max(ptStart.X, ppr.Value.X), Math.Max(ptStart.Y, ppr.Value.Y), 0);
+                ptStart = new Point3d(Math.Min(ptStart.X, ppr.Value.X), Math.Min(ptStart.Y, ppr.Value.Y), 0);
             }
             else
             {
@@ -230,9 +232,9 @@ namespace ixderia
                 {
                     int nLen = psr.Value.GetObjectIds().Count();
 
+                    using (doc.LockDocument())
                     using (Transaction t = db.TransactionManager.StartTransaction())
                     {
-                        doc.LockDocument();
 
                         foreach (ObjectId id in psr.Value.GetObjectIds())
                         {
@@ -255,7 +257,7 @@ namespace ixderia
                             }
                             else
                             {
-                                MText mTxt = (MText)t.GetObject(id, OpenMode.ForWrite);
+                                MText mTxt = (MText)t.GetObject(id, OpenMode.ForRead);
 
                                 retList.Add(mTxt.Text.ToString());
                                 ed.WriteMessage("\nText = {0} ({1})", mTxt.Text, mTxt.Location);
@@ -316,9 +318,9 @@ namespace ixderia
                 {
                     int nLen = psr.Value.GetObjectIds().Count();
 
+                    using (doc.LockDocument())
                     using (Transaction t = db.TransactionManager.StartTransaction())
                     {
-                        doc.LockDocument();
 
                         foreach (ObjectId id in psr.Value.GetObjectIds())
                         {

@@ -52,32 +52,38 @@ namespace ixderia
 
         public dbconn(String ConnStr_)
         {
+            // An empty string keeps the default database.
+            if (ConnStr_.Length > 0) ConnStr = ConnStr_;
         }
         
 
         public DataSet select_Data(string SQL, int index)
         {
 
-            conn = new OleDbConnection(ConnStr);
-            conn.Open();
+            using (conn = new OleDbConnection(ConnStr))
+            {
+                conn.Open();
 
-            DataSet DS = new DataSet();
-            OleDbDataAdapter adt = new OleDbDataAdapter(SQL, conn);
-            adt.Fill(DS);
-            conn.Close();
+                DataSet DS = new DataSet();
+                OleDbDataAdapter adt = new OleDbDataAdapter(SQL, conn);
+                adt.Fill(DS);
+                conn.Close();
 
-            return DS;
+                return DS;
+            }
         }
 
         public void EXCUTE_SQL(string SQL)
         {
-                conn = new OleDbConnection(ConnStr);
-                conn.Open();
+                using (conn = new OleDbConnection(ConnStr))
+                {
+                    conn.Open();
 
-                OleDbCommand cmd = new OleDbCommand(SQL, conn);
+                    OleDbCommand cmd = new OleDbCommand(SQL, conn);
 
-                cmd.ExecuteNonQuery();
-                conn.Close();
+                    cmd.ExecuteNonQuery();
+                    conn.Close();
+                }
              
             
         }
@@ -86,46 +92,50 @@ namespace ixderia
         {
             //  PROJECT_CD; CD; PARTCODE; COLOR; LAYER ; MINX;MINY;MAXX;MAXY;CENTERX;CENTERY;CNT; WIDTH;HEIGHT
             //   0             1       2     3       4     5     6    7      8          9      10  11  12      13
-            conn = new OleDbConnection(ConnStr);
-            conn.Open();
-            string[] strtmp = strtmp1.Split(';');
+            using (conn = new OleDbConnection(ConnStr))
+            {
+                conn.Open();
+                string[] strtmp = strtmp1.Split(';');
 
-            OleDbCommand cmd = new OleDbCommand(@" Insert InTo TBL_ENTITY  (PROJECT_CD, CODE, PARTCODE, COLOR, LAYER , MINX,MINY,MAXX,MAXY,CENTERX,CENTERY,CNT,WIDTH,HEIGHT)  VALUES  ( @PROJECT_CD, @CODE, @PARTCODE, @COLOR, @LAYER, @MINX, @MINY, @MAXX, @MAXY, @CENTERX, @CENTERY, @CNT, @WIDTH, @HEIGHT)", conn);
-            cmd.Parameters.AddWithValue("@PROJECT_CD", strtmp[0]);
-            cmd.Parameters.AddWithValue("@CODE",       strtmp[1]);
-            cmd.Parameters.AddWithValue("@PARTCODE",   strtmp[2]);
-            cmd.Parameters.AddWithValue("@COLOR"   ,   strtmp[3]);
-            cmd.Parameters.AddWithValue("@LAYER"   ,   strtmp[4]);
-            cmd.Parameters.AddWithValue("@MINX"    ,   strtmp[5]);
-            cmd.Parameters.AddWithValue("@MINY"    ,   strtmp[6]);
-            cmd.Parameters.AddWithValue("@MAXX"    ,   strtmp[7]);
-            cmd.Parameters.AddWithValue("@MAXY"    ,   strtmp[8]);
-            cmd.Parameters.AddWithValue("@CENTERX" ,   strtmp[9]);
-            cmd.Parameters.AddWithValue("@CENTERY" ,   strtmp[10]);
-            cmd.Parameters.AddWithValue("@CNT"     ,   strtmp[11]);
-            cmd.Parameters.AddWithValue("@WIDTH"   ,   strtmp[12]);
-            cmd.Parameters.AddWithValue("@HEIGHT"  ,   strtmp[13]);
-            cmd.ExecuteNonQuery();
-            conn.Close();
+                OleDbCommand cmd = new OleDbCommand(@" Insert InTo TBL_ENTITY  (PROJECT_CD, CODE, PARTCODE, COLOR, LAYER , MINX,MINY,MAXX,MAXY,CENTERX,CENTERY,CNT,WIDTH,HEIGHT)  VALUES  ( @PROJECT_CD, @CODE, @PARTCODE, @COLOR, @LAYER, @MINX, @MINY, @MAXX, @MAXY, @CENTERX, @CENTERY, @CNT, @WIDTH, @HEIGHT)", conn);
+                cmd.Parameters.AddWithValue("@PROJECT_CD", strtmp[0]);
+                cmd.Parameters.AddWithValue("@CODE",       strtmp[1]);
+                cmd.Parameters.AddWithValue("@PARTCODE",   strtmp[2]);
+                cmd.Parameters.AddWithValue("@COLOR"   ,   strtmp[3]);
+                cmd.Parameters.AddWithValue("@LAYER"   ,   strtmp[4]);
+                cmd.Parameters.AddWithValue("@MINX"    ,   strtmp[5]);
+                cmd.Parameters.AddWithValue("@MINY"    ,   strtmp[6]);
+                cmd.Parameters.AddWithValue("@MAXX"    ,   strtmp[7]);
+                cmd.Parameters.AddWithValue("@MAXY"    ,   strtmp[8]);
+                cmd.Parameters.AddWithValue("@CENTERX" ,   strtmp[9]);
+                cmd.Parameters.AddWithValue("@CENTERY" ,   strtmp[10]);
+                cmd.Parameters.AddWithValue("@CNT"     ,   strtmp[11]);
+                cmd.Parameters.AddWithValue("@WIDTH"   ,   strtmp[12]);
+                cmd.Parameters.AddWithValue("@HEIGHT"  ,   strtmp[13]);
+                cmd.ExecuteNonQuery();
+                conn.Close();
+            }
         }
 
         public void Insert_TBL_ENTITY_simple(string strtmp1)
         {
             //  PROJECT_CD; CD; PARTCODE; COLOR; WIDTH; HEIGHT;
             //   0             1       2     3       4     5     
-            conn = new OleDbConnection(ConnStr);
-            conn.Open();
-            string[] strtmp = strtmp1.Split(';');
+            using (conn = new OleDbConnection(ConnStr))
+            {
+                conn.Open();
+                string[] strtmp = strtmp1.Split(';');
 
-            OleDbCommand cmd = new OleDbCommand(@" Insert InTo TBL_ENTITY  (PROJECT_CD,CODE, PARTCODE, COLOR,WIDTH,HEIGHT)  VALUES  ( @PROJECT_CD, @CODE, @PARTCODE, @COLOR, @WIDTH, @HEIGHT)", conn);
-            cmd.Parameters.AddWithValue("@PROJECT_CD", strtmp[0]);
-            cmd.Parameters.AddWithValue("@CODE",       strtmp[1]);
-            cmd.Parameters.AddWithValue("@PARTCODE",   strtmp[2]);
-            cmd.Parameters.AddWithValue("@COLOR"   ,   strtmp[3]);
-            cmd.Parameters.AddWithValue("@WIDTH"   ,   strtmp[4]);
-            cmd.Parameters.AddWithValue("@HEIGHT"  ,   strtmp[5]);
-            cmd.ExecuteNonQuery();
-            conn.Close();
+                OleDbCommand cmd = new OleDbCommand(@" Insert InTo TBL_ENTITY  (PROJECT_CD,CODE, PARTCODE, COLOR,WIDTH,HEIGHT)  VALUES  ( @PROJECT_CD, @CODE, @PARTCODE, @COLOR, @WIDTH, @HEIGHT)", conn);
+                cmd.Parameters.AddWithValue("@PROJECT_CD", strtmp[0]);
+                cmd.Parameters.AddWithValue("@CODE",       strtmp[1]);
+                cmd.Parameters.AddWithValue("@PARTCODE",   strtmp[2]);
+                cmd.Parameters.AddWithValue("@COLOR"   ,   strtmp[3]);
+                cmd.Parameters.AddWithValue("@WIDTH"   ,   strtmp[4]);
+                cmd.Parameters.AddWithValue("@HEIGHT"  ,   strtmp[5]);
+                cmd.ExecuteNonQuery();
+                conn.Close();
+            }
         }
 
         public int ExistsTBL_ENTITY(string PROJECT_CD)
@@ -148,44 +158,48 @@ namespace ixderia
             //  PROJECT_CD; CD; PARTCODE; COLOR; LAYER ; MINX; MINY; MAXX; MAXY; CENTERX; CENTERY; CNT; WIDTH; HEIGHT
             try
             {
-                conn = new OleDbConnection(ConnStr);
-                conn.Open();
-                string[] strtmp = strtmp1.Split(';');
+                using (conn = new OleDbConnection(ConnStr))
+                {
+                    conn.Open();
+                    string[] strtmp = strtmp1.Split(';');
 
-                OleDbCommand cmd = new OleDbCommand(@" UPDATE  TBL_ENTITY SET "+
-                                                      "   CODE = @CODE " +
-                                                      " , PARTCODE = @PARTCODE " +
-                                                      " , COLOR = @COLOR " +
-                                                      " , LAYER = @LAYER " +
-                                                      " , MINX = @MINX " +
-                                                      " , MAXX = @MAXX " +
-                                                      " , MINY = @MINY " +
-                                                      " , MAXY = @MAXY " +
-                                                      " , CENTERX = @CENTERX " +
-                                                      " , CENTERY = @CENTERY " +
-                                                      " , CNT = @CNT " +
-                                                      " , WIDTH = @WIDTH " +
-                                                      " , HEIGHT = @HEIGHT " +
-                                                      " WHERE PROJECT_CD = @PROJECT_CD ",
-                                                        conn);
+                    OleDbCommand cmd = new OleDbCommand(@" UPDATE  TBL_ENTITY SET "+
+                                                          "   CODE = @CODE " +
+                                                          " , PARTCODE = @PARTCODE " +
+                                                          " , COLOR = @COLOR " +
+                                                          " , LAYER = @LAYER " +
+                                                          " , MINX = @MINX " +
+                                                          " , MAXX = @MAXX " +
+                                                          " , MINY = @MINY " +
+                                                          " , MAXY = @MAXY " +
+                                                          " , CENTERX = @CENTERX " +
+                                                          " , CENTERY = @CENTERY " +
+                                                          " , CNT = @CNT " +
+                                                          " , WIDTH = @WIDTH " +
+                                                          " , HEIGHT = @HEIGHT " +
+                                                          " WHERE PROJECT_CD = @PROJECT_CD ",
+                                                            conn);
 
-                cmd.Parameters.AddWithValue("@CODE",      strtmp[1]);
-                cmd.Parameters.AddWithValue("@PARTCODE",  strtmp[2]);
-                cmd.Parameters.AddWithValue("@COLOR"   ,  strtmp[3]);
-                cmd.Parameters.AddWithValue("@LAYER"   ,  strtmp[4]);
-                cmd.Parameters.AddWithValue("@MINX"    ,  strtmp[5]);
-                cmd.Parameters.AddWithValue("@MAXX"    ,  strtmp[6]);
-                cmd.Parameters.AddWithValue("@MINY"    ,  strtmp[7]);
-                cmd.Parameters.AddWithValue("@MAXY"    ,  strtmp[8]);
-                cmd.Parameters.AddWithValue("@CENTERX" ,  strtmp[9]);
-                cmd.Parameters.AddWithValue("@CENTERY" ,  strtmp[10]);
-                cmd.Parameters.AddWithValue("@CNT"     ,  strtmp[11]);
-                cmd.Parameters.AddWithValue("@WIDTH"   ,  strtmp[12]);
-                cmd.Parameters.AddWithValue("@HEIGHT"  ,  strtmp[13]);
-                cmd.Parameters.AddWithValue("@PROJECT_CD", strtmp[0]);
+                    cmd.Parameters.AddWithValue("@CODE",      strtmp[1]);
+                    cmd.Parameters.AddWithValue("@PARTCODE",  strtmp[2]);
+                    cmd.Parameters.AddWithValue("@COLOR"   ,  strtmp[3]);
+                    cmd.Parameters.AddWithValue("@LAYER"   ,  strtmp[4]);
+                    cmd.Parameters.AddWithValue("@MINX"    ,  strtmp[5]);
+                    // OleDb fills the parameters in the order of the SQL text (MINX, MAXX, MINY, MAXY);
+                    // the record keeps MINX, MINY, MAXX, MAXY at 5-8, as the insert has it.
+                    cmd.Parameters.AddWithValue("@MAXX"    ,  strtmp[7]);
+                    cmd.Parameters.AddWithValue("@MINY"    ,  strtmp[6]);
+                    cmd.Parameters.AddWithValue("@MAXY"    ,  strtmp[8]);
+                    cmd.Parameters.AddWithValue("@CENTERX" ,  strtmp[9]);
+                    cmd.Parameters.AddWithValue("@CENTERY" ,  strtmp[10]);
+                    cmd.Parameters.AddWithValue("@CNT"     ,  strtmp[11]);
+                    cmd.Parameters.AddWithValue("@WIDTH"   ,  strtmp[12]);
+                    cmd.Parameters.AddWithValue("@HEIGHT"  ,  strtmp[13]);
+                    cmd.Parameters.AddWithValue("@PROJECT_CD", strtmp[0]);
                 
-                cmd.ExecuteNonQuery();
-                conn.Close();
+                    cmd.ExecuteNonQuery();
+                    conn.Close();
+                }
             }
             catch(Exception ex)
             {
@@ -197,28 +211,30 @@ namespace ixderia
             //  PROJECT_CD; CD; PARTCODE; COLOR; WIDTH; HEIGHT; 
             try
             {
-                conn = new OleDbConnection(ConnStr);
-                conn.Open();
-                string[] strtmp = strtmp1.Split(';');
+                using (conn = new OleDbConnection(ConnStr))
+                {
+                    conn.Open();
+                    string[] strtmp = strtmp1.Split(';');
 
-                OleDbCommand cmd = new OleDbCommand(@" UPDATE  TBL_ENTITY SET " +
-                                                      "   CODE = @CODE " +
-                                                      " , PARTCODE = @PARTCODE " +
-                                                      " , COLOR = @COLOR " +
-                                                      " , WIDTH = @WIDTH " +
-                                                      " , HEIGHT = @HEIGHT " +
-                                                      " WHERE PROJECT_CD = @PROJECT_CD ",
-                                                        conn);
+                    OleDbCommand cmd = new OleDbCommand(@" UPDATE  TBL_ENTITY SET " +
+                                                          "   CODE = @CODE " +
+                                                          " , PARTCODE = @PARTCODE " +
+                                                          " , COLOR = @COLOR " +
+                                                          " , WIDTH = @WIDTH " +
+                                                          " , HEIGHT = @HEIGHT " +
+                                                          " WHERE PROJECT_CD = @PROJECT_CD ",
+                                                            conn);
 
-                cmd.Parameters.AddWithValue("@CODE",      strtmp[1]);
-                cmd.Parameters.AddWithValue("@PARTCODE",  strtmp[2]);
-                cmd.Parameters.AddWithValue("@COLOR"   ,  strtmp[3]);
-                cmd.Parameters.AddWithValue("@WIDTH"   ,  strtmp[4]);
-                cmd.Parameters.AddWithValue("@HEIGHT"  ,  strtmp[5]);
-                cmd.Parameters.AddWithValue("@PROJECT_CD", strtmp[0]);
+                    cmd.Parameters.AddWithValue("@CODE",      strtmp[1]);
+                    cmd.Parameters.AddWithValue("@PARTCODE",  strtmp[2]);
+                    cmd.Parameters.AddWithValue("@COLOR"   ,  strtmp[3]);
+                    cmd.Parameters.AddWithValue("@WIDTH"   ,  strtmp[4]);
+                    cmd.Parameters.AddWithValue("@HEIGHT"  ,  strtmp[5]);
+                    cmd.Parameters.AddWithValue("@PROJECT_CD", strtmp[0]);
 
-                cmd.ExecuteNonQuery();
-                conn.Close();
+                    cmd.ExecuteNonQuery();
+                    conn.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -231,22 +247,24 @@ namespace ixderia
             //PROJECT_CD;CODE; OBJECT_CD;  ENTITY_CD; LAYER; LINE_TYPE; LINE_SCALE; STARTX; STARTY; STARTZ; ENDX; ENDY; ENDZ; CENTERX; CENTERY; CENTERZ; RADIOUS; STARTANGLE; ENDANGLE; LENGTH; AREA; NORMALX; NORMALY; NORMALZ 
 
             ////  0        1         2         3     4     5       6        7      8       9       10    11   12   13       14      15       16        17         18       19      20     21      22        23
-            conn = new OleDbConnection(ConnStr);
-            conn.Open();
-            string[] strtmp = strtmp1.Split(';');
-
-            string[] cols = { "PROJECT_CD", "CODE", "OBJECT_CD", "ENTITY_CD", "LAYER", "LINE_TYPE", "LINE_SCALE", "STARTX", "STARTY", "STARTZ", "ENDX", "ENDY", "ENDZ", "CENTERX", "CENTERY", "CENTERZ", "RADIOUS", "STARTANGLE", "ENDANGLE", "LENGTH", "AREA", "NORMALX", "NORMALY", "NORMALZ" };
-
-            OleDbCommand cmd = new OleDbCommand(@" Insert InTo TBL_ENTITY_SUB  " +
-                "(PROJECT_CD,CODE, OBJECT_CD,  ENTITY_CD, LAYER, LINE_TYPE, LINE_SCALE, STARTX, STARTY, STARTZ, ENDX, ENDY, ENDZ, CENTERX, CENTERY, CENTERZ, RADIOUS, STARTANGLE, ENDANGLE, LENGTH, AREA, NORMALX, NORMALY, NORMALZ) " +
-                @" VALUES  ( @" + string.Join(", @", cols) +
-                   ")", conn);
-            for (int i = 0; i < cols.Length; i++)
+            using (conn = new OleDbConnection(ConnStr))
             {
-                cmd.Parameters.AddWithValue("@" + cols[i], strtmp[i]);
+                conn.Open();
+                string[] strtmp = strtmp1.Split(';');
+
+                string[] cols = { "PROJECT_CD", "CODE", "OBJECT_CD", "ENTITY_CD", "LAYER", "LINE_TYPE", "LINE_SCALE", "STARTX", "STARTY", "STARTZ", "ENDX", "ENDY", "ENDZ", "CENTERX", "CENTERY", "CENTERZ", "RADIOUS", "STARTANGLE", "ENDANGLE", "LENGTH", "AREA", "NORMALX", "NORMALY", "NORMALZ" };
+
+                OleDbCommand cmd = new OleDbCommand(@" Insert InTo TBL_ENTITY_SUB  " +
+                    "(PROJECT_CD,CODE, OBJECT_CD,  ENTITY_CD, LAYER, LINE_TYPE, LINE_SCALE, STARTX, STARTY, STARTZ, ENDX, ENDY, ENDZ, CENTERX, CENTERY, CENTERZ, RADIOUS, STARTANGLE, ENDANGLE, LENGTH, AREA, NORMALX, NORMALY, NORMALZ) " +
+                    @" VALUES  ( @" + string.Join(", @", cols) +
+                       ")", conn);
+                for (int i = 0; i < cols.Length; i++)
+                {
+                    cmd.Parameters.AddWithValue("@" + cols[i], strtmp[i]);
+                }
+                cmd.ExecuteNonQuery();
+                conn.Close();
             }
-            cmd.ExecuteNonQuery();
-            conn.Close();
         }
 
     }

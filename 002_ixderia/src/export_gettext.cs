@@ -120,11 +120,11 @@ namespace ixderia
                 if (res.Status == Autodesk.AutoCAD.EditorInput.PromptStatus.OK)
                 {
                     int length = res.Value.GetObjectIds().Count();
+                    // The document stays locked for the transaction because MTEXT is opened for
+                    // write below.
+                    using (adoc.LockDocument())
                     using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = adb.TransactionManager.StartTransaction())
                     {
-                        // The document is locked inside the transaction because MTEXT is opened
-                        // for write below.
-                        adoc.LockDocument();
                         foreach (Autodesk.AutoCAD.DatabaseServices.ObjectId objid in res.Value.GetObjectIds())
                         {
                             // The filter allows only TEXT and MTEXT, so anything that is not TEXT
@@ -186,14 +186,13 @@ namespace ixderia
             string result = "";
             if (rlist2.Count > 0)
             {
-                // Duplicate rounded positions are removed before ordering, so each position is
-                // emitted once.
-                ptsTextPos = ptsTextPos.Distinct().ToList();
+                // Duplicate rounded positions are skipped in the ordering, so each position is
+                // emitted once; ptsTextPos itself keeps its order, which rlist2 shares.
                 int count = 0;
-                foreach (Autodesk.AutoCAD.Geometry.Point3d ptctt in ptsTextPos.OrderByDescending(p => p.Y).ThenBy(p => p.X))
+                foreach (Autodesk.AutoCAD.Geometry.Point3d ptctt in ptsTextPos.Distinct().OrderByDescending(p => p.Y).ThenBy(p => p.X))
                 {
-                    // Finds a position's index by exact match in the current ptsTextPos, and uses
-                    // that index into rlist2.
+                    // Finds a position's first index by exact match in ptsTextPos, and uses that
+                    // index into rlist2.
                     int indexps = get_arrayindex(ptctt.X, ptctt.Y);
                     rlist.Add(rlist2[indexps]);
                     count++;
@@ -214,9 +213,8 @@ namespace ixderia
             string result = "";
             if (rlist2.Count > 0)
             {
-                ptsTextPos = ptsTextPos.Distinct().ToList();
                 int count = 0;
-                foreach (Autodesk.AutoCAD.Geometry.Point3d ptctt in ptsTextPos.OrderBy(p => p.X))
+                foreach (Autodesk.AutoCAD.Geometry.Point3d ptctt in ptsTextPos.Distinct().OrderBy(p => p.X))
                 {
                     int indexps = get_arrayindex(ptctt.X, ptctt.Y);
                     rlist.Add(rlist2[indexps]);
@@ -238,9 +236,8 @@ namespace ixderia
             string result = "";
             if (rlist2.Count > 0)
             {
-                ptsTextPos = ptsTextPos.Distinct().ToList();
                 int count = 0;
-                foreach (Autodesk.AutoCAD.Geometry.Point3d ptctt in ptsTextPos.OrderByDescending(p => p.X).ThenBy(p => p.Y))
+                foreach (Autodesk.AutoCAD.Geometry.Point3d ptctt in ptsTextPos.Distinct().OrderByDescending(p => p.X).ThenBy(p => p.Y))
                 {
                     int indexps = get_arrayindex(ptctt.X, ptctt.Y);
                     rlist.Add(rlist2[indexps]);
@@ -263,9 +260,8 @@ namespace ixderia
             string result = "";
             if (rlist2.Count > 0)
             {
-                ptsTextPos = ptsTextPos.Distinct().ToList();
                 int count = 0;
-                foreach (Autodesk.AutoCAD.Geometry.Point3d ptctt in ptsTextPos.OrderByDescending(p => p.Y))
+                foreach (Autodesk.AutoCAD.Geometry.Point3d ptctt in ptsTextPos.Distinct().OrderByDescending(p => p.Y))
                 {
                     int indexps = get_arrayindex(ptctt.X, ptctt.Y);
                     rlist.Add(rlist2[indexps]);
@@ -331,9 +327,9 @@ namespace ixderia
             List<string> textidarr = new List<string>(); textidarr.Clear();
             if (res.Status == Autodesk.AutoCAD.EditorInput.PromptStatus.OK )
             {
+                using (this.doc.LockDocument())
                 using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = this.db.TransactionManager.StartTransaction())
                 {
-                    this.doc.LockDocument();
                     foreach (Autodesk.AutoCAD.DatabaseServices.ObjectId objid in res.Value.GetObjectIds())
                     {
                         if (objid.ObjectClass.DxfName == "TEXT")
@@ -428,9 +424,9 @@ namespace ixderia
                 {
                     int length = res.Value.GetObjectIds().Count();
 
+                    using (this.doc.LockDocument())
                     using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = this.db.TransactionManager.StartTransaction())
                     {
-                        this.doc.LockDocument();
                         foreach (Autodesk.AutoCAD.DatabaseServices.ObjectId objId in res.Value.GetObjectIds())
                         {                        
                             // Open the selected object for write
@@ -571,10 +567,10 @@ namespace ixderia
                 {
                     int length = res.Value.GetObjectIds().Count();
 
+                    using (this.doc.LockDocument())
                     using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = this.db.TransactionManager.StartTransaction())
                     {
                         Autodesk.AutoCAD.DatabaseServices.Polyline  layerinfo = null;
-                        this.doc.LockDocument();
                         foreach (Autodesk.AutoCAD.DatabaseServices.ObjectId objId in res.Value.GetObjectIds())
                         {
                             bool blchk = false;

@@ -17,8 +17,7 @@ namespace ixderia.List
         public int okcnt = 0;
         public int maxcnt = 0;
         /// <summary>
-        /// Always returns false, even on success. Errors are shown in a message box rather than
-        /// thrown.
+        /// True when the variable was set. Errors are shown in a message box rather than thrown.
         /// </summary>
         public bool SetVariabe_CAD(string nm, Int16 cnt)
         {
@@ -26,6 +25,7 @@ namespace ixderia.List
             try
             {
                 Application.SetSystemVariable(nm, cnt);
+                ret = true;
             }
             catch (Exception ex)
             {
@@ -112,11 +112,11 @@ namespace ixderia.List
                 //PDFの場合は"Y"になるので
                 string acsmi = "Y";
                 string acsmn = "N";
-                // These field writes persist after the call, so later scripts from this instance
-                // also send "N" for these answers.
-                Hide_paperspace = "N";
-                Scale_lineweights = "N";
-                Save_changes = "N";
+                // The layout script answers "N" here; the fields keep their own answers for the
+                // next script.
+                string Hide_paperspace2 = "N";
+                string Scale_lineweights2 = "N";
+                string Save_changes2 = "N";
                 string LISPScriptText2 = "(setvar \"LTSCALE\" " + lt_scale_ + ")(setvar \"CMDECHO\" 0)(command \"-PLOT\" ";
                 LISPScriptText2 += "\"" + Detailed_plot + "\" ";
                 LISPScriptText2 += "\"" + layout_name + "\" ";
@@ -133,17 +133,16 @@ namespace ixderia.List
                 LISPScriptText2 += "\"" + plot_styles + "\" ";
                 LISPScriptText2 += "\"" + plot_style_name_ + "\" ";
                 LISPScriptText2 += "\"" + acsmi + "\" ";
-                LISPScriptText2 += "\"" + Scale_lineweights + "\" ";
+                LISPScriptText2 += "\"" + Scale_lineweights2 + "\" ";
                 LISPScriptText2 += "\"" + acsmn + "\" ";
-                LISPScriptText2 += "\"" + Hide_paperspace + "\" ";
+                LISPScriptText2 += "\"" + Hide_paperspace2 + "\" ";
                 LISPScriptText2 += "\"" + tmpFile + "\" ";
-                LISPScriptText2 += "\"" + Save_changes + "\" ";
+                LISPScriptText2 += "\"" + Save_changes2 + "\" ";
                 LISPScriptText2 += "\"" + Proceed_with_plot + "\"";
                 LISPScriptText2 += ")(setvar \"CMDECHO\" " + CMDECHO.ToString() + ")(princ) ";
-                // Layouts whose name contains "Model" get the shorter answer list. Any other
-                // layout gets LISPScriptText2, which carries two extra answers. The match is
-                // case-sensitive, so the default value "model" takes the second path.
-                if (layout_name.Contains("Model"))
+                // Layouts whose name contains "Model", in any case, get the shorter answer list.
+                // Any other layout gets LISPScriptText2, which carries two extra answers.
+                if (layout_name.IndexOf("Model", StringComparison.OrdinalIgnoreCase) >= 0)
                 {
                     // SendStringToExecute only queues the script and returns before it runs. The
                     // delay that follows does not wait for the plot to finish.
@@ -161,8 +160,7 @@ namespace ixderia.List
             }
         }
         /// <summary>
-        /// Uses the orientation field, not a parameter. The script never restores CMDECHO, which is
-        /// left at 0.
+        /// Uses the orientation field, not a parameter. The script restores CMDECHO at its end.
         /// </summary>
         public bool OpenPDF_do2(string strFileNameNew, string plot_area_point1_, string plot_area_point2_, string lt_scale_, string plot_scale_, string device_name_, string paper_size_, string plot_style_name_)
         {
@@ -195,7 +193,7 @@ namespace ixderia.List
                 LISPScriptText += "\"" + Save_changes + "\" ";
                 LISPScriptText += "\"" + Proceed_with_plot + "\"";
                 // Returns true once the script is queued, not when plotting succeeds.
-                LISPScriptText += ") ";
+                LISPScriptText += ")(setvar \"CMDECHO\" " + CMDECHO.ToString() + ")(princ) ";
                 doc.SendStringToExecute(LISPScriptText, false, false, false);
                 Util.DelaySystem(100);
                 ret = true;
