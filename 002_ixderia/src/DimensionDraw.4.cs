@@ -37,7 +37,7 @@ namespace ixderia
 
         /// <summary>
         /// Puts a bubble block past the point on the side dirs gives and writes the number in its
-        /// centre. Any error is caught and ignored, so a failed bubble leaves no mark.
+        /// centre. An error is caught and shown.
         /// </summary>
         private void draw_bubble_Insert_Point( Document doc_, Database db_, Editor ed_ 
            , Transaction tr_, Point3d point, string dirs, double ang)
@@ -139,6 +139,7 @@ namespace ixderia
             }
             catch ( System.Exception ex)
             {
+                Util.InfoMsg( "error", ex.Message.ToString() );
             }
         }
         /// <summary>
@@ -201,6 +202,7 @@ namespace ixderia
             }
             catch ( System.Exception ex )
             {
+                Util.InfoMsg( "error", ex.Message.ToString() );
             }
         }
     }
