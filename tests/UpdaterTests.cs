@@ -104,7 +104,7 @@ namespace Tests
                 else Edit(Path.Combine(www, "update.txt"), missing, "");
             }, out _);
 
-            // Nothing is extracted from a download that failed, and no window stays.
+            // The failure is told once, and no window stays after it.
             Assert.StartsWith(told, Assert.Single(shown));
         }
 
