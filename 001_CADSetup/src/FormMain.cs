@@ -549,9 +549,9 @@ namespace CAD_Setup
 
 
                         Variables = rt.RegReadUser(@"Autodesk\AutoCAD\" + CurVer + @"\" + ffCurVer + @"\Profiles\" + Profiles + @"\Variables", "TRUSTEDPATHS");
-                        // Removing an existing ";AppDir" first keeps a repeated install from
+                        // Removing an existing AppDir entry first keeps a repeated install from
                         // appending the folder twice.
-                        Variables = Variables.Replace(";" + AppDir, "");
+                        Variables = string.Join(";", Array.FindAll(Variables.Split(';'), p => p != AppDir));
                         MsgTxt.Add("Variables:" + Variables);
                         rt.WriteUserReg(@"Autodesk\AutoCAD\" + CurVer + @"\" + ffCurVer + @"\Profiles\" + Profiles + @"\Variables", "TRUSTEDPATHS", Variables + ";" + AppDir);
 
@@ -571,8 +571,8 @@ namespace CAD_Setup
                         // removed. That covers both marker lines and the netload line.
                         DelDoc(lines, "", dllname, dllname, dllname, dllname);
                         Variables = rt.RegReadUser(@"Autodesk\AutoCAD\" + CurVer + @"\" + ffCurVer + @"\Profiles\" + Profiles + "\\Variables", "TRUSTEDPATHS");
-                        Variables = Variables.Replace(";" + AppDir, "");
-                        // Collapses a doubled separator left behind by the removal above.
+                        Variables = string.Join(";", Array.FindAll(Variables.Split(';'), p => p != AppDir));
+                        // Collapses a doubled separator left in the list.
                         Variables = Variables.Replace(";;", ";");
                         rt.WriteUserReg(@"Autodesk\AutoCAD\" + CurVer + @"\" + ffCurVer + @"\Profiles\" + Profiles + @"\Variables", "TRUSTEDPATHS", Variables);
 
@@ -686,7 +686,7 @@ namespace CAD_Setup
 
                 foreach (string item in lines)
                 {
-                    if (result == "")
+                    if (result == "" && !item.Contains(r1) && !item.Contains(r2) && !item.Contains(r3) && !item.Contains(r4))
                     {
                         result = item;
                     }

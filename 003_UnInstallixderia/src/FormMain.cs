@@ -77,14 +77,12 @@ namespace UnInstallixderia
                 string key1 = ";;;[" + dllname + "_START]";
                 string key4 = "(command \"" + cadCommand + "\"  \"\") ";
                 string key5 = ";;;[" + dllname + "_END]";
-                // The form with the leading ";" goes first so the separator leaves with the
-                // folder. The bare form then catches the entry when it heads the list. Without a
-                // folder there is nothing to take out.
+                // Only the entry that is the folder itself leaves, wherever it stands in the
+                // list; a subfolder or another path that contains it stays. Without a folder
+                // there is nothing to take out.
                 if (PrgDir3.Length > 0)
                 {
-                    Variables = Variables.Replace(";" + PrgDir3, "");
-                    rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
-                    Variables = Variables.Replace(PrgDir3, "");
+                    Variables = string.Join(";", Array.FindAll(Variables.Split(';'), p => p != PrgDir3));
                     rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
                 }
 
@@ -127,7 +125,7 @@ namespace UnInstallixderia
                 int cnt1 = 0;
                 foreach (string line in lines)
                 {
-                    if (res == "")
+                    if (res == "" && !line.Contains(r1) && !line.Contains(r2) && !line.Contains(r3) && !line.Contains(r4))
                     {
                         res = line;
                     }
@@ -166,7 +164,7 @@ namespace UnInstallixderia
                 if (PrgDir3.Length > 0)
                 {
                     Variables = rt.RegReadUser(keyname, "TRUSTEDPATHS");
-                    Variables = Variables.Replace(";" + PrgDir3, "");
+                    Variables = string.Join(";", Array.FindAll(Variables.Split(';'), p => p != PrgDir3));
                     Variables = Variables.Replace(";;", ";");
                     rt.WriteUserReg(keyname, "TRUSTEDPATHS", Variables);
                 }
