@@ -122,7 +122,6 @@ namespace UnInstallixderia
             try
             {
                 string res = "";
-                int cnt1 = 0;
                 foreach (string line in lines)
                 {
                     if (res == "" && !line.Contains(r1) && !line.Contains(r2) && !line.Contains(r3) && !line.Contains(r4))
@@ -136,16 +135,15 @@ namespace UnInstallixderia
                             res = res + "\n" + line;
                         }
                     }
-                    cnt1++;
                 }
 
 
                 // The timestamp goes after the full file name, e.g. name.lsp + yyyyMMddHHmmss +
                 // ".bak".
-                string filename11 = DocDir + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
+                string backupFile = DocDir + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
                 // The backup is taken before the rewrite. If the copy throws, for example because
                 // the target exists, the script is left as it was.
-                System.IO.File.Copy(DocDir, filename11);
+                System.IO.File.Copy(DocDir, backupFile);
                 System.IO.File.WriteAllText(DocDir, res, Encoding.Default);
 
 
