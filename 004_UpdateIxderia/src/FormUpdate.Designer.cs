@@ -65,7 +65,7 @@ namespace UpdateIxderia
             this.Name = "FormUpdate";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Update";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.FormUpdate_Load);
             this.Shown += new System.EventHandler(this.FormUpdate_Shown);
             this.ResumeLayout(false);
             this.PerformLayout();

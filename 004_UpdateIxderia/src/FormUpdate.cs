@@ -32,14 +32,14 @@ namespace UpdateIxderia
             InitializeComponent();
         }
         private bool loaded = false;
-        private void Form1_Load(object sender, EventArgs e)
+        private void FormUpdate_Load(object sender, EventArgs e)
         {
             // Mono raises Load again when a window property set during Load recreates the window.
             if (loaded) return;
             loaded = true;
-            bool bo =  isduplicate_exe("sasacpm");
-            bool bg = isduplicate_exe("UpdateIxderia");
-            if (bo || bg)
+            bool programRunning = isduplicate_exe("sasacpm");
+            bool updaterRunning = isduplicate_exe("UpdateIxderia");
+            if (programRunning || updaterRunning)
             {
                 MessageBox.Show("이미 ALNONO 이 실행되어있습니다!");
                 DialogResult = DialogResult.OK;
@@ -66,7 +66,7 @@ namespace UpdateIxderia
             if(IsDown)
             {
                 Util.DelaySystem(1000);
-                Lanunch_Exe();
+                Launch_Exe();
             }
             else
             {
@@ -157,7 +157,7 @@ namespace UpdateIxderia
             }
         }
 
-        private void Lanunch_Exe()
+        private void Launch_Exe()
         {
             // The program is started once: after that the form has ended.
             if (DialogResult != DialogResult.None) return;
@@ -208,7 +208,7 @@ namespace UpdateIxderia
                     {
                         if (!suname[i].Contains(".exe"))
                         {
-                            Lanunch_Exe();
+                            Launch_Exe();
                         }
                     }
                 }
@@ -221,8 +221,7 @@ namespace UpdateIxderia
             {
                 using (var fileDownloader = new WebClient())
                 {
-                    string downpath = ExePath;
-                    string outputPath = Path.Combine(downpath, file);
+                    string outputPath = Path.Combine(ExePath, file);
 
                     fileDownloader.QueryString.Add("file", file);
                     fileDownloader.DownloadProgressChanged += new DownloadProgressChangedEventHandler(fileDownloader_DownloadProgressChanged);
@@ -249,9 +248,8 @@ namespace UpdateIxderia
             downcnt = downcnt + 1;
             string filename = ((WebClient)sender).QueryString["file"];
             
-            string downpath = ExePath;
-            string fileDownload = downpath + filename;
-            string fDestination = downpath + filename.Substring(0, filename.Length-4);
+            string fileDownload = ExePath + filename;
+            string fDestination = ExePath + filename.Substring(0, filename.Length-4);
 
             if(filename.Contains(".exe"))
             {
@@ -272,16 +270,16 @@ namespace UpdateIxderia
                 {
                     Directory.CreateDirectory(destinationPath);
                 }
-                using (ZipFile zd = new ZipFile(zipPath))
+                using (ZipFile zip = new ZipFile(zipPath))
                 {
 
-                    for (int i = 0; i < zd.Entries.Count; i++)
+                    for (int i = 0; i < zip.Entries.Count; i++)
                     {
-                        ZipEntry e = zd[i];
+                        ZipEntry e = zip[i];
 
-                        Byte[] NameBytes = System.Text.Encoding.GetEncoding(437).GetBytes(zd[i].FileName);
+                        Byte[] NameBytes = System.Text.Encoding.GetEncoding(437).GetBytes(zip[i].FileName);
                         String zName = System.Text.Encoding.GetEncoding("euc-kr").GetString(NameBytes);
-                        zd[i].FileName = zName;
+                        zip[i].FileName = zName;
 
                         if (!IsInsideFolder(destinationPath, zName))
                         {
@@ -405,8 +403,8 @@ namespace UpdateIxderia
                     return false;
                 }  
                 //Check the address.
-                System.Net.IPHostEntry chek = System.Net.Dns.GetHostEntry(System.Configuration.ConfigurationManager.AppSettings["NcsiHost"]);
-                if (chek.AddressList.Count() < 0 || chek.AddressList[0].ToString() != System.Configuration.ConfigurationManager.AppSettings["NcsiAddress"])
+                System.Net.IPHostEntry check = System.Net.Dns.GetHostEntry(System.Configuration.ConfigurationManager.AppSettings["NcsiHost"]);
+                if (check.AddressList.Count() < 0 || check.AddressList[0].ToString() != System.Configuration.ConfigurationManager.AppSettings["NcsiAddress"])
                 {
                     return false;
                 }
