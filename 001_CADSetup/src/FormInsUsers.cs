@@ -83,8 +83,7 @@ namespace CAD_Setup
         {
             DocumentReference docRef = FSMain.database.Collection(coll).Document(docu);
             DocumentSnapshot snapshot = await docRef.GetSnapshotAsync();
-            bool IsExits = snapshot.Exists;
-            if (IsExits)
+            if (snapshot.Exists)
             {
                 btnClose_do();
             }
@@ -98,8 +97,7 @@ namespace CAD_Setup
         {
             DocumentReference docRef = FSMain.database.Collection(coll).Document(docu);
             DocumentSnapshot snapshot = await docRef.GetSnapshotAsync();
-            bool IsExits = snapshot.Exists;
-            if (IsExits)
+            if (snapshot.Exists)
             {
                 btnClose_do();
             }
@@ -126,7 +124,7 @@ namespace CAD_Setup
             RegisterTool regTool = new RegisterTool();
             regTool.WriteUserReg("ixderia\\", "mandt", Util.en(thirtyDaysFromNowStr));//제어판 등록을위해서
 
-            Dictionary<string, object> city = new Dictionary<string, object>
+            Dictionary<string, object> user = new Dictionary<string, object>
             {
                 {"userid",  FSMain.Fuserid},
                 {"name",  Util.ConSpaceZero(name.Text)},	
@@ -153,15 +151,13 @@ namespace CAD_Setup
                 {"maxcount", "0" },
 
             };
-            Task<bool> task_0 = FSMain.Add_Document_with_CustomID(FSMain.get_areauser(), FSMain.Fuserid, city);
-            var result_0 = await Task.WhenAny(task_0);
-            return result_0.Result;
+            return await FSMain.Add_Document_with_CustomID(FSMain.get_areauser(), FSMain.Fuserid, user);
             
 
         }
         async Task<bool> save_user_check()
         {
-            Dictionary<string, object> city = new Dictionary<string, object>
+            Dictionary<string, object> group = new Dictionary<string, object>
             {
                 {"userid",  Util.ConSpaceZero(FSMain.Fuserid)},
                 {"email",  Util.ConSpaceZero(FSMain.Femail)},
@@ -169,10 +165,7 @@ namespace CAD_Setup
                 {"gr_nm",  Util.ConSpaceZero(name.Text)},
                 {"dae", Util.ConSpaceZero(dae.Text) },
             };
-            Task<bool> task_0 = FSMain.Add_Document_with_CustomID_2("usersc", FSMain.Fuserid, "groupsc", FSMain.Fuserid, city);
-            var result_0 = task_0.Result;
-            
-            return result_0;
+            return FSMain.Add_Document_with_CustomID_2("usersc", FSMain.Fuserid, "groupsc", FSMain.Fuserid, group).Result;
 
         }
 
@@ -222,8 +215,7 @@ namespace CAD_Setup
             string rs = ""; 
             DocumentReference docRef = FSMain.database.Collection(coll).Document(docu);
             DocumentSnapshot snapshot = await docRef.GetSnapshotAsync();
-            bool IsExits = snapshot.Exists;
-            if (IsExits)
+            if (snapshot.Exists)
             {
                 FSMain.Sgroup = snapshot.ConvertTo<CAD_Setup.Module.Group>();
 

@@ -52,7 +52,7 @@ namespace CAD_Setup
         private async void get_license()
         {
             get_license2();
-            get_license33();
+            get_license3();
         }
 
         private async void btnMacAdd_Click(object sender, EventArgs e)
@@ -107,7 +107,7 @@ namespace CAD_Setup
             listView1.EndUpdate();
         }
 
-        private async void get_license33()
+        private async void get_license3()
         {
             if (await FSMain.GetAllDocuments_lincense3(centerid))
             {
@@ -247,13 +247,12 @@ namespace CAD_Setup
             {
                 for (int i = listView1.CheckedIndices.Count - 1; i >= 0; i--)
                 {
-                    var ax = listView1.CheckedIndices[i];
+                    var index = listView1.CheckedIndices[i];
 
-                    var items = new[] { listView1.Items[ax] };
+                    var items = new[] { listView1.Items[index] };
                     foreach (var item in items)
                     {
-                        ListViewItem LVItem = (ListViewItem)item;
-                        var userid_ = LVItem.SubItems[1].Text;
+                        var userid_ = item.SubItems[1].Text;
                         if (userid_.Length > 1)
                         {
                             Dictionary<string, object> xdata = new Dictionary<string, object>()

@@ -23,7 +23,7 @@ namespace CAD_Setup
         string dllname = "CADAlnonoR"; // 플러그인 dll명
         string appNamePath = "";
         string cadCommand = "APD"; // 플러그인 실행되는 CAD명령
-        private int r;
+        private int signatureIndex;
 
         string AppDir = "";
         string CadDir = "";
@@ -57,7 +57,7 @@ namespace CAD_Setup
             InitializeComponent();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void FormMain_Load(object sender, EventArgs e)
         {
 
             Icon = System.Drawing.Icon.FromHandle(CAD_Setup.Properties.Resources.alnono2.Handle);
@@ -102,16 +102,16 @@ namespace CAD_Setup
 
 
             // Replaces everything appended to richTextBox1 above with the contents of uptxt.txt.
-            string ddd = Util.read_txt(AppDir + "uptxt.txt").ToString();
-            MessageBox.Show(ddd);
-            richTextBox1.Text = ddd;
+            string uptxt = Util.read_txt(AppDir + "uptxt.txt");
+            MessageBox.Show(uptxt);
+            richTextBox1.Text = uptxt;
 
 
-            string ppp = Application.StartupPath + @"\";
+            string startupPath = Application.StartupPath + @"\";
             // Drops the last five characters of the startup path, which are a four-character
             // folder name plus its trailing backslash. For example, "C:\P\abcd\" becomes "C:\P\".
             // BinA.zip and the Plotters folder are looked up in that parent folder.
-            ExePath3 = ppp.Substring(0, ppp.Length - 5);
+            ExePath3 = startupPath.Substring(0, startupPath.Length - 5);
             FSMain.ExePath = ExePath3;
 
             string zip = ExePath3 + @"BinA.zip";
@@ -216,18 +216,18 @@ namespace CAD_Setup
         {
 
 
-            string adrr = rt.RegReadUser("ixderia", "PrgDirFile");
-            if (adrr.Length > 5)
+            string prgDirFile = rt.RegReadUser("ixderia", "PrgDirFile");
+            if (prgDirFile.Length > 5)
             {
                 // Example: "C:\Program Files\Autodesk\AutoCAD 2024\Support\acad2024.lsp" splits
                 // into "C:", "Program Files", "Autodesk", "AutoCAD 2024", and so on, so addr[3] is
                 // "AutoCAD 2024". Shorter paths, or paths with fewer than four segments, are not
                 // logged.
-                string[] addr = adrr.Split(new string[] { "\\" }, StringSplitOptions.None);
+                string[] addr = prgDirFile.Split(new string[] { "\\" }, StringSplitOptions.None);
                 string dt = DateTime.Now.ToString("yyyyMMdd-HHmmss");
                 if (addr.Length > 3)
                 {
-                    Dictionary<string, object> data21 = new Dictionary<string, object> {
+                    Dictionary<string, object> data = new Dictionary<string, object> {
                         { "userid", Util.ConSpaceZero(FSMain.Fuserid) },
                          { "email", Util.ConSpaceZero(FSMain.Femail) },
                          { "name",  Util.ConSpaceZero(FSMain.FName)},
@@ -235,7 +235,7 @@ namespace CAD_Setup
                         { "CadDir", addr[3] }
                     };
 
-                    FSMain.Add_Document_with_CustomID("log", dt, data21);
+                    FSMain.Add_Document_with_CustomID("log", dt, data);
 
                 }
             }
@@ -243,24 +243,24 @@ namespace CAD_Setup
         }
 
         /// <summary>
-        /// Declared async void, so Form1_Load continues without waiting for it.
+        /// Declared async void, so FormMain_Load continues without waiting for it.
         /// </summary>
         private async void save_cad_ver()
         {
-            string adrr = rt.RegReadUser("ixderia", "PrgDirFile");
-            if (adrr.Length > 5)
+            string prgDirFile = rt.RegReadUser("ixderia", "PrgDirFile");
+            if (prgDirFile.Length > 5)
             {
-                string[] addr = adrr.Split(new string[] { "\\" }, StringSplitOptions.None);
+                string[] addr = prgDirFile.Split(new string[] { "\\" }, StringSplitOptions.None);
                 
                 if (addr.Length > 3)
                 {
-                    Dictionary<string, object> data21 = new Dictionary<string, object> {
+                    Dictionary<string, object> data = new Dictionary<string, object> {
                         { "desc5", addr[3] }
                     };
 
                     // WhenAny finishes when the update task does and does not rethrow its
                     // exception, so the log entry below is written even when the update failed.
-                    await Task.WhenAny(FSMain.Update_Field_1(FSMain.get_areauser(), FSMain.Fuserid, data21));
+                    await Task.WhenAny(FSMain.Update_Field_1(FSMain.get_areauser(), FSMain.Fuserid, data));
                     save_user_log();
                 }
             }
@@ -556,8 +556,8 @@ namespace CAD_Setup
                         rt.WriteUserReg(@"Autodesk\AutoCAD\" + CurVer + @"\" + ffCurVer + @"\Profiles\" + Profiles + @"\Variables", "TRUSTEDPATHS", Variables + ";" + AppDir);
 
 
-                        string db1 = @"Autodesk\AutoCAD\" + CurVer + @"\" + ffCurVer + @"\Profiles\" + Profiles + @"\Variables";
-                        rt.WriteUserReg("ixderia", "TRUSTEDPATHS", db1);
+                        string variablesKey = @"Autodesk\AutoCAD\" + CurVer + @"\" + ffCurVer + @"\Profiles\" + Profiles + @"\Variables";
+                        rt.WriteUserReg("ixderia", "TRUSTEDPATHS", variablesKey);
                     }
                     else
                     {
@@ -610,7 +610,7 @@ namespace CAD_Setup
             {
 
                 string result = "";
-                int ff = 0;
+                int lineIndex = 0;
 
                 foreach (string item in lines)
                 {
@@ -629,7 +629,7 @@ namespace CAD_Setup
                         // and every signature line gets its own copy of the block.
                         if (item.Contains(";;;-----BEGIN-SIGNATURE-----"))
                         {
-                            r = ff;
+                            signatureIndex = lineIndex;
                             result += "\r\n";
                             result = result + "\r\n" + r1;
                             result = result + "\r\n" + r2;
@@ -640,7 +640,7 @@ namespace CAD_Setup
                         }
                         result = result + "\r\n" + item;
                     }
-                    ff++;
+                    lineIndex++;
                 }
 
 
@@ -650,8 +650,8 @@ namespace CAD_Setup
                     // The backup name is the script path followed by yyyyMMddHHmmss and ".bak".
                     // File.Copy without overwrite throws if a second write lands in the same
                     // second, and the catch below reports it.
-                    string FileN = DocDir + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
-                    File.Copy(DocDir, FileN);
+                    string backupFile = DocDir + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
+                    File.Copy(DocDir, backupFile);
 
                     File.WriteAllText(DocDir, result, Encoding.Default);
                     MessageBox.Show("SASAC오토플롯 설치성공!");
@@ -682,7 +682,6 @@ namespace CAD_Setup
             {
 
                 string result = "";
-                int ff = 0;
 
                 foreach (string item in lines)
                 {
@@ -702,12 +701,11 @@ namespace CAD_Setup
                             result = result + "\r\n" + item;
                         }
                     }
-                    ff++;
                 }
 
                 // The same timestamped backup as in AddDoc is taken before lines are removed.
-                string FileN = DocDir + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
-                File.Copy(DocDir, FileN);
+                string backupFile = DocDir + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
+                File.Copy(DocDir, backupFile);
 
                 File.WriteAllText(DocDir, result, Encoding.Default);
                 rt.RegDeleteUser("ixderia", "");
@@ -801,8 +799,8 @@ namespace CAD_Setup
             key = Registry.ClassesRoot.OpenSubKey(@"AutoCAD.Drawing")?.OpenSubKey("CurVer");
             if (key != null)
             {
-                string s1 = key.GetValue("").ToString();
-                destFolder = Path.GetDirectoryName(Registry.ClassesRoot.OpenSubKey(s1).OpenSubKey("protocol").OpenSubKey("StdFileEditing").OpenSubKey("server").GetValue("").ToString());
+                string drawingClass = key.GetValue("").ToString();
+                destFolder = Path.GetDirectoryName(Registry.ClassesRoot.OpenSubKey(drawingClass).OpenSubKey("protocol").OpenSubKey("StdFileEditing").OpenSubKey("server").GetValue("").ToString());
             }
 
 
