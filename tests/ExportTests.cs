@@ -60,7 +60,7 @@ namespace Tests
         [Fact]
         public void Pdf_plots_each_frame_to_a_file_named_from_its_title()
         {
-            Export(() => new plugin::ixderia.expoprt().apd("PDF"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder), ("eScale", "FIT"), ("eOrient", "L"));
+            Export(() => new plugin::ixderia.export().apd("PDF"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder), ("eScale", "FIT"), ("eOrient", "L"));
 
             Assert.DoesNotContain("** ALERT", output.ToString());
             string[] sheet1 = File.ReadAllLines(Path.Combine(folder, "SHEET-1.pdf"));
@@ -75,7 +75,7 @@ namespace Tests
         [Fact]
         public void Print_sends_the_frames_to_the_device_without_files()
         {
-            Export(() => new plugin::ixderia.expoprt().apd("PRINT"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eScale", "1=50"), ("eOrient", "L"));
+            Export(() => new plugin::ixderia.export().apd("PRINT"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eScale", "1=50"), ("eOrient", "L"));
 
             string[] pages = output.ToString().Replace("\r", "").Split('\n');
             Assert.Equal(2, pages.Count(l => l == "PLOT"));
@@ -101,7 +101,7 @@ namespace Tests
         [Fact]
         public void Dwg_writes_each_frames_objects_to_a_drawing_named_from_its_title()
         {
-            Export(() => new plugin::ixderia.expoprt().apd("DWG"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder));
+            Export(() => new plugin::ixderia.export().apd("DWG"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder));
 
             Assert.Contains("** ALERT: SUCCESS 2 개 생성성공!", output.ToString());
             string[] sheet2 = File.ReadAllLines(Path.Combine(folder, "SHEET-2.dwg"));
@@ -112,9 +112,9 @@ namespace Tests
         [Fact]
         public void Dwgu_inserts_the_folders_drawings_side_by_side()
         {
-            Export(() => new plugin::ixderia.expoprt().apd("DWG"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder));
+            Export(() => new plugin::ixderia.export().apd("DWG"), "-10,-10\n1000,400\n", ("eFrame", "FRAME"), ("eFolder", folder));
 
-            Export(() => new plugin::ixderia.expoprt().apdu("DWGU"), "0,-1000\n", ("eFolder", folder));
+            Export(() => new plugin::ixderia.export().apdu("DWGU"), "0,-1000\n", ("eFolder", folder));
 
             var inserts = HostSession.Describe(db).Values.Where(l => l.StartsWith("INSERT\t") && l.Contains("block=SHEET-")).ToList();
             Assert.Equal(2, inserts.Count);
@@ -134,8 +134,8 @@ namespace Tests
         public void Cancel_or_esc_writes_nothing()
         {
             HostSession.Input = new StringReader("");
-            Dialogs.Answer(() => new plugin::ixderia.expoprt().apd("PDF"), f => { f.Close(); return true; });
-            Export(() => new plugin::ixderia.expoprt().apd("DWG"), "*cancel*\n", ("eFrame", "FRAME"), ("eFolder", folder));
+            Dialogs.Answer(() => new plugin::ixderia.export().apd("PDF"), f => { f.Close(); return true; });
+            Export(() => new plugin::ixderia.export().apd("DWG"), "*cancel*\n", ("eFrame", "FRAME"), ("eFolder", folder));
 
             Assert.Empty(Directory.GetFiles(folder));
         }

@@ -12,7 +12,7 @@ namespace ixderia
     {
         Draw draw = new Draw();
         ONOff onf = new ONOff();
-        expoprt ex = new expoprt();
+        export ex = new export();
         UtilShortCmd us = new UtilShortCmd();
         Login login = new Login();
         DimensionDraw dims = new DimensionDraw();
@@ -323,7 +323,7 @@ namespace ixderia
         public void shortcmd()
         {
             // The using block disposes the dialog once a choice is made or the dialog is closed.
-            using (FormShotCmd dialog = new FormShotCmd())
+            using (FormShortCmd dialog = new FormShortCmd())
             {
                 // CenterParent has an effect only when the dialog has an owner window.
                 dialog.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace ixderia
 {
     /// <summary>The plug-in's short commands to run one; ReturnValue1 is its name.</summary>
-    public class FormShotCmd : OkCancelForm
+    public class FormShortCmd : OkCancelForm
     {
         // The names Main's scmd runs, in its order.
         static readonly string[] commands = { "Z0", "C2", "VUD", "C4", "+", "BBD", "-", "CS", "CT", "LED", "*", "SDR", "JC", "SDS", "/", "DU", "APY",
@@ -12,7 +12,7 @@ namespace ixderia
 
         ListBox list = new ListBox { Left = 12, Top = 12, Width = 160, Height = 300 };
 
-        public FormShotCmd() : base("Short Command", 184, 354)
+        public FormShortCmd() : base("Short Command", 184, 354)
         {
             list.Items.AddRange(commands);
             list.DoubleClick += btnOk_Click;

@@ -18,7 +18,7 @@ namespace ixderia
     /// apdu inserts the drawings of a folder side by side; fontreplace sets the font of every
     /// text style.
     /// </summary>
-    class expoprt
+    class export
     {
         public void apd(string type)
         {
