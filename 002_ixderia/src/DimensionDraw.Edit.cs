@@ -197,7 +197,7 @@ namespace ixderia
                     return;
                 }
 
-                var ssp = pr.StringResult;
+                var newText = pr.StringResult;
 
 
 
@@ -215,7 +215,7 @@ namespace ixderia
                             RotatedDimension entity = selectedEntities[i] as RotatedDimension;
                             if ( entity != null )
                             {
-                                entity.DimensionText = ssp.ToString();
+                                entity.DimensionText = newText;
                             }
                         }
 

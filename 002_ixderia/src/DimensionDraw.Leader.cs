@@ -73,11 +73,11 @@ namespace ixderia
             }
 
             set_paper();
-            dds_dec = Convert.ToString(Util.read_ini("FormLED", "dds_dec", "X1", 132, dbconn.ExePath + "optutil.ini").ToString());
-            dds_textstyle = Convert.ToString(Util.read_ini("FormLED", "dds_textstyle", "standard", 132, dbconn.ExePath + "optutil.ini").ToString());
+            dds_dec = Util.read_ini("FormLED", "dds_dec", "X1", 132, dbconn.ExePath + "optutil.ini").ToString();
+            dds_textstyle = Util.read_ini("FormLED", "dds_textstyle", "standard", 132, dbconn.ExePath + "optutil.ini").ToString();
             dds_gap1 = Util.ConvDou(Util.read_ini("FormLED", "dds_gap1", "5", 132, dbconn.ExePath + "optutil.ini").ToString());
             dds_textheight = Util.ConvDou(Util.read_ini("FormLED", "dds_textheight", "3", 132, dbconn.ExePath + "optutil.ini").ToString());
-            dds_block = Convert.ToString(Util.read_ini("FormLED", "dds_block", "sadot", 132, dbconn.ExePath + "optutil.ini").ToString());
+            dds_block = Util.read_ini("FormLED", "dds_block", "sadot", 132, dbconn.ExePath + "optutil.ini").ToString();
 
             // Only a two-character code sets the prefix and number; a non-digit second character
             // throws here.
@@ -121,16 +121,16 @@ namespace ixderia
 
                 //정각도
 
-                var loading_factor_angle1 = Util.GetAngle2(Util.ConPointF(insV), Util.ConPointF(pt2));
+                var lineAngle = Util.GetAngle2(Util.ConPointF(insV), Util.ConPointF(pt2));
 
                 using ( Transaction acTrans = db.TransactionManager.StartTransaction() )
                 {
-                    Insert_Point( doc, db, ed, acTrans, insV, loading_factor_angle1 );
+                    Insert_Point( doc, db, ed, acTrans, insV, lineAngle );
                 }
 
                 // Temporary lines show the path while picking; they are removed once the polyline
                 // is drawn.
-                var dames1 = Util.Draw_LineDo(insV, pt2, "", "", -1);
+                var tempLine1 = Util.Draw_LineDo(insV, pt2, "", "", -1);
 
                 Util.OrthoOn();
 
@@ -140,7 +140,7 @@ namespace ixderia
                 _res = ed.GetPoint( _opts );
                 if ( _res.Status != PromptStatus.OK )
                 {
-                    Util.deleteEntityID( dames1.ObjectId );
+                    Util.deleteEntityID( tempLine1.ObjectId );
                     return;
                 }
 
@@ -175,7 +175,7 @@ namespace ixderia
                 }
                
 
-                    var dames2 = Util.Draw_LineDo(pt2, ptSave_new, "", "", -1);
+                    var tempLine2 = Util.Draw_LineDo(pt2, ptSave_new, "", "", -1);
 
                 var cnt = 0;
                 while ( true )
@@ -222,8 +222,8 @@ namespace ixderia
                     acTrans.Commit();
                 }
 
-                Util.deleteEntityID( dames1.ObjectId );
-                Util.deleteEntityID( dames2.ObjectId );
+                Util.deleteEntityID( tempLine1.ObjectId );
+                Util.deleteEntityID( tempLine2.ObjectId );
             }
             catch ( System.Exception ex )
             {

@@ -73,7 +73,7 @@ namespace ixderia
         /// Makes or sets the layer "dim" through the command line. async void means callers cannot
         /// await it, so failures only reach the catch below.
         /// </summary>
-        public async void setArrowHead3()
+        public async void MakeDimLayer()
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
             Editor ed = doc.Editor;
@@ -101,7 +101,7 @@ namespace ixderia
         /// <summary>
         /// Scales the picked objects by a factor of 5 about the origin through the SCALE command.
         /// </summary>
-        public async void setArrowHead111()
+        public async void ScaleSelectionBy5()
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
             Editor ed = doc.Editor;
@@ -525,9 +525,7 @@ namespace ixderia
             preY = insV2b;
 
             // Angle of the first segment; aligned dimensions in the chain all use this angle.
-            double loading_factor_angle1 = Util.GetAngle2(Util.ConPointF(insV), Util.ConPointF(pt2));
-            Point3d pts2 = Util.getcenter_twopoint(insV.X, insV.Y, pt2.X, pt2.Y);
-            double loading_factor_angle2 = Util.GetAngle2(Util.ConPointF(insV), Util.ConPointF(pt2));
+            double lineAngle = Util.GetAngle2(Util.ConPointF(insV), Util.ConPointF(pt2));
 
 
             // The direction from the second point to the location gives the side code (X+, X-, Y+,
@@ -536,17 +534,17 @@ namespace ixderia
 
             string angle_selector = Util.GetDirection_Dir(gapangle2);
 
-            double loading_01_gap1 = Util.GetDistance( Util.ConPointF( insV ), Util.ConPointF( insV2 ) );
+            double locationDistance = Util.GetDistance( Util.ConPointF( insV ), Util.ConPointF( insV2 ) );
 
             double la01_angle = Util.GetAngle2(Util.ConPointF(insV), Util.ConPointF(pt2));
             double la02_angle = Util.GetAngle2(Util.ConPointF(insV), Util.ConPointF(insV2));
             double _angle = Math.Max( la01_angle, la02_angle ) - Math.Min( la01_angle, la02_angle );
 
-            double loading_04_gap13 = 0;
+            double locationOffset = 0;
 
             // Distance from the location to the measured line. Example: 100 from the start at 30°
             // off the line gives sin 30° · 100 = 50.
-            loading_04_gap13 = Math.Sin( Util.ConDegToRad( _angle ) ) * loading_01_gap1;
+            locationOffset = Math.Sin( Util.ConDegToRad( _angle ) ) * locationDistance;
 
             ortagp = orient( insV, pt2, insV2 );
 
@@ -567,7 +565,7 @@ namespace ixderia
 
                 if ( ar_dirs.Equals( "A" ) )
                 {
-                    pt2 = DimAlign( doc, db, ed, tr, insV, pt2, insV2, ortagp, loading_factor_angle2, loading_04_gap13, 1 );
+                    pt2 = DimAlign( doc, db, ed, tr, insV, pt2, insV2, ortagp, lineAngle, locationOffset, 1 );
                 }
             }
 
@@ -617,7 +615,7 @@ namespace ixderia
 
                             if ( ar_dirs.Equals( "A" ) )
                             {
-                                pt2 = DimAlign( doc, db, ed, tr, insV, pt2b, insV2, ortagp, loading_factor_angle2, loading_04_gap13, 1 );
+                                pt2 = DimAlign( doc, db, ed, tr, insV, pt2b, insV2, ortagp, lineAngle, locationOffset, 1 );
                             }
                         }
                         else
@@ -634,7 +632,7 @@ namespace ixderia
 
                             if ( ar_dirs.Equals( "A" ) )
                             {
-                                pt2 = DimAlign( doc, db, ed, tr, insV, pt2b, insV2, ortagp, loading_factor_angle2, loading_04_gap13, 1 );
+                                pt2 = DimAlign( doc, db, ed, tr, insV, pt2b, insV2, ortagp, lineAngle, locationOffset, 1 );
                             }
                         }
 
@@ -677,7 +675,7 @@ namespace ixderia
 
                     if ( ar_dirs.Equals( "A" ) )
                     {
-                        pt2 = DimAlign( doc, db, ed, tr, insV, pt2, insV2, ortagp, loading_factor_angle2, loading_04_gap13, 2 );
+                        pt2 = DimAlign( doc, db, ed, tr, insV, pt2, insV2, ortagp, lineAngle, locationOffset, 2 );
                     }
                 }
             }
