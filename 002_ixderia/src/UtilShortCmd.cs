@@ -24,7 +24,7 @@ namespace ixderia
         public void Calc_Div()
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc_ = Application.DocumentManager.MdiActiveDocument;
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc_.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc_.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = doc_.Editor;
             //
             string s1 = Util.read_ini("SHORT", "sosu", "2", 132, dbconn.ExePath + "optutil.ini").ToString();
@@ -70,7 +70,7 @@ namespace ixderia
         public void Calc_Minus()
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc_ = Application.DocumentManager.MdiActiveDocument;
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc_.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc_.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = doc_.Editor;
             //
             string s1 = Util.read_ini("SHORT", "sosu", "2", 132, dbconn.ExePath + "optutil.ini").ToString();
@@ -114,7 +114,7 @@ namespace ixderia
         {
             common com = new common();
             Autodesk.AutoCAD.ApplicationServices.Document doc = Application.DocumentManager.MdiActiveDocument;
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = doc.Editor;
             //
             string s1 = Util.read_ini("SHORT", "sosu", "2", 132, dbconn.ExePath + "optutil.ini").ToString();
@@ -123,7 +123,7 @@ namespace ixderia
             //
             while (true)
             {
-                List<string> ltext = com.FilterGetSelectionSet_Text(doc, bt, ed, "CornerX", "시작점", "종료점");
+                List<string> ltext = com.FilterGetSelectionSet_Text(doc, db, ed, "CornerX", "시작점", "종료점");
                 if (ltext.Count < 1)
                 {
                     break;
@@ -164,7 +164,7 @@ namespace ixderia
         {
             common com = new common();
             Autodesk.AutoCAD.ApplicationServices.Document doc = Application.DocumentManager.MdiActiveDocument;
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = doc.Editor;
             //
             string s1 = Util.read_ini("SHORT", "sosu", "2", 132, dbconn.ExePath + "optutil.ini").ToString();
@@ -173,7 +173,7 @@ namespace ixderia
             //
             while (true)
             {
-                List<string> ltext = com.FilterGetSelectionSet_Text(doc, bt, ed, "CornerX", "시작점", "종료점");
+                List<string> ltext = com.FilterGetSelectionSet_Text(doc, db, ed, "CornerX", "시작점", "종료점");
                 if (ltext.Count < 1)
                 {
                     break;
@@ -212,7 +212,7 @@ namespace ixderia
         /// </summary>
         private void Insert_text_Point(Autodesk.AutoCAD.ApplicationServices.Document doc_, string prompt, string valuetext)
         {
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc_.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc_.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = doc_.Editor;
             //
             PromptPointOptions peo = new PromptPointOptions(prompt)
@@ -225,9 +225,9 @@ namespace ixderia
                 return;
             }
             Point3d pt = per.Value;
-            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = bt.TransactionManager.StartTransaction())
+            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
             {
-                Util.DrawText2(doc_, bt, tr, pt.X, pt.Y, valuetext, Convert.ToDouble(dbconn.TEXTHEIGHT), 0, dbconn.TEXTCOLOR, dbconn.TEXTSTYLE, dbconn.TEXTLAYER, "1.0", "RIGHT", true);
+                Util.DrawText2(doc_, db, tr, pt.X, pt.Y, valuetext, Convert.ToDouble(dbconn.TEXTHEIGHT), 0, dbconn.TEXTCOLOR, dbconn.TEXTSTYLE, dbconn.TEXTLAYER, "1.0", "RIGHT", true);
             }
         }
         /// <summary>
@@ -237,12 +237,12 @@ namespace ixderia
         /// </summary>
         private string Get_Text(Autodesk.AutoCAD.ApplicationServices.Document doc_, string prompt)
         {
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc_.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc_.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = doc_.Editor;
             //
             string returnstring = "";
             using (doc_.LockDocument())
-            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = bt.TransactionManager.StartTransaction())
+            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
             {
                 Autodesk.AutoCAD.Internal.Utils.SetFocusToDwgView();
                 //
@@ -298,11 +298,11 @@ namespace ixderia
         /// </summary>
         private int Get_Int(Autodesk.AutoCAD.ApplicationServices.Document doc_, string prompt, int defv)
         {
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc_.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc_.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = doc_.Editor;
             //
             using (doc_.LockDocument())
-            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = bt.TransactionManager.StartTransaction())
+            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
             {
                 Autodesk.AutoCAD.Internal.Utils.SetFocusToDwgView();
                 //
@@ -327,7 +327,7 @@ namespace ixderia
         public void ele_zeo()
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc_ = Application.DocumentManager.MdiActiveDocument;
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc_.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc_.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = doc_.Editor;
             //
             List<string> lis1 = new List<string>();
@@ -349,20 +349,17 @@ namespace ixderia
                 lis1.Clear();
                 if (psr.Status == PromptStatus.OK)
                 {
-                    // This count is not used further. The loop below walks the same ObjectId
-                    // array.
-                    int __acSelCount = psr.Value.GetObjectIds().Count();
-                    using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = bt.TransactionManager.StartTransaction())
+                    using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
                     {
-                        foreach (ObjectId __id in psr.Value.GetObjectIds())
+                        foreach (ObjectId id in psr.Value.GetObjectIds())
                         {
                             // Every entity is opened for write, because each branch below may
                             // change it in place.
-                            Entity __acBlkRef = (Entity)tr.GetObject(__id, OpenMode.ForWrite) as Entity;
-                            lEnts1.Add(__acBlkRef);
+                            Entity ent = (Entity)tr.GetObject(id, OpenMode.ForWrite);
+                            lEnts1.Add(ent);
 
-                            Polyline3d pls = __acBlkRef as Polyline3d;
-                            Line lin1 = __acBlkRef as Line;
+                            Polyline3d pls = ent as Polyline3d;
+                            Line lin1 = ent as Line;
                             if (pls != null)
                             {
                                 try
@@ -422,8 +419,8 @@ namespace ixderia
                                 {
                                     // Entities other than lines and 3D polylines use the minimum
                                     // corner of their bounding box as the reference point.
-                                    Point3d tlw1 = new Point3d((double)__acBlkRef.Bounds.Value.MinPoint.X, (double)__acBlkRef.Bounds.Value.MinPoint.Y, (double)__acBlkRef.Bounds.Value.MinPoint.Z);
-                                    Point3d tlw2 = new Point3d((double)__acBlkRef.Bounds.Value.MinPoint.X, (double)__acBlkRef.Bounds.Value.MinPoint.Y, 0);
+                                    Point3d tlw1 = new Point3d(ent.Bounds.Value.MinPoint.X, ent.Bounds.Value.MinPoint.Y, ent.Bounds.Value.MinPoint.Z);
+                                    Point3d tlw2 = new Point3d(ent.Bounds.Value.MinPoint.X, ent.Bounds.Value.MinPoint.Y, 0);
                                     double xx1, yy1, zz1; //원래 것
                                     xx1 = tlw1.X;
                                     yy1 = tlw1.Y;
@@ -434,14 +431,14 @@ namespace ixderia
                                     zz2 = 0;
                                     // An entity whose bounding box already spans only Z = 0 is
                                     // left where it is.
-                                    if (__acBlkRef.Bounds.Value.MinPoint.Z != 0 || __acBlkRef.Bounds.Value.MaxPoint.Z != 0) //원점잡고
+                                    if (ent.Bounds.Value.MinPoint.Z != 0 || ent.Bounds.Value.MaxPoint.Z != 0) //원점잡고
                                     {
                                         Point3d p1 = new Point3d(xx2, yy2, zz2);
                                         // X and Y cancel out, so the vector is (0, 0, -minZ). For
                                         // example, a block whose lowest Z is 5 is moved by (0, 0,
                                         // -5), and its lowest point ends up at Z = 0.
                                         Vector3d v1 = p1.GetVectorTo(new Point3d(xx2 + tlw2.X - xx1, yy2 + tlw2.Y - yy1, zz2 + tlw2.Z - zz1)); //점이동하는 점
-                                        __acBlkRef.TransformBy(Matrix3d.Displacement(v1));
+                                        ent.TransformBy(Matrix3d.Displacement(v1));
                                     }
                                 }
                                 catch (System.Exception)
@@ -469,7 +466,7 @@ namespace ixderia
         /// </summary>
         public void proc_br()
         {
-            Autodesk.AutoCAD.DatabaseServices.Database bt = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             PromptSelectionOptions pso = new PromptSelectionOptions
             {
@@ -507,15 +504,15 @@ namespace ixderia
             SelectionSet ss = psr.Value;
             if (psr.Status == PromptStatus.OK)
             {
-                using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = bt.TransactionManager.StartTransaction())
+                using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
                 {
-                    foreach (ObjectId __id in psr.Value.GetObjectIds())
+                    foreach (ObjectId id in psr.Value.GetObjectIds())
                     {
-                        Entity __acBlkRef = (Entity)tr.GetObject(__id, OpenMode.ForRead) as Entity;
-                        if (__acBlkRef is Line)
+                        Entity ent = (Entity)tr.GetObject(id, OpenMode.ForRead);
+                        if (ent is Line)
                         {
-                            Line lrr = __acBlkRef as Line;
-                            Util.draw_eq_inline(bt, tr, lrr, pt1, pt2, false);
+                            Line line = ent as Line;
+                            Util.draw_eq_inline(db, tr, line, pt1, pt2, false);
                         }
                     }
                     tr.Commit();
@@ -535,7 +532,7 @@ namespace ixderia
             lLines.Clear();
             lLinesMain.Clear();
             lLinesSub.Clear();
-            Autodesk.AutoCAD.DatabaseServices.Database bt = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             PromptSelectionOptions pso = new PromptSelectionOptions
             {
@@ -553,15 +550,15 @@ namespace ixderia
             {
                 try
                 {
-                    using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = bt.TransactionManager.StartTransaction())
+                    using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
                     {
-                        foreach (ObjectId __id in psr.Value.GetObjectIds())
+                        foreach (ObjectId id in psr.Value.GetObjectIds())
                         {
-                            Entity __acBlkRef = (Entity)tr.GetObject(__id, OpenMode.ForRead) as Entity;
-                            if (__acBlkRef is Line)
+                            Entity ent = (Entity)tr.GetObject(id, OpenMode.ForRead);
+                            if (ent is Line)
                             {
-                                Line lrr = __acBlkRef as Line;
-                                lLines.Add(lrr);
+                                Line line = ent as Line;
+                                lLines.Add(line);
                             }
                         }
                         // The lines stay open in tr until they are joined and erased.
@@ -633,7 +630,7 @@ namespace ixderia
                             }
                         }
                         //
-                        using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = bt.TransactionManager.StartTransaction())
+                        using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = db.TransactionManager.StartTransaction())
                         {
                             for (int jj = 0; jj < lLinesMain.Count; jj++)
                             {
@@ -672,7 +669,7 @@ namespace ixderia
         /// </summary>
         public void proc_jc()
         {
-            Autodesk.AutoCAD.DatabaseServices.Database bt = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             PromptSelectionOptions pso = new PromptSelectionOptions
             {
@@ -690,14 +687,14 @@ namespace ixderia
             {
                 try
                 {
-                    using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = bt.TransactionManager.StartTransaction())
+                    using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
                     {
-                        foreach (ObjectId __id in psr.Value.GetObjectIds())
+                        foreach (ObjectId id in psr.Value.GetObjectIds())
                         {
-                            Entity __acBlkRef = (Entity)tr.GetObject(__id, OpenMode.ForWrite) as Entity;
-                            if (__acBlkRef is Arc)
+                            Entity ent = (Entity)tr.GetObject(id, OpenMode.ForWrite);
+                            if (ent is Arc)
                             {
-                                Arc ar1 = __acBlkRef as Arc;
+                                Arc ar1 = ent as Arc;
                                 if (ar1 != null)
                                 {
                                     if (ar1.Color.IsByLayer)
@@ -730,7 +727,7 @@ namespace ixderia
         public void proc_cs()
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc_ = Application.DocumentManager.MdiActiveDocument;
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc_.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc_.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             PromptSelectionOptions pso = new PromptSelectionOptions
             {
@@ -775,7 +772,7 @@ namespace ixderia
             {
                 try
                 {
-                    using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = bt.TransactionManager.StartTransaction())
+                    using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = db.TransactionManager.StartTransaction())
                     {
                         // txtsty is still empty only when the user picked an entity, so the style
                         // is read from that entity. If the picked entity is not text, txtsty stays
@@ -795,18 +792,18 @@ namespace ixderia
                             }
                         }
                         //
-                        foreach (ObjectId __id in psr.Value.GetObjectIds())
+                        foreach (ObjectId id in psr.Value.GetObjectIds())
                         {
-                            Entity __acBlkRef = (Entity)tr_.GetObject(__id, OpenMode.ForWrite) as Entity;
+                            Entity ent = (Entity)tr_.GetObject(id, OpenMode.ForWrite);
                             TextStyleTable ent0 = tr_.GetObject(doc_.Database.TextStyleTableId, OpenMode.ForWrite) as TextStyleTable;
-                            DBText txt1 = __acBlkRef as DBText;
+                            DBText txt1 = ent as DBText;
                             if (txt1 != null)
                             {
                                 // The style is looked up by name in the text style table, so the
                                 // name has to exist in this drawing.
                                 txt1.TextStyleId = ent0[txtsty];
                             }
-                            MText mt2 = __acBlkRef as MText;
+                            MText mt2 = ent as MText;
                             if (mt2 != null)
                             {
                                 mt2.TextStyleId = ent0[txtsty];
@@ -828,7 +825,7 @@ namespace ixderia
         public void proc_ct()
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc_ = Application.DocumentManager.MdiActiveDocument;
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc_.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc_.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             //
             PromptSelectionOptions pso = new PromptSelectionOptions
@@ -856,13 +853,13 @@ namespace ixderia
                     string replace_2 = _par2[1];
                     try
                     {
-                        using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = bt.TransactionManager.StartTransaction())
+                        using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = db.TransactionManager.StartTransaction())
                         {
-                            foreach (ObjectId __id in psr.Value.GetObjectIds())
+                            foreach (ObjectId id in psr.Value.GetObjectIds())
                             {
-                                Entity __acBlkRef = (Entity)tr_.GetObject(__id, OpenMode.ForWrite) as Entity;
+                                Entity ent = (Entity)tr_.GetObject(id, OpenMode.ForWrite);
                                 TextStyleTable ent0 = tr_.GetObject(doc_.Database.TextStyleTableId, OpenMode.ForWrite) as TextStyleTable;
-                                DBText txt1 = __acBlkRef as DBText;
+                                DBText txt1 = ent as DBText;
                                 if (txt1 != null)
                                 {
                                     string dbstr = txt1.TextString;
@@ -874,7 +871,7 @@ namespace ixderia
                                         txt1.TextString = sChange;
                                     }
                                 }
-                                MText mt2 = __acBlkRef as MText;
+                                MText mt2 = ent as MText;
                                 if (mt2 != null)
                                 {
                                     // Matching uses MText.Text, which is the plain text without
@@ -916,7 +913,7 @@ namespace ixderia
         {
             set_paper();
             Autodesk.AutoCAD.ApplicationServices.Document doc_ = Application.DocumentManager.MdiActiveDocument;
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc_.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc_.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             //
             string param1 = "";
@@ -959,13 +956,13 @@ namespace ixderia
                         try
                         {
                             double area = 0;
-                            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = bt.TransactionManager.StartTransaction())
+                            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = db.TransactionManager.StartTransaction())
                             {
-                                ObjectId __id = per1.ObjectId;
-                                Entity __acBlkRef = (Entity)tr_.GetObject(__id, OpenMode.ForWrite) as Entity;
+                                ObjectId id = per1.ObjectId;
+                                Entity ent = (Entity)tr_.GetObject(id, OpenMode.ForWrite);
                                 TextStyleTable ent0 = tr_.GetObject(doc_.Database.TextStyleTableId, OpenMode.ForWrite) as TextStyleTable;
                                 //
-                                Polyline pls2 = __acBlkRef as Polyline; //2d
+                                Polyline pls2 = ent as Polyline; //2d
                                 // The checks run in sequence and each overwrites area. An entity
                                 // of none of these types leaves area at 0, and no label is
                                 // written.
@@ -973,34 +970,34 @@ namespace ixderia
                                 {
                                     area = pls2.Area;
                                 }
-                                Polyline2d pl2d = __acBlkRef as Polyline2d;
+                                Polyline2d pl2d = ent as Polyline2d;
                                 if (pl2d != null)
                                 {
                                     area = pl2d.Area;
                                 }
-                                Polyline3d pls = __acBlkRef as Polyline3d; //3d
+                                Polyline3d pls = ent as Polyline3d; //3d
                                 if (pls != null)
                                 {
                                     area = pls.Area;
                                 }
-                                Circle cir = __acBlkRef as Circle;
+                                Circle cir = ent as Circle;
                                 if (cir != null)
                                 {
                                     area = cir.Area;
                                 }
-                                Arc arc = __acBlkRef as Arc;
+                                Arc arc = ent as Arc;
                                 if (arc != null)
                                 {
                                     area = arc.Area;
                                 }
                                 // A zero area produces no label.
-                                if (sel_m2.Equals("1") && Convert.ToDouble(area) != 0)
+                                if (sel_m2.Equals("1") && area != 0)
                                 {
                                     string str_calc = "";
                                     // The area is divided by 1,000,000, which treats drawing units
                                     // as millimetres. For example, 33,057,850 gives 33.06 m² at 2
                                     // decimals.
-                                    double cal1 = Convert.ToDouble(area) / Convert.ToDouble(1000000);
+                                    double cal1 = area / 1000000;
                                     // Only decimal counts 0 to 6 produce a number. Any other value
                                     // leaves str_calc empty, and only the suffix is written.
                                     if (sosun.Equals("0"))
@@ -1034,19 +1031,19 @@ namespace ixderia
                                     str_calc = str_calc + on_m2;
                                     // The label is right aligned on the AREA layer with a height
                                     // of 3 * scale. At a scale of 100 that height is 300.
-                                    Util.DrawText2(doc_, bt, tr_, pt2.X, pt2.Y, str_calc, 3 * scale, 0, "", "", "AREA", "1.0", "RIGHT", true);
+                                    Util.DrawText2(doc_, db, tr_, pt2.X, pt2.Y, str_calc, 3 * scale, 0, "", "", "AREA", "1.0", "RIGHT", true);
                                 }
                             }
                             // The pyeong label is written in its own transaction, after the m²
                             // one.
-                            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = bt.TransactionManager.StartTransaction())
+                            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = db.TransactionManager.StartTransaction())
                             {
-                                if (sel_p.Equals("1") && Convert.ToDouble(area) != 0)
+                                if (sel_p.Equals("1") && area != 0)
                                 {
                                     string str_calc2 = "";
                                     // One pyeong is 3.305785 m². For example, 33,057,850 mm² gives
                                     // 33.06 m² and then 10.00 pyeong.
-                                    double cal2 = Convert.ToDouble(area) / Convert.ToDouble(1000000) / 3.305785;
+                                    double cal2 = area / 1000000 / 3.305785;
                                     if (sosup.Equals("0"))
                                     {
                                         str_calc2 = string.Format("{0:F0}", cal2);
@@ -1078,7 +1075,7 @@ namespace ixderia
                                     str_calc2 = str_calc2 + on_p;
                                     // The pyeong line sits 5 * scale below the m² line. At a scale
                                     // of 100 that is 500 units lower.
-                                    Util.DrawText2(doc_, bt, tr_, pt2.X, pt2.Y - (5 * scale), str_calc2, 3 * scale, 0, "", "", "AREA", "1.0", "RIGHT", true);
+                                    Util.DrawText2(doc_, db, tr_, pt2.X, pt2.Y - (5 * scale), str_calc2, 3 * scale, 0, "", "", "AREA", "1.0", "RIGHT", true);
                                 }
                             }
                         }
@@ -1156,7 +1153,7 @@ namespace ixderia
         {
             List<Point3d> lpoints = new List<Point3d>();
             List<DBText> ltxt1 = new List<DBText>();
-            Autodesk.AutoCAD.DatabaseServices.Database bt = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             PromptSelectionOptions pso = new PromptSelectionOptions
             {
@@ -1176,13 +1173,13 @@ namespace ixderia
                 {
                     lpoints.Clear();
                     ltxt1.Clear();
-                    using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = bt.TransactionManager.StartTransaction())
+                    using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
                     {
-                        foreach (ObjectId __id in psr.Value.GetObjectIds())
+                        foreach (ObjectId id in psr.Value.GetObjectIds())
                         {
-                            Entity __acBlkRef = (Entity)tr.GetObject(__id, OpenMode.ForWrite) as Entity;
+                            Entity ent = (Entity)tr.GetObject(id, OpenMode.ForWrite);
                             //
-                            DBText txt1 = __acBlkRef as DBText;
+                            DBText txt1 = ent as DBText;
                             if (txt1 != null)
                             {
                                 lpoints.Add(txt1.Position);
@@ -1210,7 +1207,7 @@ namespace ixderia
                                     }
                                 }
                             }
-                            MText mt = __acBlkRef as MText;
+                            MText mt = ent as MText;
                             if (mt != null)
                             {
                                 // For mtext only the attachment changes. The location point stays
@@ -1296,7 +1293,7 @@ namespace ixderia
             // the lines becomes 5 * LTSCALE.
             scale = (double)Application.GetSystemVariable("LTSCALE");
             Autodesk.AutoCAD.ApplicationServices.Document doc_ = Application.DocumentManager.MdiActiveDocument;
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc_.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc_.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             //
             string param1 = "";
@@ -1336,42 +1333,42 @@ namespace ixderia
                         try
                         {
                             double area = 0;
-                            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = bt.TransactionManager.StartTransaction())
+                            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = db.TransactionManager.StartTransaction())
                             {
-                                ObjectId __id = per1.ObjectId;
-                                Entity __acBlkRef = (Entity)tr_.GetObject(__id, OpenMode.ForWrite) as Entity;
+                                ObjectId id = per1.ObjectId;
+                                Entity ent = (Entity)tr_.GetObject(id, OpenMode.ForWrite);
                                 TextStyleTable ent0 = tr_.GetObject(doc_.Database.TextStyleTableId, OpenMode.ForWrite) as TextStyleTable;
                                 //
-                                Polyline pls2 = __acBlkRef as Polyline;
+                                Polyline pls2 = ent as Polyline;
                                 if (pls2 != null)
                                 {
                                     area = pls2.Area;
                                 }
-                                Polyline2d pl2d = __acBlkRef as Polyline2d;
+                                Polyline2d pl2d = ent as Polyline2d;
                                 if (pl2d != null)
                                 {
                                     area = pl2d.Area;
                                 }
-                                Polyline3d pls = __acBlkRef as Polyline3d;
+                                Polyline3d pls = ent as Polyline3d;
                                 if (pls != null)
                                 {
                                     area = pls.Area;
                                 }
-                                Circle cir = __acBlkRef as Circle;
+                                Circle cir = ent as Circle;
                                 if (cir != null)
                                 {
                                     area = cir.Area;
                                 }
-                                Arc arc = __acBlkRef as Arc;
+                                Arc arc = ent as Arc;
                                 if (arc != null)
                                 {
                                     area = arc.Area;
                                 }
                                 //////////////m2////////////////
-                                if (sel_m2.Equals("1") && Convert.ToDouble(area) != 0)
+                                if (sel_m2.Equals("1") && area != 0)
                                 {
                                     string str_calc = "";
-                                    double cal1 = Convert.ToDouble(area) / Convert.ToDouble(1000000);
+                                    double cal1 = area / 1000000;
                                     if (sosun.Equals("0"))
                                     {
                                         str_calc = string.Format("{0:F0}", cal1);
@@ -1401,16 +1398,16 @@ namespace ixderia
                                         str_calc = string.Format("{0:F6}", cal1);
                                     }
                                     str_calc = str_calc + on_m2;
-                                    Util.DrawText2(doc_, bt, tr_, pt2.X, pt2.Y, str_calc, 3 * scale, 0, "", "", "AREA", "1.0", "RIGHT", true);
+                                    Util.DrawText2(doc_, db, tr_, pt2.X, pt2.Y, str_calc, 3 * scale, 0, "", "", "AREA", "1.0", "RIGHT", true);
                                 }
                             }
-                            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = bt.TransactionManager.StartTransaction())
+                            using (Autodesk.AutoCAD.DatabaseServices.Transaction tr_ = db.TransactionManager.StartTransaction())
                             {
                                 //////////////p////////////////
-                                if (sel_p.Equals("1") && Convert.ToDouble(area) != 0)
+                                if (sel_p.Equals("1") && area != 0)
                                 {
                                     string str_calc2 = "";
-                                    double cal2 = Convert.ToDouble(area) / Convert.ToDouble(1000000) / 3.305785;
+                                    double cal2 = area / 1000000 / 3.305785;
                                     if (sosup.Equals("0"))
                                     {
                                         str_calc2 = string.Format("{0:F0}", cal2);
@@ -1440,7 +1437,7 @@ namespace ixderia
                                         str_calc2 = string.Format("{0:F6}", cal2);
                                     }
                                     str_calc2 = str_calc2 + on_p;
-                                    Util.DrawText2(doc_, bt, tr_, pt2.X, pt2.Y - (5 * scale), str_calc2, 3 * scale, 0, "", "", "AREA", "1.0", "RIGHT", true);
+                                    Util.DrawText2(doc_, db, tr_, pt2.X, pt2.Y - (5 * scale), str_calc2, 3 * scale, 0, "", "", "AREA", "1.0", "RIGHT", true);
                                 }
                             }
                         }
@@ -1457,14 +1454,14 @@ namespace ixderia
         {
             common com = new common();
             Autodesk.AutoCAD.ApplicationServices.Document doc = Application.DocumentManager.MdiActiveDocument;
-            Autodesk.AutoCAD.DatabaseServices.Database bt = doc.Database;
+            Autodesk.AutoCAD.DatabaseServices.Database db = doc.Database;
             Autodesk.AutoCAD.EditorInput.Editor ed = doc.Editor;
             //
             string s1 = Util.read_ini("SHORT", "vudsosu", "2", 132, dbconn.ExePath + "optutil.ini").ToString();
             int sosu = Get_Int(doc, "평 소숫점 이하 자리수", Convert.ToInt32(s1));
             Util.add_ini("SHORT", "vudsosu", sosu.ToString(), dbconn.ExePath + "optutil.ini");
             //
-            FilterGetSelectionSet_TextOri(doc, bt, ed, "CornerX", "시작점", "종료점", sosu);
+            FilterGetSelectionSet_TextOri(doc, db, ed, "CornerX", "시작점", "종료점", sosu);
         }
         /// <summary>
         /// Only single-line TEXT entities are converted, and MTEXT is skipped. A text that holds no
@@ -1488,14 +1485,13 @@ namespace ixderia
                 SelectionSet ss = psr.Value;
                 if (psr.Status == PromptStatus.OK)
                 {
-                    int __acSelCount = psr.Value.GetObjectIds().Count();
                     using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
                     {
-                        foreach (ObjectId __id in psr.Value.GetObjectIds())
+                        foreach (ObjectId id in psr.Value.GetObjectIds())
                         {
-                            if (__id.ObjectClass.DxfName == "TEXT")
+                            if (id.ObjectClass.DxfName == "TEXT")
                             {
-                                Autodesk.AutoCAD.DatabaseServices.DBText txt1 = (Autodesk.AutoCAD.DatabaseServices.DBText)tr.GetObject(__id, OpenMode.ForWrite);
+                                Autodesk.AutoCAD.DatabaseServices.DBText txt1 = (Autodesk.AutoCAD.DatabaseServices.DBText)tr.GetObject(id, OpenMode.ForWrite);
                                 string str_new = Regex.Replace(txt1.TextString, "[^,.0-9]", "");
                                 if (str_new.Length > 0 && Util.ConvDou(str_new) != 0)
                                 {
