@@ -9,7 +9,7 @@ namespace ixderia
         {
 
             var curDataBase = doc.Database;
-            var curDicumEditor = doc.Editor;
+            var curEditor = doc.Editor;
 
             using (var tr = curDataBase.TransactionManager.StartTransaction())
             {
@@ -43,8 +43,8 @@ namespace ixderia
             }
 
 
-            curDicumEditor.ApplyCurDwgLayerTableChanges();
-            curDicumEditor.Regen();
+            curEditor.ApplyCurDwgLayerTableChanges();
+            curEditor.Regen();
         }
     }
 }

@@ -23,10 +23,10 @@ namespace ixderia
     {
         public const Double _eps = 1.0e-9;
         private const double _inchToMm = 25.4;
-        private const double _footToMm = 304.79999999999995;
-        private const double _footToMeter = 0.30479999999999996;
+        private const double _footToMm = _inchToMm * 12;
+        private const double _footToMeter = _footToMm / 1000;
         const double _feet = 3.2808;
-        const double _cubicFootToCubicMeter = 0.02831684659199999;
+        const double _cubicFootToCubicMeter = _footToMeter * _footToMeter * _footToMeter;
 
         public static double Eps
         {
@@ -195,12 +195,10 @@ namespace ixderia
         /// <returns></returns>
         public static double GetDistance(System.Drawing.PointF p1, System.Drawing.PointF p2)
         {
-            // The names dx and dy are swapped here; the distance does not change because both
-            // terms are squared.
-            double dy = p2.X - p1.X;
-            double dx = p2.Y - p1.Y;
+            double dx = p2.X - p1.X;
+            double dy = p2.Y - p1.Y;
 
-            return Math.Sqrt(Math.Pow(dy, 2) + Math.Pow(dx, 2));
+            return Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2));
         }
 
         //=============================================================================
@@ -270,7 +268,7 @@ namespace ixderia
         //=============================================================================
         // 기능 : 피트를 미터로 변환 (반올림)
         //=============================================================================
-        public static double FeeToMm(double length)
+        public static double FootToMetreRound(double length)
         {
             // Divides by 3.2808 feet per metre and rounds to a whole number, so the input is taken
             // as feet-per-metre scaled and the result has no fractional part, e.g. 10 gives 3.
@@ -444,7 +442,7 @@ namespace ixderia
                 acTrans.Commit();
             }
         }
-        public static Autodesk.AutoCAD.Geometry.Point3dCollection selectlter_PointCol(Point3d minp_, Point3d maxp_, string seltag, int addvalue)
+        public static Autodesk.AutoCAD.Geometry.Point3dCollection selectFilter_PointCol(Point3d minp_, Point3d maxp_, string seltag, int addvalue)
         {
             Point3dCollection minmax_col = new Point3dCollection();
             // Both tags give the same rectangle grown by 1 unit on each side, only with a
@@ -514,13 +512,13 @@ namespace ixderia
             if (seltag_.Equals("POLYWINDOW"))
             {
                 Point3dCollection minmax_col = new Point3dCollection();
-                minmax_col = selectlter_PointCol(minp_, maxp_, seltag_, addvalue);
+                minmax_col = selectFilter_PointCol(minp_, maxp_, seltag_, addvalue);
                 Result_ = ed.SelectWindowPolygon(minmax_col, selFilter_);
             }
             else if (seltag_.Equals("POLYCROSS"))
             {
                 Point3dCollection minmax_col = new Point3dCollection();
-                minmax_col = selectlter_PointCol(minp_, maxp_, seltag_, addvalue);
+                minmax_col = selectFilter_PointCol(minp_, maxp_, seltag_, addvalue);
                 Result_ = ed.SelectCrossingPolygon(minmax_col, selFilter_);
             }
             else if (seltag_.Equals("ALL"))
@@ -539,7 +537,7 @@ namespace ixderia
             if (seltag.Equals("POLYWINDOW"))
             {
                 Point3dCollection minmax_col = new Point3dCollection();
-                minmax_col = selectlter_PointCol(minp_, maxp_, seltag, 1);
+                minmax_col = selectFilter_PointCol(minp_, maxp_, seltag, 1);
                 // Crossing selection is used here even for the POLYWINDOW tag, unlike
                 // execFilter_All_Poly.
                 Result_ = ed.SelectCrossingPolygon(minmax_col, selFilter);
@@ -547,7 +545,7 @@ namespace ixderia
             else if (seltag.Equals("POLYCROSS"))
             {
                 Point3dCollection minmax_col = new Point3dCollection();
-                minmax_col = selectlter_PointCol(minp_, maxp_, seltag, 1);
+                minmax_col = selectFilter_PointCol(minp_, maxp_, seltag, 1);
                 Result_ = ed.SelectCrossingPolygon(minmax_col, selFilter);
             }
             else if (seltag.Equals("ALL"))
@@ -863,7 +861,7 @@ namespace ixderia
         public static Autodesk.AutoCAD.DatabaseServices.ObjectId InsertBlock_doc(Document doc, Database db, Transaction tr, Point3d insPt_, string filename, string blockName, double ang, double xplus, double yplus, string color, string scale, string layer = "")
         {
             Editor ed = doc.Editor;
-            ObjectId buildingId12 = ObjectId.Null;
+            ObjectId blockId = ObjectId.Null;
             BlockTable bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
             BlockReference br1 = null;
             if (bt.Has(blockName) != true)
@@ -889,12 +887,12 @@ namespace ixderia
                             db.TransactionManager.GetObject(
                                newBtrId, OpenMode.ForRead
                             );
-                            buildingId12 = newBtr.ObjectId;
+                            blockId = newBtr.ObjectId;
                         }
                         else
                         {
                             Util.InfoMsg("Error", "해당 파일이 없습니다!\n" + filename);
-                            return buildingId12;
+                            return blockId;
                         }
                     }
                 }
@@ -902,7 +900,7 @@ namespace ixderia
                 {
                     ed.WriteMessage("\nBlock '" + blockName + "' not found.");
                     Util.InfoMsg("Error", "생성 에러1\n" + filename);
-                    return buildingId12;
+                    return blockId;
                 }
 
             }
@@ -911,13 +909,13 @@ namespace ixderia
                 br1 = new BlockReference(new Point3d(insPt_.X, insPt_.Y, 0), bt[blockName]);
                 // A reference not added to the database has a null ObjectId, so this value is
                 // Null.
-                buildingId12 = br1.ObjectId;
+                blockId = br1.ObjectId;
             }
             catch
             {
                 ed.WriteMessage("\nBlock '" + blockName + "' not create.");
                 Util.InfoMsg("Error", "생성 에러2\n" + filename);
-                return buildingId12;
+                return blockId;
             }
 
             if (br1.Bounds != null)
@@ -962,7 +960,7 @@ namespace ixderia
             Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
             Editor ed = doc.Editor;
-            ObjectId buildingId12 = ObjectId.Null;
+            ObjectId blockId = ObjectId.Null;
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 BlockTable bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
@@ -990,12 +988,12 @@ namespace ixderia
                                 db.TransactionManager.GetObject(
                                    newBtrId, OpenMode.ForRead
                                 );
-                                buildingId12 = newBtr.ObjectId;
+                                blockId = newBtr.ObjectId;
                             }
                             else
                             {
                                 Util.InfoMsg("Error", "해당 파일이 없습니다!\n" + filename);
-                                return buildingId12;
+                                return blockId;
                             }
                         }
                     }
@@ -1003,24 +1001,24 @@ namespace ixderia
                     {
                         ed.WriteMessage("\nBlock '" + blockName + "' not found.");
                         Util.InfoMsg("Error", "생성 에러1\n" + filename);
-                        return buildingId12;
+                        return blockId;
                     }
 
                 }
                 else
                 {
-                    return buildingId12;
+                    return blockId;
                 }
                 try
                 {
                     br1 = new BlockReference(new Point3d(insPt_.X, insPt_.Y, 0), bt[blockName]);
-                    buildingId12 = br1.ObjectId;
+                    blockId = br1.ObjectId;
                 }
                 catch
                 {
                     ed.WriteMessage("\nBlock '" + blockName + "' not create.");
                     Util.InfoMsg("Error", "생성 에러2\n" + filename);
-                    return buildingId12;
+                    return blockId;
                 }
                 if (br1.Bounds != null)
                 {
@@ -1070,7 +1068,7 @@ namespace ixderia
             Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
             Editor ed = doc.Editor;
-            ObjectId buildingId12 = ObjectId.Null;
+            ObjectId blockId = ObjectId.Null;
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 BlockTable bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
@@ -1090,36 +1088,36 @@ namespace ixderia
                                 db.TransactionManager.GetObject(
                                    newBtrId, OpenMode.ForRead
                                 );
-                                buildingId12 = newBtr.ObjectId;
+                                blockId = newBtr.ObjectId;
                             }
                             else
                             {
                                 Util.InfoMsg("Error", "해당 파일이 없습니다!\n" + filename);
-                                return buildingId12;
+                                return blockId;
                             }
                         }
                     }
                     catch (Autodesk.AutoCAD.Runtime.Exception e)
                     {
                         Util.InfoMsg("Error", "생성 에러1\n" + filename + e.Message.ToString());
-                        return buildingId12;
+                        return blockId;
                     }
 
                 }
                 else
                 {
-                    return buildingId12;
+                    return blockId;
                 }
                 try
                 {
                     br1 = new BlockReference(new Point3d(insPt_.X, insPt_.Y, 0), bt[blockName]);
-                    buildingId12 = br1.ObjectId;
+                    blockId = br1.ObjectId;
                 }
                 catch (Autodesk.AutoCAD.Runtime.Exception e)
                 {
                     ed.WriteMessage("\nBlock '" + blockName + "' not create.");
                     Util.InfoMsg("Error", "생성 에러2\n" + e.Message.ToString());
-                    return buildingId12;
+                    return blockId;
                 }
                 try
                 {
@@ -1163,7 +1161,7 @@ namespace ixderia
                 {
                     ed.WriteMessage("\nBlock '" + blockName + "' not create.");
                     Util.InfoMsg("Error", "생성 에러3\n" + e.Message.ToString());
-                    return buildingId12;
+                    return blockId;
                 }
 
             }
@@ -1209,8 +1207,8 @@ namespace ixderia
                     my = p3dc[i].Y;
                 }
             }
-            pmin = new Point3d(Convert.ToDouble(sx), Convert.ToDouble(sy), 0);
-            pmax = new Point3d(Convert.ToDouble(mx), Convert.ToDouble(my), 0);
+            pmin = new Point3d(sx, sy, 0);
+            pmax = new Point3d(mx, my, 0);
         }
 
 

@@ -54,38 +54,38 @@ namespace ixderia
         /// </summary>
         public static string Get_ReadText(string path)
         {
-            string str4 = "";
+            string text = "";
             if (File.Exists(path))
             {
-                foreach (string str2 in File.ReadAllLines(path))
+                foreach (string line in File.ReadAllLines(path))
                 {
-                    if (str2.Length > 0)
+                    if (line.Length > 0)
                     {
-                        str4 = str4 + str2;
+                        text = text + line;
                     }
                 }
 
             }
-            return str4;
+            return text;
         }
         public static string Get_ReadText(string path,string tag)
         {
-            string str4 = "";
+            string text = "";
             if (File.Exists(path))
             {
-                foreach (string str2 in File.ReadAllLines(path))
+                foreach (string line in File.ReadAllLines(path))
                 {
-                    if (str2.Length > 0)
+                    if (line.Length > 0)
                     {
-                        if (str2.Contains(tag))
+                        if (line.Contains(tag))
                         {
-                            str4 = str4 + str2;
+                            text = text + line;
                         }
                     }
                 }
                 
             }
-            return str4;
+            return text;
         }
         /// <summary>
         /// Drops the last character, which is expected to be a trailing comma, then writes one line
@@ -96,8 +96,8 @@ namespace ixderia
         {
             try
             {
-                string[] var = value.Substring(0, value.Length - 1).Split(new string[] { "," }, StringSplitOptions.None);
-                File.WriteAllLines(path, var);
+                string[] lines = value.Substring(0, value.Length - 1).Split(new string[] { "," }, StringSplitOptions.None);
+                File.WriteAllLines(path, lines);
             }
             catch (Exception ex)
             {
@@ -114,12 +114,10 @@ namespace ixderia
             try
             {
                 File.WriteAllText(path, value);
-                return;
             }
             catch (Exception exception)
             {
                 Util.InfoMsg("", exception.Message.ToString());
-                return;
             }
         }
     }

@@ -397,13 +397,13 @@ namespace ixderia
                     {
                         foreach (TypedValue item in rb_obj.AsArray())
                         {
-                            // Code 1001 marks the application name that heads every xdata group.
-                            if (item.TypeCode == 1001)
+                            // The application name heads every xdata group.
+                            if (item.TypeCode == (short)DxfCode.ExtendedDataRegAppName)
                             {
                                 string appname = (string)item.Value;
                                 ed.WriteMessage("\nXData of appliation name (1001) {0}:", appname);
                             }
-                            else if (item.TypeCode.Equals((short)1000))
+                            else if (item.TypeCode.Equals((short)DxfCode.ExtendedDataAsciiString))
                             {
                                 retValue = (string)item.Value;
                                 if (isMsg)
@@ -523,10 +523,8 @@ namespace ixderia
                 }
 
                 // shortpoint
-                Point3d ptrReturn1 = new Point3d(p3dConv1.X, p3dConv1.Y, 0);
-                Point3d rptrReturn2 = new Point3d(ptrReturn1.X, ptrReturn1.Y, 0);
                 ri_ = ii;
-                rpt_ = rptrReturn2;
+                rpt_ = new Point3d(p3dConv1.X, p3dConv1.Y, 0);
                 lenm_ = minl;
             }
         }
@@ -541,9 +539,6 @@ namespace ixderia
         {
             if (IsHyper)
             {
-                ObjectId myHyperlinkDictionary;
-
-                myHyperlinkDictionary = ent_.ObjectId;
                 HyperLinkCollection col = ent_.Hyperlinks;
                 HyperLink aHyper = new HyperLink();
                 aHyper.Description = Util.en(regValue);
