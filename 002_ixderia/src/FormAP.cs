@@ -57,7 +57,7 @@ namespace ixderia
         /// paper size also goes into the Lisp helper), and returns it through ReturnValue1. It
         /// assumes CurrentRow is not null.
         /// </summary>
-        private void woas()
+        private void apply_choice()
         {
             switch (paramtype)
             {
@@ -92,7 +92,7 @@ namespace ixderia
 
         private void btn_apply_Click(object sender, EventArgs e)
         {
-            woas();
+            apply_choice();
             this.Close();
         }
 
@@ -111,7 +111,7 @@ namespace ixderia
             {
                 if (seteventclose)
                 {
-                    woas();
+                    apply_choice();
                     this.Close();
                 }
                 seteventclose = true;
@@ -175,8 +175,8 @@ namespace ixderia
                     selectedvisu = Settings.Default.plot_scale;
                     for (int i = 0; i < dataGridView_dt.Rows.Count; i++)
                     {
-                        string getsav = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
-                        if (getsav.Equals(selectedvisu))
+                        string rowText = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
+                        if (rowText.Equals(selectedvisu))
                         {
                             dataGridView_dt.FirstDisplayedScrollingRowIndex = i;
                             dataGridView_dt.CurrentCell = dataGridView_dt.Rows[i].Cells[0];
@@ -188,8 +188,8 @@ namespace ixderia
                     selectedvisu = Settings.Default.plot_ban;
                     for (int i = 0; i < dataGridView_dt.Rows.Count; i++)
                     {
-                        string getsav = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
-                        if (getsav.Equals(selectedvisu))
+                        string rowText = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
+                        if (rowText.Equals(selectedvisu))
                         {
                             dataGridView_dt.FirstDisplayedScrollingRowIndex = i;
                             dataGridView_dt.CurrentCell = dataGridView_dt.Rows[i].Cells[0];
@@ -201,8 +201,8 @@ namespace ixderia
                     selectedvisu = Settings.Default.SelectLayout;
                     for (int i = 0; i < dataGridView_dt.Rows.Count; i++)
                     {
-                        string getsav = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
-                        if (getsav.Equals(selectedvisu))
+                        string rowText = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
+                        if (rowText.Equals(selectedvisu))
                         {
                             dataGridView_dt.FirstDisplayedScrollingRowIndex = i;
                             dataGridView_dt.CurrentCell = dataGridView_dt.Rows[i].Cells[0];
@@ -214,8 +214,8 @@ namespace ixderia
                     selectedvisu = Settings.Default.lingue;
                     for (int i = 0; i < dataGridView_dt.Rows.Count; i++)
                     {
-                        string getsav = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
-                        if (getsav.Equals(selectedvisu))
+                        string rowText = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
+                        if (rowText.Equals(selectedvisu))
                         {
                             dataGridView_dt.FirstDisplayedScrollingRowIndex = i;
                             dataGridView_dt.CurrentCell = dataGridView_dt.Rows[i].Cells[0];
@@ -227,8 +227,8 @@ namespace ixderia
                     selectedvisu = Settings.Default.asas;
                     for (int i = 0; i < dataGridView_dt.Rows.Count; i++)
                     {
-                        string getsav = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
-                        if (getsav.Equals(selectedvisu))
+                        string rowText = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
+                        if (rowText.Equals(selectedvisu))
                         {
                             dataGridView_dt.FirstDisplayedScrollingRowIndex = i;
                             dataGridView_dt.CurrentCell = dataGridView_dt.Rows[i].Cells[0];
@@ -240,8 +240,8 @@ namespace ixderia
                     selectedvisu = Settings.Default.boza;
                     for (int i = 0; i < dataGridView_dt.Rows.Count; i++)
                     {
-                        string getsav = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
-                        if (getsav.Equals(selectedvisu))
+                        string rowText = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
+                        if (rowText.Equals(selectedvisu))
                         {
                             dataGridView_dt.FirstDisplayedScrollingRowIndex = i;
                             dataGridView_dt.CurrentCell = dataGridView_dt.Rows[i].Cells[0];
@@ -253,8 +253,8 @@ namespace ixderia
                     selectedvisu = Settings.Default.ssvvss;
                     for (int i = 0; i < dataGridView_dt.Rows.Count; i++)
                     {
-                        string getsav = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
-                        if (getsav.Equals(selectedvisu))
+                        string rowText = dataGridView_dt.Rows[i].Cells[0].Value.ToString();
+                        if (rowText.Equals(selectedvisu))
                         {
                             dataGridView_dt.FirstDisplayedScrollingRowIndex = i;
                             dataGridView_dt.CurrentCell = dataGridView_dt.Rows[i].Cells[0];

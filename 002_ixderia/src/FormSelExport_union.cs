@@ -18,7 +18,7 @@ namespace ixderia
     /// </summary>
     public class FormSelExport_union : Form
     {
-        private IContainer components = (IContainer)null;
+        private IContainer components = null;
         private Button btnCancel;
         private Button btnOk;
         private TabControl tc;
@@ -179,9 +179,9 @@ namespace ixderia
 
         private void FormSelExport_union_KeyDown(object sender, KeyEventArgs e)
         {
-            // Key value 27 is Escape. KeyPreview lets the form see it before the focused control
-            // does, and closing a modal form this way returns Cancel.
-            if (e.KeyValue == 27)
+            // KeyPreview lets the form see Escape before the focused control does, and closing a
+            // modal form this way returns Cancel.
+            if (e.KeyValue == (int)Keys.Escape)
             {
                 Close();
             }

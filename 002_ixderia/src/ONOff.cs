@@ -229,8 +229,8 @@ namespace ixderia
                     {
                         // The dialog result looks like "LEN=A;B;". It is split on ";", and empty
                         // names are skipped in layer_except_on_do.
-                        string[] floor = array1[1].Trim().Split(new string[] { ";" }, System.StringSplitOptions.None);
-                        layer_except_on_do(floor);
+                        string[] layers = array1[1].Trim().Split(new string[] { ";" }, System.StringSplitOptions.None);
+                        layer_except_on_do(layers);
                     }
                 }
             }
@@ -953,13 +953,13 @@ namespace ixderia
             {
                 // Convert.ToInt16 throws on text that is not a number or is outside -32768..32767.
                 // The catch below then shows the exception message.
-                string[] floor = listlco_.Trim().Split(new string[] { ";" }, System.StringSplitOptions.None);
+                string[] colors = listlco_.Trim().Split(new string[] { ";" }, System.StringSplitOptions.None);
                 bool bfound = false;
-                for (int i = 0; i < floor.Length; i++)
+                for (int i = 0; i < colors.Length; i++)
                 {
-                    if (floor[i].Length > 0)
+                    if (colors[i].Length > 0)
                     {
-                        short getcolindex = Convert.ToInt16(floor[i]);
+                        short getcolindex = Convert.ToInt16(colors[i]);
                         if (getcolindex.Equals(ins))
                         {
                             bfound = true;

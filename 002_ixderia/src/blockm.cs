@@ -124,13 +124,13 @@ namespace ixderia
                     foreach (ObjectId id in res.Value.GetObjectIds())
                     {
 
-                        Entity tr = acTrans.GetObject(id, OpenMode.ForWrite) as Entity;
+                        Entity ent = acTrans.GetObject(id, OpenMode.ForWrite) as Entity;
 
 
-                        if (tr != null)
+                        if (ent != null)
                         {
                             
-                            BlockReference acblkref = tr as BlockReference;
+                            BlockReference acblkref = ent as BlockReference;
                             // Blocks without computable extents are skipped, so they never become
                             // sheets and never shift the pairing of the two lists.
                             if (acblkref != null && acblkref.Bounds.HasValue)
@@ -364,7 +364,7 @@ namespace ixderia
 
             PromptSelectionResult res;
             res = acEd.SelectCrossingPolygon(acPts3d, selFilter);
-            string clayname = "";
+            string linkName = "";
             if (res.Status == PromptStatus.OK)
             {
                 int nCount = res.Value.GetObjectIds().Count();
@@ -375,25 +375,25 @@ namespace ixderia
                     foreach (ObjectId id in res.Value.GetObjectIds())
                     {
 
-                        Entity tr = acTrans.GetObject(id, OpenMode.ForWrite) as Entity;
-                        if (tr != null)
+                        Entity ent = acTrans.GetObject(id, OpenMode.ForWrite) as Entity;
+                        if (ent != null)
                         {
 
-                            Line acblkref = tr as Line;
-                            if (acblkref != null)
+                            Line line = ent as Line;
+                            if (line != null)
                             {
                                 // A line with several hyperlinks adds one entry per link. Names,
                                 // Pts and Angs stay index-aligned, because each loop pass adds to
                                 // all three together.
-                                for (int j = 0; j < acblkref.Hyperlinks.Count; j++)
+                                for (int j = 0; j < line.Hyperlinks.Count; j++)
                                 {
 
-                                    clayname = acblkref.Hyperlinks[j].Name;
-                                    Names.Add(clayname);
+                                    linkName = line.Hyperlinks[j].Name;
+                                    Names.Add(linkName);
                                     // Bounds.Value is read without a check. This is a line's lower
                                     // left extent corner, not necessarily its start point.
-                                    Pts.Add(acblkref.Bounds.Value.MinPoint);
-                                    Angs.Add(acblkref.Angle);
+                                    Pts.Add(line.Bounds.Value.MinPoint);
+                                    Angs.Add(line.Angle);
                                 }
                             }
                         }
@@ -409,12 +409,12 @@ namespace ixderia
 
             for (int cc = 0; cc < Names.Count(); cc++)
             {
-                clayname = Names[cc];
+                linkName = Names[cc];
                 StringBuilder qrystr = new StringBuilder();
                 qrystr.Append("SELECT * FROM TBL_ENTITY WHERE  PROJECT_CD = '");
                 // Single quotes are doubled, so a name containing an apostrophe stays inside the
                 // SQL string literal.
-                qrystr.Append(clayname.Replace("'", "''"));
+                qrystr.Append(linkName.Replace("'", "''"));
                 qrystr.Append("'");
                 string qry = qrystr.ToString();
                 dbc.ADS[0] = dbc.select_Data(qry, 0);
@@ -435,11 +435,11 @@ namespace ixderia
                     }
                 }
             }
-            // clayname is captured from the enclosing method and holds the current Names entry
+            // linkName is captured from the enclosing method and holds the current Names entry
             // while the loop runs. The block inserted is therefore the one named by the hyperlink.
             void do_clip(Point3d pt, double minx, double miny, double maxx, double maxy, double ang)
             {
-                BlockReference bref = Util.InsertBlock_do(pt, clayname, ang);
+                BlockReference bref = Util.InsertBlock_do(pt, linkName, ang);
                 TypedValue[] acTypValAr2 = new TypedValue[1];
                 acTypValAr2.SetValue(new TypedValue((int)DxfCode.LayerName, "ASLAYER,ASLAYER2"), 0);
                 SelectionFilter selFilter2 = new SelectionFilter(acTypValAr2);
@@ -460,11 +460,11 @@ namespace ixderia
                             foreach (ObjectId id in res2.Value.GetObjectIds())
                             {
 
-                                Entity tr = acTrans.GetObject(id, OpenMode.ForRead) as Entity;
-                                if (tr != null)
+                                Entity ent = acTrans.GetObject(id, OpenMode.ForRead) as Entity;
+                                if (ent != null)
                                 {
-                                    tr.UpgradeOpen();
-                                    tr.Erase();
+                                    ent.UpgradeOpen();
+                                    ent.Erase();
 
                                 }
                             }
