@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace ixderia
 {
-    class keydb
+    class keybd
     {
         [DllImport("user32.dll")]
         private static extern void keybd_event(byte bVk, byte bScan, uint dwFlags, int dwExtraInfo);
