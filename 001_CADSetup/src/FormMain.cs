@@ -512,10 +512,10 @@ namespace CAD_Setup
                 MsgTxt.Add("ArrDir:" + ArrDir);
 
 
-                string srr1 = ";;;[" + dllname + "_START]";
-                string srr2 = "(command \"netload\"  \"" + PrgDir + "\"  \"\")";
-                string srr3 = "(command \"" + cadCommand + "\"  \"\") ";
-                string srr4 = ";;;[" + dllname + "_END]";
+                string startMarker = ";;;[" + dllname + "_START]";
+                string netloadLine = "(command \"netload\"  \"" + PrgDir + "\"  \"\")";
+                string commandLine = "(command \"" + cadCommand + "\"  \"\") ";
+                string endMarker = ";;;[" + dllname + "_END]";
 
 
 
@@ -525,23 +525,23 @@ namespace CAD_Setup
 
                     string[] lines = File.ReadAllLines(DocDir, Encoding.Default);
 
-                    bool cr1 = CheckDoc(lines, srr1);
+                    bool hasStart = CheckDoc(lines, startMarker);
                     // This tests the dll name itself rather than the netload line, so any line
                     // mentioning it counts. Install stops early only when all four tests hit, and
                     // uninstall stops early only when none do.
-                    bool cr2 = CheckDoc(lines, dllname);
-                    bool cr3 = CheckDoc(lines, srr3);
-                    bool cr4 = CheckDoc(lines, srr4);
+                    bool hasDll = CheckDoc(lines, dllname);
+                    bool hasCommand = CheckDoc(lines, commandLine);
+                    bool hasEnd = CheckDoc(lines, endMarker);
 
                     if (cb1.Checked)
                     {
-                        if (cr1 && cr2 && cr3 && cr4)
+                        if (hasStart && hasDll && hasCommand && hasEnd)
                         {
                             MessageBox.Show("SASAC오토플롯 이미설치완료!");
                             return;
                         }
 
-                        AddDoc(lines, "", srr1, srr2, srr3, srr4);
+                        AddDoc(lines, "", startMarker, netloadLine, commandLine, endMarker);
                         AddAuth();
                         // AddAuth and CopyFolder_plotter run after AddDoc whether or not it found
                         // the signature line.
@@ -561,7 +561,7 @@ namespace CAD_Setup
                     }
                     else
                     {
-                        if (!cr1 && !cr2 && !cr3 && !cr4)
+                        if (!hasStart && !hasDll && !hasCommand && !hasEnd)
                         {
                             MessageBox.Show("제거할자료 없음!");
                             return;
