@@ -74,9 +74,9 @@ namespace UnInstallixderia
                     return;
                 }
 
-                string key1 = ";;;[" + dllname + "_START]";
-                string key4 = "(command \"" + cadCommand + "\"  \"\") ";
-                string key5 = ";;;[" + dllname + "_END]";
+                string startMarker = ";;;[" + dllname + "_START]";
+                string commandLine = "(command \"" + cadCommand + "\"  \"\") ";
+                string endMarker = ";;;[" + dllname + "_END]";
                 // Only the entry that is the folder itself leaves, wherever it stands in the
                 // list; a subfolder or another path that contains it stays. Without a folder
                 // there is nothing to take out.
@@ -89,13 +89,14 @@ namespace UnInstallixderia
                 if (System.IO.File.Exists(DocDir))
                 {
                     string[] lines = System.IO.File.ReadAllLines(DocDir, Encoding.Default);
-                    bool fd1 = CheckDoc(lines, key1);
-                    bool fd2 = CheckDoc(lines, dllname);
-                    bool fd3 = CheckDoc(lines, key4);
-                    bool fd4 = CheckDoc(lines, key5);
+                    bool hasStart = CheckDoc(lines, startMarker);
+                    bool hasDll = CheckDoc(lines, dllname);
+                    bool hasCommand = CheckDoc(lines, commandLine);
+                    bool hasEnd = CheckDoc(lines, endMarker);
 
-                    // key1, key4 and key5 each contain dllname, so fd2 alone decides this test.
-                    if (fd1 == false && fd2 == false && fd3 == false && fd4 == false)
+                    // startMarker, commandLine and endMarker each contain dllname, so hasDll alone
+                    // decides this test.
+                    if (hasStart == false && hasDll == false && hasCommand == false && hasEnd == false)
                     {
                         MessageBox.Show("제거할자료 없음!");
                         return;
