@@ -194,19 +194,19 @@ namespace UpdateIxderia
 
         private async void btnUpdate_Click_proc()
         {
-            string[] suname = FileList.Split(new string[] { "," }, StringSplitOptions.None);
+            string[] files = FileList.Split(new string[] { "," }, StringSplitOptions.None);
             int ok = 0;
-            if (suname.Length >= 1)
+            if (files.Length >= 1)
             {
-                for (int i = 0; i < suname.Length; i++)
+                for (int i = 0; i < files.Length; i++)
                 {
-                    var btask = await Task.WhenAny(btnUpdate_Do(suname[i]));
+                    var btask = await Task.WhenAny(btnUpdate_Do(files[i]));
                     Util.DelaySystem(300);
 
                     if (btask.Result) ok++;
-                    if (ok.Equals(suname.Length))
+                    if (ok.Equals(files.Length))
                     {
-                        if (!suname[i].Contains(".exe"))
+                        if (!files[i].Contains(".exe"))
                         {
                             Launch_Exe();
                         }
